@@ -1,0 +1,6 @@
+using UnityEngine;
+
+
+public class IAPGuiManager : Prime31.MonoBehaviourGUI
+{
+}
