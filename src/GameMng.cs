@@ -98,6 +98,11 @@ public class GameMng : MonoBehaviour
 
 	public static int m_nLoginPort = 0;
 
+	// The login server the start points at; when set, LogIn connects here instead.
+	public static string m_sStartLoginIp = string.Empty;
+
+	public static int m_nStartLoginPort = 0;
+
 	public static bool m_bForceDis = false;
 
 	public static long m_VentureKEY = 0L;
@@ -221,6 +226,11 @@ public class GameMng : MonoBehaviour
 	/// </summary>
 	public static void LogIn()
 	{
+		if (GameMng.m_sStartLoginIp != string.Empty)
+		{
+			TOOSocket.GetInstance().ConnectLoginServer(GameMng.m_sStartLoginIp, GameMng.m_nStartLoginPort);
+			return;
+		}
 		switch (GameMng.m_ServerTypeSelect)
 		{
 		case GameMng.ServerType.KOR_LIVE:
