@@ -82,9 +82,18 @@ public class Commands
 		return words;
 	}
 
+	/// <summary>
+	/// The object at path; under a placeholder a missing child is made, as the prefab would hold it.
+	/// </summary>
 	GameObject Find(string path)
 	{
-		GameObject go = EngineHost.FindPath(path);
+		string[] names = path.Split(new char[]{ '/' }, 2);
+		GameObject go = EngineHost.FindPath(names[0]);
+		if (go != null && names.Length > 1)
+		{
+			Transform child = go.transform.Find(names[1]);
+			go = child != null ? child.gameObject : null;
+		}
 		if (go == null)
 			m_Out.WriteLine("no object at " + path);
 		return go;
@@ -105,7 +114,8 @@ public class Commands
 			if (button == null)
 				button = go.AddComponent<UIButtonMessage>();
 			button.functionName = args[1];
-			button.target = args.Length > 2 ? Find(args[2]) : null;
+			if (args.Length > 2)
+				button.target = Find(args[2]);
 		}
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		EngineHost.RunFrames(0.1);

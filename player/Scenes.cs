@@ -12,7 +12,7 @@ public static class Scenes
 		"floorBase", "floorGold", "floorMetal", "floorFood", "floorQuest", "floorSummon",
 		"m_GearGuageSlider", "m_HeroSkillButton", "m_NumberHUD", "m_Chicken", "m_RevangeItem", "m_objBackScissor",
 		"Item", "Reward", "m_HeroSlotBase", "m_MessageBoxNone", "ServerItem", "achieveItem", "m_EnchantCard",
-		"m_HeroGraph", "HeroPrifab", "RestrictPrefab", "m_LinePrefabs",
+		"m_HeroGraph", "HeroPrifab",
 	};
 
 	public static void Register(Settings settings)
@@ -50,7 +50,7 @@ public static class Scenes
 		logo.m_TargetObj = splash;
 
 		StringMng stringMng = Make("StringMng", null, typeof(StringMng)).GetComponent<StringMng>();
-		stringMng.m_language = (LANGUAGE)Enum.Parse(typeof(LANGUAGE), settings.m_Language);
+		stringMng.m_language = (StringMng.LANGUAGE)Enum.Parse(typeof(StringMng.LANGUAGE), settings.m_Language);
 		Make("RootSoundMng", null, typeof(SoundMng));
 	}
 

@@ -15,7 +15,8 @@ public class AchievementMng : MonoBehaviour
         PVE,
         PVP,
         SPECIAL,
-        MAX
+        MAX,
+        NUM = MAX
     }
 
     public enum AchieveReward
@@ -38,7 +39,9 @@ public class AchievementMng : MonoBehaviour
         /// reaches the target.
         /// </summary>
         CURRENT,
-        RECIEVED
+        RECIEVED,
+        // Entries past the group's current one are hidden from the list.
+        HIDDEN = NOTSHOW
     }
 
     public class AchieveData

@@ -1273,7 +1273,7 @@ public class Floor : MonoBehaviour
         AddGearList(go, handle, pos * 0.01f, -1);
     }
 
-    public void AddGearList(GameObject obj, int id, float posX, int grade)
+    public void AddGearList(GameObject obj, int id, float posX, int grade = -1)
     {
         m_GearList.Add(obj, id, posX, grade);
     }

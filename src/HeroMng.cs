@@ -18,7 +18,7 @@ public class HeroMng : MonoBehaviour
 	private const int 	SORTPIVOT2				= 10000;
 	public enum HERO_ATK_TYPE {melee, ranged, };
 	public enum HERO_DMG_TYPE {None, Physical, Spell, };
-	public enum HERO_GRADE { N, R, SR, HSR, UR, HUR, MAX };
+	public enum HERO_GRADE { N, R, SR, HSR, UR, HUR, MAX, NONE };
 	public enum HERO_ROLE { Fighter, Rogue, Defender, Mage, Paladin, Archer, Hunter, Wizard,None, };
 	public enum HERO_SORT { TIME, GRADE, LEVEL_A, LEVEL_D, COST, RACE, BATCH, ROLL, ENCHANT_A, ENCHANT_D, };
 	public enum HERO_TYPE { Fairy, Golem, Human, Demigod, Dragon };

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using HeroMng;
 using GearMng;
 using GAMETYPE;
 
@@ -274,7 +273,7 @@ public void ForceReady()
         // 스킬 SFX
         if (m_MasterGO.GetComponent<IMover>())
         {
-            HeroTable heroTable = m_MasterGO.GetComponent<IMover>().GetHeroTable();
+            HeroMng.HeroTable heroTable = m_MasterGO.GetComponent<IMover>().GetHeroTable();
         }
         // 기어 SFX
         else if(m_MasterGO.GetComponent<IGear>())

@@ -367,7 +367,7 @@ public class MasteryMng : MonoBehaviour
 	/// </summary>
 	public Ablilty GetMasteryAblilty(bool bFriendly)
 	{
-		if(GameMng.GAME_TYPE == GameMng.GameType.PvP)
+		if(GameMng.GAME_TYPE == GAMETYPE.GameType.ATTACK)
 		{
 			if(bFriendly == true)
 			{

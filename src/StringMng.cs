@@ -21,6 +21,38 @@ public class StringMng : MonoBehaviour
 
     public LANGUAGE m_language = LANGUAGE.TW;
 
+	/// <summary>
+	/// String-table ids the code names directly; the number in each name is the id.
+	/// </summary>
+	public const int CONTANT_300_1042 = 1042;
+	public const int CONTANT_300_1043 = 1043;
+	public const int CONTANT_300_1172 = 1172;
+	public const int CONTANT_300_1620 = 1620;
+	public const int CONTANT_300_1621 = 1621;
+	public const int CONTANT_300_1850 = 1850;
+	public const int CONTANT_300_1851 = 1851;
+
+	/// <summary>
+	/// Label ids of the hero floor-placement screen, kept in their own range (2300-2313).
+	/// </summary>
+	public static class eLID
+	{
+		public const int LW_ENCHANT			= 2300;
+		public const int LW_EVOLUTION		= 2301;
+		public const int HEROGROW_GROWTH	= 2302;
+		public const int LW_SKILL			= 2303;
+		public const int HEROINFO_TITLE		= 2304;
+		public const int LW_BATCH			= 2305;
+		public const int BM_FLOOR			= 2306;
+		public const int LW_SKILLNAME		= 2307;	// %s skill name, %s skill description
+		public const int HEROINFO_ENCHANT	= 2308;	// %s enchant level
+		public const int HEROINFO_SLCT		= 2309;
+		public const int LW_CANUSEINHOUR	= 2310;	// %s hours
+		public const int LW_CANUSEINMIN		= 2311;	// %s minutes
+		public const int LW_CANUSEINSEC		= 2312;
+		public const int FLOOR_FINISH		= 2313;
+	}
+
 	private Dictionary<int, string> m_StrList;
 	private StringBuilder m_sb;
 	private string m_strType;

@@ -169,6 +169,16 @@ public class UIMng : MonoBehaviour
     private static bool IsRunningPack = false;
 
     /// <summary>
+    /// Freya's face in the tutorial dialogue, passed as an int to the tutorial messages.
+    /// </summary>
+    public enum TUTORIAL_FACE
+    {
+        FREYA_DEFAULT = 0,
+        FREYA_SMILE,
+        FREYA_SURPRISE
+    }
+
+    /// <summary>
     /// Lazy lookup. It logs an error and returns null when no active UIMng is in the scene, so
     /// callers get null rather than an exception.
     /// </summary>

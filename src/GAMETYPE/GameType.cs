@@ -7,6 +7,10 @@ namespace GAMETYPE
     {
         NORMAL,
         ATTACK,
-        RESTORE
+        RESTORE,
+        // The home tower, where ventures are also fought, is NORMAL under these names too.
+        GAME = NORMAL,
+        LAND = NORMAL,
+        VENTURE = NORMAL
     }
 }
