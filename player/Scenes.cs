@@ -133,11 +133,24 @@ public static class Scenes
 		foreach (Type type in managers)
 			Make(type.Name, root, type);
 
+		Instance("FloorMenu", root, typeof(FloorMenu));
+
 		GameObject purchase = Make("Purchase", root, typeof(Purchase));
 		Make("Google_Store", purchase, typeof(GoogleStore), typeof(GoogleIABEventListener)).SetActive(false);
 		Make("WelvevioCallback", null, typeof(WelvevioCallback));
 		Make("UI Root(Resource)", null);
 		Make("TextFPS", null, typeof(UILabel));
+	}
+
+	/// <summary>
+	/// A scene object that is an instance of a prefab: what the prefab holds comes as placeholders.
+	/// </summary>
+	static GameObject Instance(string name, GameObject parent, params Type[] components)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(EngineHost.MakePrefab(name, components));
+		go.name = name;
+		go.transform.parent = parent.transform;
+		return go;
 	}
 
 	static GameObject FloorPrefab(string name, Floor.FloorType type)

@@ -13,7 +13,7 @@ namespace GameServer
 		/// <summary>Rate points the helper items add (HeroEnchant.ITEM_RATE, HeroSkillEnchant.ITEM_UP_RATE).</summary>
 		public const int ITEM_RATE = 10;
 		/// <summary>BP a dismissed hero brings, by grade N..HUR (no table holds it; HeroMng.SellPrice).</summary>
-		public static int[] HERO_SELL_BP = new int[] { 100, 300, 1000, 3000, 10000, 30000 };
+		public static int[] HERO_SELL_BP = new int[] { 100, 500, 1000, 5000, 10000, 20000 };
 
 		private Hero OwnHero(Session s, int handle)
 		{

@@ -111,7 +111,6 @@ namespace GameServer
 		public static string Language = "TW";
 
 		public static readonly string[] GRADES = new string[] { "N", "R", "SR", "HSR", "UR", "HUR" };
-		public static readonly string[] GEAR_GRADES = new string[] { "NONE", "I", "II", "III", "IV", "V", "VI" };
 
 		private string m_folder;
 		private Dictionary<string, Table> m_tables = new Dictionary<string, Table>();
@@ -119,11 +118,6 @@ namespace GameServer
 		public Tables(string resourcesFolder)
 		{
 			m_folder = resourcesFolder;
-		}
-
-		public string Folder
-		{
-			get { return m_folder; }
 		}
 
 		public Table this[string name]
@@ -245,11 +239,6 @@ namespace GameServer
 			// HeroMng.GetHeroMaxLevel: 30 for N, ten more for each grade above.
 			int index = GradeIndex(grade);
 			return index < 0 ? 0 : 30 + index * 10;
-		}
-
-		public int GearGradeIndex(Row gear)
-		{
-			return Array.IndexOf(GEAR_GRADES, gear.Str("Grade"));
 		}
 	}
 }
