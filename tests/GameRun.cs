@@ -1,6 +1,8 @@
 // Runs the game as the player does: the start's scenes on the engine stand-in, the server stand-in on free ports, the same typed commands.
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +14,7 @@ public class GameRun : IDisposable
 
 	public GameServer.Server Server;
 	public StringWriter Output = new StringWriter();
+	TextWriter m_Console = Console.Out;
 	Commands m_Commands;
 	string m_Prefs = Path.GetTempFileName();
 
@@ -21,13 +24,44 @@ public class GameRun : IDisposable
 
 	public GameRun(string account)
 	{
+		TextWriter output = TextWriter.Synchronized(Output);
+		Console.SetOut(output);
+		Console.SetError(output);
 		Server = new GameServer.Server(GameServer.Tables.FindResources(Directory.GetCurrentDirectory()));
+		Server.Log = output;
 		Server.Start(0, 0);
+		ResetStatics(typeof(GameMng).Assembly);
+		ResetStatics(typeof(UILabel).Assembly);
 		Settings settings = Settings.Parse(new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs });
 		settings.m_AccountUid = account;
 		Program.Launch(settings);
-		m_Commands = new Commands(Output);
+		m_Commands = new Commands(output);
 		Do("wait 1");
+	}
+
+	/// <summary>
+	/// The game's statics as a new process has them, since every test starts the game again in this one.
+	/// </summary>
+	static void ResetStatics(Assembly assembly)
+	{
+		foreach (Type type in assembly.GetTypes())
+		{
+			if (type.IsGenericTypeDefinition)
+				continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			}
+			if (type.TypeInitializer == null)
+				continue;
+			// Reflection does not run a type initializer twice; a call in IL does.
+			DynamicMethod rerun = new DynamicMethod("Rerun", null, Type.EmptyTypes, type.Module, true);
+			ILGenerator il = rerun.GetILGenerator();
+			il.Emit(OpCodes.Call, type.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((System.Action)rerun.CreateDelegate(typeof(System.Action)))();
+		}
 	}
 
 	public void Do(params string[] lines)
@@ -64,6 +98,25 @@ public class GameRun : IDisposable
 		WaitInGame();
 	}
 
+	/// <summary>
+	/// Signs in to an account that has played through the tutorial and seen the intro, and waits for the tower.
+	/// </summary>
+	public GameServer.Account LogIn(string nick)
+	{
+		GameServer.Account account;
+		lock (Server.Lock)
+		{
+			account = Server.NewAccount(nick, "uid-" + nick, false);
+			account.Tutorial = NewTutorialMng.m_nEndStep;
+		}
+		EngineHost.AccountUid = account.UserId;
+		PlayerPrefs.SetInt("TOO_INTRO", 1);
+		Do("click \"" + Title + "/Button\" OnTouchLogIn \"" + Title + "\"");
+		WaitInGame();
+		Do("wait 1.5");
+		return account;
+	}
+
 	public void WaitInGame()
 	{
 		Assert.True(Until(delegate() { return GameMng.m_bInGame; }, 20), Output.ToString());
@@ -72,7 +125,9 @@ public class GameRun : IDisposable
 	public void Dispose()
 	{
 		EngineHost.Reset();
+		EngineHost.AccountUid = null;
 		Server.Stop();
 		File.Delete(m_Prefs);
+		Console.SetOut(m_Console);
 	}
 }

@@ -27,4 +27,16 @@ public class LoginTests
 			Assert.NotNull(run.Find("GameRoot/DragStage/FloorGrid/197"));
 		}
 	}
+
+	[Fact]
+	public void AccountSignsInToItsTower()
+	{
+		using (GameRun run = new GameRun())
+		{
+			GameServer.Account account = run.LogIn("Signed1");
+			Assert.Equal("Signed1", run.Label("GameRoot/CollectionMng/labelID"));
+			Assert.Equal("5,000", run.Label("GameRoot/CollectionMng/lableGold"));
+			Assert.Equal(account.Key, GameMng.nPlayerKey);
+		}
+	}
 }
