@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -27,16 +28,25 @@ public class GameRun : IDisposable
 		TextWriter output = TextWriter.Synchronized(Output);
 		Console.SetOut(output);
 		Console.SetError(output);
-		Server = new GameServer.Server(GameServer.Tables.FindResources(Directory.GetCurrentDirectory()));
+		string resources = ResourcesPath();
+		Server = new GameServer.Server(resources);
 		Server.Log = output;
 		Server.Start(0, 0);
 		ResetStatics(typeof(GameMng).Assembly);
 		ResetStatics(typeof(UILabel).Assembly);
-		Settings settings = Settings.Parse(new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs });
+		Settings settings = Settings.Parse(new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs, "--resources", resources });
 		settings.m_AccountUid = account;
 		Program.Launch(settings);
 		m_Commands = new Commands(output);
 		Do("wait 1");
+	}
+
+	/// <summary>
+	/// The repository's Resources folder, wherever the tests were built.
+	/// </summary>
+	static string ResourcesPath([CallerFilePath] string source = "")
+	{
+		return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(source)), "Resources");
 	}
 
 	/// <summary>
