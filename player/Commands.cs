@@ -1,4 +1,4 @@
-// The start's device: the typed commands click, type, key, wait, until, show and quit.
+// The start's device: the typed commands click, point, type, key, wait, until, show and quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +41,11 @@ public class Commands
 			break;
 		case "wait":
 			EngineHost.RunFrames(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+			break;
+		case "point":
+			string[] xy = rest.Split(' ');
+			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), Input.mousePosition.z);
+			EngineHost.RunFrames(0.1);
 			break;
 		case "until":
 			Until(Split(rest).ToArray());
@@ -108,6 +113,8 @@ public class Commands
 		GameObject go = Find(args[0]);
 		if (go == null)
 			return;
+		// the finger is on the object: its screen point, as the camera maps it (one to one)
+		Input.mousePosition = go.transform.position;
 		if (args.Length > 1)
 		{
 			UIButtonMessage button = go.GetComponent<UIButtonMessage>();

@@ -12,13 +12,40 @@ public static class Scenes
 		"floorBase", "floorGold", "floorMetal", "floorFood", "floorQuest", "floorSummon",
 		"m_GearGuageSlider", "m_HeroSkillButton", "m_NumberHUD", "m_Chicken", "m_RevangeItem", "m_objBackScissor",
 		"Item", "Reward", "m_HeroSlotBase", "m_MessageBoxNone", "ServerItem", "achieveItem", "m_EnchantCard",
-		"m_HeroGraph", "HeroPrifab",
+		"m_HeroGraph", "HeroPrifab", "SearchItem", "RequestedItem", "FacebookItem",
 	};
+
+	/// <summary>
+	/// The prefabs of the scene's spawn pool "Pool" (GameScripts/PoolManager), by the names ObjectMng spawns.
+	/// </summary>
+	static readonly string[] PoolPrefabs = new string[]
+	{
+		"HP", "LEVEL", "RepairButton", "EvolutionButton", "HeroSkillButton", "GearSkillButton", "Laser",
+		"hero_plus_effectSR", "hero_plus_effectUR", "DamageNumber",
+	};
+
+	static Type[] PoolComponent(string name)
+	{
+		if (name == "HP")
+			return new Type[]{ typeof(HPBar) };
+		Type type = typeof(GameMng).Assembly.GetType(name);
+		return type != null && typeof(Component).IsAssignableFrom(type) ? new Type[]{ type } : new Type[0];
+	}
 
 	public static void Register(Settings settings)
 	{
 		EngineHost.PrefabFieldNames.Clear();
 		EngineHost.PrefabFieldNames.AddRange(PrefabFields);
+		EngineHost.PrefabTags.Clear();
+		EngineHost.PrefabTags["Gears/"] = "Gear";
+		// a tower's side (its heroes, its base tree) is "Player", what attacks it "Enemy" (Deck tags an attacker's heroes so)
+		EngineHost.PrefabTags["Movers/Hero/CHero"] = "Player";
+		EngineHost.PrefabTags["Movers/Monster/CBaseTree"] = "Player";
+		EngineHost.PrefabTags["Movers/Monster/CMonster"] = "Enemy";
+		// the movers' models: clips of a second; an attack strikes half-way through (a hero's onANIAttack, a monster's onAttack)
+		EngineHost.PrefabData.Clear();
+		EngineHost.PrefabData["Movers/Hero/"] = delegate(GameObject prefab) { MoverClips(prefab, "onANIAttack"); };
+		EngineHost.PrefabData["Movers/Monster/CMonster"] = delegate(GameObject prefab) { MoverClips(prefab, "onAttack"); };
 		EngineHost.RegisterScene(0, delegate() { BuildLogo(settings); });
 		EngineHost.RegisterScene(1, delegate() { BuildGame(settings); });
 	}
@@ -84,11 +111,21 @@ public static class Scenes
 
 		GameObject gameScripts = Make("GameScripts", root);
 		GameObject arrange = Make("ObjectArrangeControl", gameScripts, typeof(ObjectArrangeControl));
-		Make("ButtonOK", arrange);
+		Make("Background", Make("ButtonOK", arrange, typeof(BoxCollider)), typeof(UISlicedSprite));
 		Make("Background", Make("ButtonCancel", arrange), typeof(UISprite));
-		Make("ButtonMove", arrange);
+		Make("ButtonMove", arrange, typeof(BoxCollider), typeof(GearMoveControl));
 		Make("ButtonSave", arrange);
-		Make("ButtonLevelUp", arrange);
+		Make("Background", Make("ButtonLevelUp", arrange, typeof(BoxCollider)), typeof(UISprite));
+		SpawnPool pool = Make("PoolManager", gameScripts, typeof(SpawnPool)).GetComponent<SpawnPool>();
+		pool.poolName = "Pool";
+		foreach (string name in PoolPrefabs)
+		{
+			PrefabPool prefabPool = new PrefabPool(EngineHost.MakePrefab(name, PoolComponent(name)).transform);
+			// the skill tutorial looks through the ten skill buttons the pool holds
+			if (name == "HeroSkillButton")
+				prefabPool.preloadAmount = 10;
+			pool.CreatePrefabPool(prefabPool);
+		}
 
 		GameObject uiRoot2D = Make("UI Root (2D)", root);
 		Make("CameraGUI", uiRoot2D, typeof(Camera));
@@ -101,13 +138,32 @@ public static class Scenes
 		gameMng.m_ServerType = GameMng.ServerType.WELVEVIO_DEV;
 		gameMng.TestFlag = GameMng.TEST.REAL;
 		gameMng.m_floorGrid = floorGrid;
-		Make("NewTutorialMng", root, typeof(NewTutorialMng));
+		TutorialPrefabs(Make("NewTutorialMng", root, typeof(NewTutorialMng)).GetComponent<NewTutorialMng>());
 
 		GameObject uiMngObj = Make("UIMng", root, typeof(UIMng));
 		UIMng uiMng = uiMngObj.GetComponent<UIMng>();
 		uiMng.m_Game = game;
 		uiMng.m_floorGrid = floorGrid;
+		uiMng.m_VentureSelectPrefab = EngineHost.MakePrefab("m_VentureSelectPrefab", typeof(VentureSelect));
+		uiMng.m_panelVenturePrefab = VenturePrefab();
+		uiMng.m_AddRewardPrefab = AddRewardPrefab();
+		uiMng.m_PanelLevelUpPrefab = EngineHost.MakePrefab("m_PanelLevelUpPrefab", typeof(PanelLevelUp));
+		uiMng.m_PanelLevelUpPrefab.transform.Find("Scroll").gameObject.AddComponent(typeof(UIDraggablePanel));
+		uiMng.m_PanelLevelUpPrefab.transform.Find("Scroll/Grid").gameObject.AddComponent(typeof(UIGrid));
+		uiMng.m_AttackSupportPrefab = ListPrefab("m_AttackSupportPrefab", typeof(AttackSupportUI), "prefab");
+		uiMng.m_AttackSelectPrefab = ListPrefab("m_AttackSelectPrefab", typeof(AttackSelectUI), "m_prefab");
+		uiMng.m_RevangePrefab = ListPrefab("m_RevangePrefab", typeof(RevangeUI), "m_RevangeItem");
 		gameMng.m_UIMng = uiMngObj;
+		uiMng.m_panelStorePrefab = StorePrefab();
+		uiMng.m_ResourceFillPrefab = EngineHost.MakePrefab("m_ResourceFillPrefab", typeof(ResourceFill));
+		((UISlider)uiMng.m_ResourceFillPrefab.transform.Find("Slider").gameObject.AddComponent(typeof(UISlider))).eventReceiver = uiMng.m_ResourceFillPrefab;
+		uiMng.m_FriendPrefab = FriendPrefab();
+		uiMng.m_GiftUIPrefab = EngineHost.MakePrefab("m_GiftUIPrefab", typeof(GiftUI));
+		Rows(uiMng.m_GiftUIPrefab, "PanelCategory/PanelItems", "GiftItem", typeof(InventorySlotData));
+		uiMng.m_PanelEventPrefab = EventPrefab();
+		uiMng.m_HeroEnchantPrefab = EngineHost.MakePrefab("m_HeroEnchantPrefab", typeof(HeroEnchant));
+		// the enchant card is a hero card: its button tells the card, which hands the card's item id to the screen
+		uiMng.m_HeroEnchantPrefab.GetComponent<HeroEnchant>().m_EnchantCard = EngineHost.MakePrefab("m_EnchantCard", typeof(HeroCard));
 
 		SceneMng sceneMng = Make("SceneMng", root, typeof(SceneMng), typeof(MainLabelMng)).GetComponent<SceneMng>();
 		sceneMng.m_Game = game;
@@ -117,7 +173,7 @@ public static class Scenes
 		sceneMng.m_UIRoot_2D = uiRoot2D;
 		sceneMng.m_ReStart = reStart;
 		sceneMng.m_TitlePrefab = EngineHost.MakePrefab("m_TitlePrefab", typeof(Title));
-		sceneMng.m_IntroPrefab = EngineHost.MakePrefab("m_IntroPrefab", typeof(Intro));
+		sceneMng.m_IntroPrefab = IntroPrefab();
 
 		Type[] managers = new Type[]
 		{
@@ -132,8 +188,16 @@ public static class Scenes
 		};
 		foreach (Type type in managers)
 			Make(type.Name, root, type);
+		// the gold and food counters at the top of the screen, where picked-up coins and food fly to
+		CollectionMng collection = root.transform.Find("CollectionMng").GetComponent<CollectionMng>();
+		collection.lableGold = Make("lableGold", collection.gameObject, typeof(UILabel));
+		collection.lableGold.transform.localPosition = new Vector3(-0.3f, 0.9f, 0f);
+		collection.lableFood = Make("lableFood", collection.gameObject, typeof(UILabel));
+		collection.lableFood.transform.localPosition = new Vector3(0.1f, 0.9f, 0f);
 
 		Instance("FloorMenu", root, typeof(FloorMenu));
+		Instance("FrequenceButton", topGUI, typeof(FrequenceButton));
+		Instance("PanelResult", topGUI, typeof(PanelResult));
 
 		GameObject purchase = Make("Purchase", root, typeof(Purchase));
 		Make("Google_Store", purchase, typeof(GoogleStore), typeof(GoogleIABEventListener)).SetActive(false);
@@ -153,10 +217,168 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>
+	/// The gear shop: its list (ItemGrid) sits three levels under the panel that holds the shop's labels.
+	/// </summary>
+	static GameObject StorePrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_panelStorePrefab", typeof(GearShopUI));
+		prefab.transform.Find("Scroll").gameObject.AddComponent(typeof(UIDraggablePanel));
+		GameObject grid = prefab.transform.Find("Scroll/Panel/Grid").gameObject;
+		grid.AddComponent(typeof(UIGrid));
+		grid.AddComponent(typeof(ItemGrid));
+		return prefab;
+	}
+
+	/// <summary>
+	/// A screen whose list rows carry CommonItem: their buttons call it by name, and it hands the row on to the screen.
+	/// </summary>
+	static GameObject ListPrefab(string name, Type screen, string rowField)
+	{
+		GameObject prefab = EngineHost.MakePrefab(name, screen);
+		screen.GetField(rowField).SetValue(prefab.GetComponent(screen), EngineHost.MakePrefab(rowField, typeof(CommonItem)));
+		return prefab;
+	}
+
+	/// <summary>
+	/// The tutorial overlays whose number of touch steps (TT0…) is an inspector value without a default;
+	/// the gold step's second touch is a dialogue box (Tutorial) whose button GetGoldTutorial takes over.
+	/// </summary>
+	static void TutorialPrefabs(NewTutorialMng mng)
+	{
+		mng.m_AddFloorPrefab = EngineHost.MakePrefab("m_AddFloorPrefab", typeof(AddFloorTutorial));
+		mng.m_AddFloorPrefab.GetComponent<AddFloorTutorial>().ButtonStep = 2;
+		mng.m_AddGearPrefab = EngineHost.MakePrefab("m_AddGearPrefab", typeof(AddGearTutorial));
+		mng.m_AddGearPrefab.GetComponent<AddGearTutorial>().nButtonCount = 6;
+		mng.m_GachaPrefab = EngineHost.MakePrefab("m_GachaPrefab", typeof(HeroGachaTutorial));
+		mng.m_GachaPrefab.GetComponent<HeroGachaTutorial>().nButtonCount = 3;
+		mng.m_HeroSummonPrefab = EngineHost.MakePrefab("m_HeroSummonPrefab", typeof(HeroSummonTutorial));
+		mng.m_HeroSummonPrefab.GetComponent<HeroSummonTutorial>().ButtonStep = 4;
+		mng.m_GoldPrefab = EngineHost.MakePrefab("m_GoldPrefab", typeof(GetGoldTutorial));
+		mng.m_GoldPrefab.transform.Find("TT1").gameObject.AddComponent(typeof(Tutorial));
+	}
+
+	/// <summary>
+	/// The intro: pages 2 and 3 start hidden; the background's fade reports its end to Intro.EndTween.
+	/// </summary>
+	static GameObject IntroPrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_IntroPrefab", typeof(Intro));
+		prefab.transform.Find("Text01").gameObject.SetActive(false);
+		prefab.transform.Find("Text02").gameObject.SetActive(false);
+		prefab.transform.Find("Background").GetComponent<TweenAlpha>().callWhenFinished = "EndTween";
+		return prefab;
+	}
+
+	/// <summary>
+	/// The rows of the scrolled list at path in a screen's prefab: they carry CommonItem, whose handlers their buttons
+	/// call; the list runs down, its clip area holding four rows of 100.
+	/// </summary>
+	static GameObject Rows(GameObject prefab, string path, string name, Type row)
+	{
+		GameObject template = EngineHost.MakePrefab(name, typeof(CommonItem), row);
+		Transform list = prefab.transform.Find(path);
+		list.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 440f, 400f);
+		UIDraggablePanel2 panel = list.GetComponent<UIDraggablePanel2>();
+		panel.TemplatePrefab = template;
+		panel.Grid = list.Find("Grid").GetComponent<UIGrid>();
+		panel.Grid.arrangement = UIGrid.Arrangement.Vertical;
+		panel.Grid.cellHeight = 100f;
+		return template;
+	}
+
+	/// <summary>
+	/// Friends: the friend list's and the received requests' rows; the search tab swaps its list between three kinds of row.
+	/// </summary>
+	static GameObject FriendPrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_FriendPrefab", typeof(FriendRoot));
+		Rows(prefab, "PanelFriend/PanelItems", "FriendItem", typeof(FriendItemData));
+		Rows(prefab, "PanelRequest/PanelItems", "RequestItem", typeof(FriendRequestData));
+		FriendSearch search = prefab.transform.Find("PanelSearch").GetComponent<FriendSearch>();
+		search.SearchItem = Rows(prefab, "PanelSearch/PanelItems", "SearchItem", typeof(FriendSearchData));
+		search.RequestedItem = EngineHost.MakePrefab("RequestedItem", typeof(CommonItem), typeof(FriendRequestedData));
+		search.FacebookItem = EngineHost.MakePrefab("FacebookItem", typeof(CommonItem), typeof(FacebookData));
+		return prefab;
+	}
+
+	/// <summary>
+	/// The bonus cards: each card's flip waits to be played, then reports its end to AddReward.SetCardChang.
+	/// </summary>
+	static GameObject AddRewardPrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_AddRewardPrefab", typeof(AddReward));
+		for (int i = 0; i < 3; i++)
+		{
+			TweenRotation flip = prefab.transform.Find("Panel_Item/ItemEmpty_" + i).GetComponent<TweenRotation>();
+			flip.eventReceiver = prefab;
+			flip.callWhenFinished = "SetCardChang";
+			flip.enabled = false;
+		}
+		return prefab;
+	}
+
+	/// <summary>
+	/// The venture panel: its stage and mid-reward rows carry VentureItem, whose handlers their buttons call.
+	/// </summary>
+	static GameObject VenturePrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_panelVenturePrefab", typeof(VentrueUI));
+		VentureGrid grid = prefab.transform.Find("PanelCategory/PanelItems/Grid").GetComponent<VentureGrid>();
+		grid.Item = EngineHost.MakePrefab("Item", typeof(VentureItem));
+		grid.Reward = EngineHost.MakePrefab("Reward", typeof(VentureItem));
+		return prefab;
+	}
+
+	/// <summary>
+	/// The event popup: its "not today" box starts unticked and tells the popup when ticked.
+	/// </summary>
+	static GameObject EventPrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_PanelEventPrefab", typeof(PanelEvent));
+		UICheckbox once = prefab.transform.Find("Panel/CheckBox").GetComponent<UICheckbox>();
+		once.isChecked = false;
+		once.functionName = "OnOnce";
+		once.eventReceiver = prefab;
+		return prefab;
+	}
+
+	static void MoverClips(GameObject prefab, string strike)
+	{
+		Animation animation = (Animation)prefab.AddComponent(typeof(Animation));
+		foreach (string name in new string[]{ "Idle", "Move", "Attack", "Death" })
+		{
+			AnimationClip clip = new AnimationClip();
+			clip.SetCurve("", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, 1f, 0f));
+			if (name == "Attack")
+			{
+				AnimationEvent hit = new AnimationEvent();
+				hit.time = 0.5f;
+				hit.functionName = strike;
+				clip.AddEvent(hit);
+			}
+			animation.AddClip(clip, name);
+		}
+	}
+
 	static GameObject FloorPrefab(string name, Floor.FloorType type)
 	{
 		GameObject prefab = EngineHost.MakePrefab(name, typeof(Floor), typeof(UIDragCamera), typeof(TweenScale));
 		prefab.GetComponent<Floor>().m_FloorType = type;
+		// the gear grid drawn over a floor: a sprite per cell, named row * 100 + column
+		GameObject restrict = EngineHost.MakePrefab("RestrictPrefab");
+		for (int row = 0; row < Floor.iGridY; row++)
+		{
+			for (int column = 0; column < Floor.iGridX; column++)
+				restrict.transform.Find((row * 100 + column).ToString()).gameObject.AddComponent(typeof(UISprite));
+		}
+		prefab.GetComponent<Floor>().RestrictPrefab = restrict;
+		// a floor spans the grid's 12 cells of 0.1; its hero's hold point (Wharf) is a narrow marker on it
+		((BoxCollider)prefab.AddComponent(typeof(BoxCollider))).size = new Vector3(Floor.iGridX * 0.1f, 0.3f, 1f);
+		GameObject wharf = prefab.transform.Find("Wharf").gameObject;
+		wharf.AddComponent(typeof(Wharf));
+		((BoxCollider)wharf.AddComponent(typeof(BoxCollider))).size = new Vector3(0.1f, 0.1f, 1f);
+		prefab.GetComponent<Floor>().m_Wharf = wharf;
 		return prefab;
 	}
 }

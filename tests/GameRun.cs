@@ -113,11 +113,21 @@ public class GameRun : IDisposable
 	/// </summary>
 	public GameServer.Account LogIn(string nick)
 	{
+		return LogIn(nick, null);
+	}
+
+	/// <summary>
+	/// The same, with the account set up first (heroes, items, resources) as setup says.
+	/// </summary>
+	public GameServer.Account LogIn(string nick, Action<GameServer.Account> setup)
+	{
 		GameServer.Account account;
 		lock (Server.Lock)
 		{
 			account = Server.NewAccount(nick, "uid-" + nick, false);
 			account.Tutorial = NewTutorialMng.m_nEndStep;
+			if (setup != null)
+				setup(account);
 		}
 		EngineHost.AccountUid = account.UserId;
 		PlayerPrefs.SetInt("TOO_INTRO", 1);

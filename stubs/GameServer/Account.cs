@@ -43,6 +43,20 @@ namespace GameServer
 		public long Time;
 	}
 
+	/// <summary>
+	/// An event of the endless tower and of invasions: its dates, the heroes it favours, and the
+	/// reward lines (up to three) of the players it ranks.
+	/// </summary>
+	public class EventInfo
+	{
+		public string Start = string.Empty;
+		public string End = string.Empty;
+		public int EndlessHero;
+		public int InvadeHero;
+		public string[] PvpRewards = new string[0];
+		public string[] PveRewards = new string[0];
+	}
+
 	public class FriendMail
 	{
 		public int Key;

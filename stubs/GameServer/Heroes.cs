@@ -439,7 +439,7 @@ namespace GameServer
 			Send(s, "SC_BUYRENTHERO", "SUCC", true, "HINFO", list, "CR", a.CR);
 		}
 
-		/// <summary>A player's hero, by handle, as the friend and helper panels show it.</summary>
+		/// <summary>A player's hero, by handle, as the friend and helper panels show it (Grade counts from 1: 0 is none).</summary>
 		private object[] HeroInfo(int handle)
 		{
 			Account owner;
@@ -450,7 +450,7 @@ namespace GameServer
 			}
 			Row row = m_tables.Hero(hero.Id);
 			return new object[] { "ID", hero.Id, "LV", hero.Level, "SKLV", row == null ? 1 : row.Int("SkillLv"),
-				"Limit", hero.Limit, "SKILL", hero.Skill, "Grade", Math.Max(0, Tables.GradeIndex(Grade(hero))) };
+				"Limit", hero.Limit, "SKILL", hero.Skill, "Grade", Tables.GradeIndex(Grade(hero)) + 1 };
 		}
 
 		private void CS_FRIENDHERO(Session s, Hashtable p)

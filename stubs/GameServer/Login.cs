@@ -285,6 +285,7 @@ namespace GameServer
 
 		private void CS_LOADINGDONE(Session s, Hashtable p)
 		{
+			SendEvents(s);
 		}
 
 		/// <summary>Back home after a battle or the tutorial: the home load chain starts again.</summary>

@@ -112,6 +112,9 @@ namespace GameServer
 		public string GameNotice = string.Empty;
 		/// <summary>The client version the login server accepts; null accepts any.</summary>
 		public string Version = null;
+		/// <summary>The event under way and the last one ended (null = none), told after the home has loaded.</summary>
+		public EventInfo Event;
+		public EventInfo LastEvent;
 		/// <summary>Coupon codes: item id and count.</summary>
 		public Dictionary<string, int[]> CouponItems = new Dictionary<string, int[]>();
 		/// <summary>Where the server reports what it receives and sends; null for quiet.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's login and game servers: friends, gifts, the calendar, coupons, achievements, mastery, the shops and the tutorial's end.
+// Stand-in for the game's login and game servers: friends, gifts, the calendar, events, coupons, achievements, mastery, the shops and the tutorial's end.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -365,6 +365,35 @@ namespace GameServer
 				a.DailyDays++;
 				a.DailyLast = DateTime.Now;
 				SendGift(s, NewGift(a, "Daily", DayGift(a.DailyDays), "event"));
+			}
+		}
+
+		// ---- events ----
+
+		private static string Line(string[] lines, int index)
+		{
+			return index < lines.Length ? lines[index] : string.Empty;
+		}
+
+		/// <summary>
+		/// The last event's result (the player's places in the invasion and endless rankings, 0 =
+		/// unranked, with the reward lines) and the event under way with the heroes it favours.
+		/// </summary>
+		private void SendEvents(Session s)
+		{
+			Account a = s.Account;
+			EventInfo last = LastEvent;
+			if (last != null)
+			{
+				int pve = a.EndlessWave > 0 ? Ranked(ByEndless).IndexOf(a) + 1 : 0;
+				Send(s, "SC_LAST_EVENT_INFO", "START", last.Start, "END", last.End, "PVP", Ranked(ByRP).IndexOf(a) + 1, "PVE", pve,
+					"PVP1", Line(last.PvpRewards, 0), "PVP2", Line(last.PvpRewards, 1), "PVP3", Line(last.PvpRewards, 2),
+					"PVE1", Line(last.PveRewards, 0), "PVE2", Line(last.PveRewards, 1), "PVE3", Line(last.PveRewards, 2));
+			}
+			EventInfo now = Event;
+			if (now != null)
+			{
+				Send(s, "SC_STRONG_HERO_INFO", "EHERO", now.EndlessHero, "PHERO", now.InvadeHero, "START", now.Start, "END", now.End);
 			}
 		}
 

@@ -89,11 +89,11 @@ public class UIButtonMessage : MonoBehaviour
 }
 
 /// <summary>
-/// A click toggles it; a change of state is sent as functionName to eventReceiver.
+/// A click toggles it; a change of state is sent as functionName to eventReceiver (prefab data: kept by clones).
 /// </summary>
 public class UICheckbox : MonoBehaviour
 {
-	[NonSerialized] public GameObject eventReceiver;
+	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 
 	[SerializeField] bool mChecked = true;
@@ -118,9 +118,14 @@ public class UICheckbox : MonoBehaviour
 	}
 }
 
+/// <summary>
+/// A change of value is sent as functionName to eventReceiver (prefab data: kept by clones).
+/// </summary>
 public class UISlider : MonoBehaviour
 {
 	public int numberOfSteps = 0;
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
 
 	[SerializeField] float mValue = 1f;
 
@@ -137,7 +142,12 @@ public class UISlider : MonoBehaviour
 			{
 				val = (float)Math.Round(val * (numberOfSteps - 1)) / (numberOfSteps - 1);
 			}
+			bool changed = mValue != val;
 			mValue = val;
+			if (changed && eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			{
+				eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

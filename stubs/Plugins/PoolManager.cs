@@ -166,12 +166,12 @@ public class PrefabPool
 	}
 
 	/// <summary>
-	/// A new instance under the pool, named after the prefab and its number: "Laser001".
+	/// A new instance under the pool, named as the clone with its number: "Laser(Clone)001".
 	/// </summary>
 	Transform MakeInstance()
 	{
 		GameObject go = PathologicalGames.InstanceHandler.InstantiatePrefab(prefab.gameObject);
-		go.name = prefab.name + (spawned.Count + despawned.Count + 1).ToString("000");
+		go.name = prefab.name + "(Clone)" + (spawned.Count + despawned.Count + 1).ToString("000");
 		go.transform.parent = spawnPool.transform;
 		return go.transform;
 	}

@@ -1,5 +1,6 @@
 // Stand-in for Unity 4's UnityEngine: asset types (TextAsset, AudioClip, Texture, Material, Shader, Mesh, animation data) and WWW.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -145,14 +146,24 @@ namespace UnityEngine
 		BasedOnUserBounds = 3
 	}
 
+	// a clip's length is the end of its curves; a blank clip (placeholder data) has length 0 and never plays
 	public sealed class AnimationClip : Object
 	{
 		public WrapMode wrapMode;
+		internal float m_Length;
+		internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
-		public float length { get { return 0f; } }
+		public float length { get { return m_Length; } }
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (curve != null && curve.keys.Length > 0)
+				m_Length = Math.Max(m_Length, curve.keys[curve.keys.Length - 1].time);
+		}
 
 		public void AddEvent(AnimationEvent evt)
 		{
+			m_Events.Add(evt);
 		}
 	}
 
@@ -177,7 +188,7 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 
-		public float length { get { return 0f; } }
+		public float length { get { return clip != null ? clip.length : 0f; } }
 	}
 
 	public struct Keyframe
@@ -220,6 +231,12 @@ namespace UnityEngine
 		}
 
 		public int length { get { return keys.Length; } }
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			float tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+		}
 
 		public Keyframe this[int index] { get { return keys[index]; } }
 

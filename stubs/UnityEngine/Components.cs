@@ -213,7 +213,11 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get { return new Bounds(transform.position + center, Vector3.Scale(size, transform.lossyScale)); }
+			get
+			{
+				Vector3 scaled = Vector3.Scale(size, transform.lossyScale);
+				return new Bounds(transform.position + center, new Vector3(Math.Abs(scaled.x), Math.Abs(scaled.y), Math.Abs(scaled.z)));
+			}
 		}
 	}
 
@@ -229,17 +233,58 @@ namespace UnityEngine
 	{
 		public static RaycastHit[] RaycastAll(Ray ray)
 		{
-			return new RaycastHit[0];
+			return RaycastAll(ray, float.PositiveInfinity);
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray, float distance)
 		{
-			return new RaycastHit[0];
+			return RaycastAll(ray, distance, ~(1 << 2));
 		}
 
+		// every enabled collider of an active object in layerMask whose bounds the ray enters within distance
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
-			return new RaycastHit[0];
+			List<RaycastHit> hits = new List<RaycastHit>();
+			Object[] colliders = Object.FindObjectsOfType(typeof(Collider));
+			for (int i = 0; i < colliders.Length; i++)
+			{
+				Collider c = (Collider)colliders[i];
+				float enter;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Enters(c.bounds, ray, out enter) && enter <= distance)
+				{
+					RaycastHit hit = new RaycastHit();
+					hit.m_Collider = c;
+					hit.m_Point = ray.GetPoint(enter);
+					hit.m_Distance = enter;
+					hits.Add(hit);
+				}
+			}
+			return hits.ToArray();
+		}
+
+		// the slab test: where the ray enters the box, if it does
+		static bool Enters(Bounds b, Ray ray, out float enter)
+		{
+			float near = 0f, far = float.PositiveInfinity;
+			Vector3 lo = b.min, hi = b.max, o = ray.origin, d = ray.direction;
+			float[] los = { lo.x, lo.y, lo.z }, his = { hi.x, hi.y, hi.z }, os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z };
+			enter = 0f;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				if (Math.Abs(ds[axis]) < 1e-9f)
+				{
+					if (os[axis] < los[axis] || os[axis] > his[axis])
+						return false;
+					continue;
+				}
+				float t1 = (los[axis] - os[axis]) / ds[axis], t2 = (his[axis] - os[axis]) / ds[axis];
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
+				if (near > far)
+					return false;
+			}
+			enter = near;
+			return true;
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
@@ -249,14 +294,19 @@ namespace UnityEngine
 		}
 	}
 
-	// no clip is ever played: every clip and state has length 0
+	// plays its clips: the playing state's time advances each frame (after Update, scaled by its speed) and
+	// the clip's events are sent to the object as they are passed; a blank clip (length 0) does not play
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		public bool playAutomatically = true;
 		public AnimationCullingType cullingType;
+		// the clips the prefab holds, each named as its state (model data)
+		[SerializeField] List<AnimationClip> m_Clips = new List<AnimationClip>();
 		internal Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+		AnimationState m_Playing;
+		static List<Animation> s_Playing = new List<Animation>();
 
 		public AnimationState this[string name]
 		{
@@ -277,45 +327,68 @@ namespace UnityEngine
 
 		public AnimationClip GetClip(string name)
 		{
+			for (int i = 0; i < m_Clips.Count; i++)
+			{
+				if (m_Clips[i] != null && m_Clips[i].m_Name == name)
+					return m_Clips[i];
+			}
 			AnimationClip c = new AnimationClip();
 			c.m_Name = name;
+			m_Clips.Add(c);
 			return c;
 		}
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
+			clip.m_Name = newName;
+			m_Clips.Add(clip);
 		}
 
 		public bool isPlaying
 		{
-			get { return false; }
+			get { return m_Playing != null; }
 		}
 
 		public bool Play()
 		{
-			return false;
+			return clip != null && Play(clip.m_Name);
 		}
 
 		public bool Play(string animation)
 		{
-			return false;
+			AnimationState state = this[animation];
+			if (m_Playing != state)
+			{
+				state.time = 0f;
+				m_Playing = state;
+			}
+			state.enabled = true;
+			if (!s_Playing.Contains(this))
+				s_Playing.Add(this);
+			return true;
 		}
 
 		public void CrossFade(string animation)
 		{
+			Play(animation);
 		}
 
 		public bool IsPlaying(string name)
 		{
-			return false;
+			return m_Playing != null && m_Playing.name == name;
 		}
 
 		public void Stop()
 		{
+			if (m_Playing != null)
+				m_Playing.enabled = false;
+			m_Playing = null;
 		}
 
 		public void Stop(string name)
 		{
+			if (IsPlaying(name))
+				Stop();
 		}
 
 		public void Sample()
@@ -325,6 +398,62 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator()
 		{
 			return m_States.Values.GetEnumerator();
+		}
+
+		internal static void Reset()
+		{
+			s_Playing.Clear();
+		}
+
+		// each playing animation of an active object steps its state and sends the events it passed
+		internal static void Advance(float deltaTime)
+		{
+			Animation[] all = s_Playing.ToArray();
+			for (int i = 0; i < all.Length; i++)
+			{
+				Animation a = all[i];
+				if (a.m_Destroyed || a.m_Playing == null)
+				{
+					s_Playing.Remove(a);
+					continue;
+				}
+				if (a.m_Enabled && a.gameObject.activeInHierarchy)
+					a.Step(deltaTime);
+			}
+		}
+
+		void Step(float deltaTime)
+		{
+			AnimationState state = m_Playing;
+			float length = state.length;
+			if (length <= 0f)
+				return;
+			WrapMode mode = state.wrapMode != WrapMode.Default ? state.wrapMode : wrapMode != WrapMode.Default ? wrapMode : state.clip.wrapMode;
+			float from = state.time;
+			float to = from + deltaTime * state.speed;
+			state.time = to;
+			List<AnimationEvent> events = state.clip.m_Events;
+			if (mode == WrapMode.Loop || mode == WrapMode.PingPong)
+			{
+				for (float cycle = (float)Math.Floor(from / length) * length; cycle <= to; cycle += length)
+					Fire(events, from - cycle, to - cycle);
+				return;
+			}
+			Fire(events, from, Math.Min(to, length));
+			if (to >= length && mode != WrapMode.ClampForever && m_Playing == state)
+				Stop();
+		}
+
+		// events with from < time <= to (and those at 0 as the clip starts)
+		void Fire(List<AnimationEvent> events, float from, float to)
+		{
+			AnimationEvent[] list = events.ToArray();
+			for (int i = 0; i < list.Length; i++)
+			{
+				AnimationEvent e = list[i];
+				if ((e.time > from || (from <= 0f && e.time <= 0f)) && e.time <= to && !m_Destroyed)
+					SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 

@@ -7,14 +7,18 @@
 //                             drops the prefs read so far
 //   string AccountUid         the sign-in account uid the stand-in activity answers login with (null or "": a guest)
 //   List<string> PrefabFieldNames  field names that get a placeholder prefab (besides names containing "Prefab")
+//   Dictionary<string, string> PrefabTags  by path prefix: the tag of a prefab Resources.Load gives ("Gears/" → "Gear")
+//   Dictionary<string, Action<GameObject>> PrefabData  by path prefix: what the start puts on a prefab Resources.Load
+//                             gives (a model's animation clips), once per prefab
 //   void RegisterScene(int index, System.Action build)  the builder of scene index
 //   void LoadScene(int index) builds the scene now: while build runs, the objects and components it makes get no
 //                             Awake/OnEnable; the builder sets their inspector fields; then every public or
 //                             [SerializeField] GameObject/Transform/Component field of those components that is still
 //                             null gets a placeholder; then Awake+OnEnable run for the active new components in
 //                             creation order; Start comes before their first Update
-//   void Frame()              one frame: next-frame answers, Start of new components, Update, Invokes, coroutines,
-//                             LateUpdate, end-of-frame destroys and scene loads; Time advances by the real time
+//   void Frame()              one frame: next-frame answers, Start of new components, trigger contacts, Update,
+//                             Invokes, coroutines, animations (their clip events), LateUpdate, end-of-frame destroys
+//                             and scene loads; Time advances by the real time
 //                             elapsed (at most 1/3 s) times Time.timeScale
 //   void RunFrames(double seconds)  frames paced at Application.targetFrameRate (30 when unset) for that long of
 //                             real time, or until quit
@@ -56,6 +60,10 @@ namespace UnityEngine
 
 		public static string AccountUid;
 		public static List<string> PrefabFieldNames = new List<string>();
+		/// <summary>Tags of the prefabs Resources.Load gives, by the start, per folder ("Gears/" → "Gear"): prefab data.</summary>
+		public static Dictionary<string, string> PrefabTags = new Dictionary<string, string>();
+		/// <summary>What the start puts on the prefabs Resources.Load gives, by path prefix (a model's animation clips): prefab data.</summary>
+		public static Dictionary<string, Action<GameObject>> PrefabData = new Dictionary<string, Action<GameObject>>();
 		public static bool IsQuitting;
 
 		public static string ResourcesPath
@@ -172,9 +180,11 @@ namespace UnityEngine
 			}
 
 			Engine.StartPass();
+			Triggers.Run();
 			Engine.UpdatePass("Update");
 			Coroutines.RunInvokes();
 			Coroutines.Run();
+			Animation.Advance(Time.s_DeltaTime);
 			Engine.UpdatePass("LateUpdate");
 
 			Engine.RunDestroys();
@@ -241,6 +251,8 @@ namespace UnityEngine
 					Engine.DestroyNow(all[i]);
 			}
 			Engine.Reset();
+			Triggers.Reset();
+			Animation.Reset();
 			Coroutines.Reset();
 			s_Scenes.Clear();
 			s_Later.Clear();

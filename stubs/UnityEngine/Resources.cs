@@ -95,7 +95,20 @@ namespace UnityEngine
 			if (found == null && type == typeof(Object) && FindFile(path, AudioExtensions) != null)
 				found = MakeClip(name);
 			if (found == null)
+			{
 				found = Placeholder(name, type);
+				GameObject prefab = found as GameObject;
+				foreach (KeyValuePair<string, string> tag in EngineHost.PrefabTags)
+				{
+					if (prefab != null && path.StartsWith(tag.Key))
+						prefab.tag = tag.Value;
+				}
+				foreach (KeyValuePair<string, Action<GameObject>> data in EngineHost.PrefabData)
+				{
+					if (prefab != null && path.StartsWith(data.Key))
+						data.Value(prefab);
+				}
+			}
 			if (found != null)
 				s_Cache[key] = found;
 			return found;
