@@ -89,7 +89,8 @@ public static class Scenes
 	{
 		GameObject root = Make("GameRoot", null);
 
-		GameObject game = Make("Game", root);
+		// the game's UI sits two levels under GameRoot: SkillUseTutorial finds GameScripts from it that way
+		GameObject game = Make("Game", Make("GameUI", root));
 		GameObject topGUI = Make("TopGUI", game);
 		Make("NewImage", Make("StartButton", Make("PanelCollection", Make("GamePanel", topGUI))));
 		Make("DeckPanel", topGUI);

@@ -5,11 +5,9 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests : IDisposable
+public class BattleTests
 {
-	static GameRun s_Last;
-	public void Dispose() { if (s_Last != null) System.IO.File.AppendAllText("/tmp/battle/all.txt", "\n=====TEST\n" + s_Last.Output.ToString()); s_Last = null; }
-	const string Game = "GameRoot/Game";
+	const string Game = "GameRoot/GameUI/Game";
 	const string Menu = Game + "/m_VentureSelectPrefab(Clone)";
 	const string Helpers = Game + "/m_AttackSupportPrefab(Clone)";
 	const string Targets = Game + "/m_AttackSelectPrefab(Clone)";
@@ -26,7 +24,6 @@ public class BattleTests : IDisposable
 	/// </summary>
 	static Account SignIn(GameRun run, string nick, int heroLevel, Action<Account> setup)
 	{
-		s_Last = run;
 		Account account;
 		lock (run.Server.Lock)
 		{
@@ -146,9 +143,16 @@ public class BattleTests : IDisposable
 		{
 			SignIn(run, "Helped1", 1, null);
 			Account helper = run.Server.FindAccount("Player1");
-			OpenTargets(run, helper.Key);
+			string row = Helpers + "/PanelRequest/PanelItems/Grid/" + helper.Key;
+			OpenMenu(run);
+			run.Do("click " + Menu + "/Button-Attack OnAttack");
+			Until(run, row, 5);
+			Assert.Equal("Player1", run.Label(row + "/Label_Name"));
+			Assert.Equal(StringMng.GetInstance().Get(1042, helper.Level.ToString()), run.Label(row + "/Label_Level"));
+			Assert.Equal(HeroMng.GetInstance().GetHeroImage(helper.Heroes[helper.MainHero].Id), Sprite(run, row + "/Button_Info/Sprite_Hero"));
+			run.Do("click " + row + "/Button_Select OnSelectSupport " + row);
+			Until(run, Targets, 5);
 			Assert.Equal(helper.MainHero, HeroMng.GetInstance().GetFriendHero().iHandle);
-			Assert.Equal("Player1", AttackSelectUI.m_nSupportPlayer.name);
 		}
 	}
 
@@ -181,10 +185,13 @@ public class BattleTests : IDisposable
 			Assert.True(run.Until(delegate() { return run.Find(Result + "/m_MarkSprite").activeInHierarchy && Sprite(run, Result + "/m_MarkSprite") == "win"; }, 90), run.Output.ToString());
 			Until(run, Result + "/m_PVPButton", 20);
 			Assert.Equal("1,000", run.Label(Result + "/m_GoldLabel"));
-			Assert.Equal(1, account.AttackWins);
-			Assert.Equal(gold + 1000, account.Gold);
-			Assert.Equal(9000, prey.Gold);
-			Assert.True(prey.Revenges.Single().Succ);
+			lock (run.Server.Lock)
+			{
+				Assert.Equal(1, account.AttackWins);
+				Assert.Equal(gold + 1000, account.Gold);
+				Assert.Equal(9000, prey.Gold);
+				Assert.True(prey.Revenges.Single().Succ);
+			}
 			run.Do("click " + Result + "/m_PVPButton/Button_Close Close " + Result);
 			Assert.True(run.Until(delegate() { return GameMng.GAME_TYPE == GAMETYPE.GameType.NORMAL && run.Find(Game + "/TopGUI/GamePanel").activeInHierarchy; }, 20), run.Output.ToString());
 			Assert.Equal(account.Gold.ToString("N0"), run.Label("GameRoot/CollectionMng/lableGold"));
@@ -294,7 +301,8 @@ public class BattleTests : IDisposable
 			Assert.Equal("fail", Sprite(run, Result + "/m_MarkSprite"));
 			Assert.Equal(1, account.AttackTotal);
 			Assert.Equal(0, account.AttackWins);
-			Assert.False(run.Server.FindAccount("Prey").Revenges.Single().Succ);
+			lock (run.Server.Lock)
+				Assert.False(run.Server.FindAccount("Prey").Revenges.Single().Succ);
 		}
 	}
 
@@ -344,8 +352,11 @@ public class BattleTests : IDisposable
 			string ask = StringMng.GetInstance().Get(1866, "Player1");
 			Assert.True(run.Until(delegate() { return Shown(ask); }, 30), run.Output.ToString());
 			run.Do("click " + YesNo + "/Button_YES\" OnYes", "wait 1");
-			Assert.Contains(helper.Key, account.Requests);
-			Assert.Contains(account.Key, helper.Mails.Select(delegate(FriendMail m) { return m.From; }));
+			lock (run.Server.Lock)
+			{
+				Assert.Contains(helper.Key, account.Requests);
+				Assert.Contains(account.Key, helper.Mails.Select(delegate(FriendMail m) { return m.From; }));
+			}
 		}
 	}
 

@@ -7,18 +7,18 @@ using Xunit;
 
 public class GearShopTests
 {
-	const string Hud = "GameRoot/Game/TopGUI/GamePanel";
+	const string Hud = "GameRoot/GameUI/Game/TopGUI/GamePanel";
 	const string Scene = "GameRoot/SceneMng";
-	const string GearMenu = "GameRoot/Game/m_GearSelectPrefab(Clone)";
-	const string LevelUp = "GameRoot/Game/m_GearLevelUpPrefab(Clone)";
-	const string Evolution = "GameRoot/Game/m_EvolutionGearPrefab(Clone)";
-	const string Store = "GameRoot/Game/m_panelStorePrefab(Clone)";
+	const string GearMenu = "GameRoot/GameUI/Game/m_GearSelectPrefab(Clone)";
+	const string LevelUp = "GameRoot/GameUI/Game/m_GearLevelUpPrefab(Clone)";
+	const string Evolution = "GameRoot/GameUI/Game/m_EvolutionGearPrefab(Clone)";
+	const string Store = "GameRoot/GameUI/Game/m_panelStorePrefab(Clone)";
 	const string StoreGrid = Store + "/Scroll/Panel/Grid";
-	const string Hub = "GameRoot/Game/m_ShopSelectPrefab(Clone)";
-	const string Crystals = "GameRoot/Game/m_ShopCristalPrefab(Clone)";
-	const string ItemShop = "GameRoot/Game/m_ItemShopUIPrefab(Clone)";
-	const string MiniShop = "GameRoot/Game/m_MiniShopPrefab(Clone)";
-	const string Inventory = "GameRoot/Game/m_InventoryPrefab(Clone)";
+	const string Hub = "GameRoot/GameUI/Game/m_ShopSelectPrefab(Clone)";
+	const string Crystals = "GameRoot/GameUI/Game/m_ShopCristalPrefab(Clone)";
+	const string ItemShop = "GameRoot/GameUI/Game/m_ItemShopUIPrefab(Clone)";
+	const string MiniShop = "GameRoot/GameUI/Game/m_MiniShopPrefab(Clone)";
+	const string Inventory = "GameRoot/GameUI/Game/m_InventoryPrefab(Clone)";
 	const string YesNo = "GameRoot/UI Root (2D)/m_MessageBoxYesNoPrefab(Clone)/Panel";
 	const string OkBox = "GameRoot/GameMng/m_MessageBox_OK";
 	const string GuardFloor = "GameRoot/DragStage/FloorGrid/196";
@@ -292,8 +292,8 @@ public class GearShopTests
 		{
 			GameServer.Account account = LogIn(run, "Shop6", delegate(GameServer.Account a) { a.CR = 100; });
 			Click(run, Hud, "ShowMastery", Scene);
-			const string mastery = "GameRoot/Game/m_MasteryUIPrefab(Clone)";
-			const string buy = "GameRoot/Game/m_BuyMasteryPrefab(Clone)";
+			const string mastery = "GameRoot/GameUI/Game/m_MasteryUIPrefab(Clone)";
+			const string buy = "GameRoot/GameUI/Game/m_BuyMasteryPrefab(Clone)";
 			Assert.Equal("0", run.Label(mastery + "/Label_Point"));
 			Click(run, mastery + "/Button_Buy", "OnBuy", null);
 			Assert.Equal("0/3", run.Label(buy + "/Panel/Label_Point"));

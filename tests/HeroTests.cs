@@ -6,7 +6,7 @@ using Xunit;
 
 public class HeroTests
 {
-	const string Game = "GameRoot/Game/";
+	const string Game = "GameRoot/GameUI/Game/";
 	const string Menu = Game + "m_HeroManageMentPrefab(Clone)";
 	const string Info = Game + "m_HerosInpoPrefab(Clone)";
 	const string List = Info + "/m_HeroListPrefab(Clone)/PanelItems/Grid/";

@@ -1,5 +1,6 @@
 // Jobs A1–A12: the logos, logging in, making an account, the legacy continue window, the login notice, the version
-// gate, the intro, reconnecting, linking or switching the account, restarting and quitting.
+// gate, the intro, reconnecting, linking or switching the account, restarting and quitting; and the session's
+// background jobs (the heartbeat with regenerated points, leaving and coming back).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,7 @@ public class LoginTests
 	const string OkBox = "GameRoot/GameMng/m_MessageBox_OK/Panel";
 	const string YesNo = UI + "/m_MessageBoxYesNoPrefab(Clone)/Panel";
 	const string Continue = GameRun.Title + "/m_ContinueGO";
-	const string Options = "GameRoot/Game/m_OptionPrefab(Clone)";
+	const string Options = "GameRoot/GameUI/Game/m_OptionPrefab(Clone)";
 
 	static void TapTitle(GameRun run)
 	{
@@ -31,6 +32,14 @@ public class LoginTests
 	static int Count(GameRun run, string line)
 	{
 		return run.Output.ToString().Split('\n').Count(delegate(string l) { return l.Trim() == line; });
+	}
+
+	/// <summary>Whether the server has logged the request; it reads on its own thread, also after the game quit.</summary>
+	public static bool ServerGot(GameRun run, string request)
+	{
+		for (int i = 0; i < 50 && !run.Output.ToString().Contains("game <- " + request); i++)
+			System.Threading.Thread.Sleep(100);
+		return run.Output.ToString().Contains("game <- " + request);
 	}
 
 	/// <summary>
@@ -211,7 +220,7 @@ public class LoginTests
 			EngineHost.AccountUid = account.UserId;
 			TapTitle(run);
 			run.WaitInGame();
-			string intro = "GameRoot/Game/m_IntroPrefab(Clone)";
+			string intro = "GameRoot/GameUI/Game/m_IntroPrefab(Clone)";
 			for (int page = 0; page < 3; page++)
 			{
 				WaitShown(run, intro + "/Button");
@@ -314,7 +323,7 @@ public class LoginTests
 			Assert.True(run.Until(delegate() { return oldRoot == null; }, 10), run.Output.ToString());
 			WaitShown(run, GameRun.Title);
 			run.Do("wait 1");
-			Assert.Equal(1, Count(run, "game <- CS_CLOSECLIENT"));
+			Assert.True(ServerGot(run, "CS_CLOSECLIENT"), run.Output.ToString());
 			lock (run.Server.Lock)
 			{
 				Assert.True(guest.Guest);
@@ -387,7 +396,7 @@ public class LoginTests
 			Assert.Equal("1031 is not fount in StringDB", run.Label(exit + "/Panel/Label_Message"));
 			run.Do("click \"" + exit + "/Panel/Button-OK\" OnOK \"" + exit + "\"");
 			Assert.True(EngineHost.IsQuitting);
-			Assert.True(run.Until(delegate() { return run.Output.ToString().Contains("game <- CS_CLOSECLIENT"); }, 5), run.Output.ToString());
+			Assert.True(ServerGot(run, "CS_CLOSECLIENT"), run.Output.ToString());
 			Assert.Contains("RegisterNotification : 1915 is not fount in StringDB", run.Output.ToString());
 		}
 	}

@@ -9,8 +9,8 @@ public class OptionTests
 {
 	const string UI = "GameRoot/UI Root (2D)";
 	const string Menu = UI + "/m_MenuListPrefab(Clone)";
-	const string Options = "GameRoot/Game/m_OptionPrefab(Clone)";
-	const string Hud = "GameRoot/Game/TopGUI/GamePanel";
+	const string Options = "GameRoot/GameUI/Game/m_OptionPrefab(Clone)";
+	const string Hud = "GameRoot/GameUI/Game/TopGUI/GamePanel";
 	const string OkBox = "GameRoot/GameMng/m_MessageBox_OK/Panel";
 	const string Tutorial = "GameRoot/NewTutorialMng/m_GoTutorial";
 
@@ -180,7 +180,7 @@ public class OptionTests
 		using (GameRun run = new GameRun())
 		{
 			run.LogIn("Help2");
-			string help = "GameRoot/Game/m_HelpPrefab(Clone)";
+			string help = "GameRoot/GameUI/Game/m_HelpPrefab(Clone)";
 			run.Do("click " + Hud + " ShowTopHelp GameRoot/GameMng");
 			Assert.True(Shown(run, help + "/Panel_Top"));
 			Assert.Equal("1336 is not fount in StringDB", run.Label(help + "/Panel_Top/Panel_A/Label_Gold"));
@@ -192,9 +192,9 @@ public class OptionTests
 			run.Do("click \"" + help + "/Button_Touch\" Next");
 			Assert.False(Shown(run, help));
 
-			string resourceHelp = "GameRoot/Game/m_ResourceHelpPrefab(Clone)";
+			string resourceHelp = "GameRoot/GameUI/Game/m_ResourceHelpPrefab(Clone)";
 			run.Do("click " + Hud + " ShowResourceUp GameRoot/SceneMng",
-				"click \"GameRoot/Game/m_ResourceUpPrefab(Clone)/Panel_Back/Button_Help\" OnHelp");
+				"click \"GameRoot/GameUI/Game/m_ResourceUpPrefab(Clone)/Panel_Back/Button_Help\" OnHelp");
 			Assert.Equal("1807 is not fount in StringDB", run.Label(resourceHelp + "/Panel_Top/Panel_A/Label_Desc"));
 			run.Do("click \"" + resourceHelp + "/Button_Touch\" OnClose", "wait 0.1");
 			Assert.Null(run.Find(resourceHelp));
@@ -229,7 +229,7 @@ public class OptionTests
 			autoExit.SetValue(run.Find(window).GetComponent<OverLookWindow>(), DateTime.Now.AddSeconds(-61));
 			run.Do("wait 0.5");
 			Assert.True(EngineHost.IsQuitting);
-			Assert.Contains("game <- CS_CLOSECLIENT", run.Output.ToString());
+			Assert.True(LoginTests.ServerGot(run, "CS_CLOSECLIENT"), run.Output.ToString());
 		}
 	}
 
@@ -249,11 +249,11 @@ public class OptionTests
 				hero.Level = 1;
 				a.Heroes[hero.Handle] = hero;
 			});
-			string info = "GameRoot/Game/m_HerosInpoPrefab(Clone)";
-			string grow = "GameRoot/Game/m_HeroGrowPrefab(Clone)";
-			string result = "GameRoot/Game/m_HeroCombineMessagePrefab(Clone)";
+			string info = "GameRoot/GameUI/Game/m_HerosInpoPrefab(Clone)";
+			string grow = "GameRoot/GameUI/Game/m_HeroGrowPrefab(Clone)";
+			string result = "GameRoot/GameUI/Game/m_HeroCombineMessagePrefab(Clone)";
 			run.Do("click GameRoot/SceneMng ShowHero GameRoot/SceneMng",
-				"click \"GameRoot/Game/m_HeroManageMentPrefab(Clone)/Button_Info\" OnInfo \"GameRoot/Game/m_HeroManageMentPrefab(Clone)\"",
+				"click \"GameRoot/GameUI/Game/m_HeroManageMentPrefab(Clone)/Button_Info\" OnInfo \"GameRoot/GameUI/Game/m_HeroManageMentPrefab(Clone)\"",
 				"click \"" + info + "/m_HeroListPrefab(Clone)/PanelItems/Grid/0/Back\"",
 				"click \"" + info + "/Button-Grow\" GoGrow \"" + info + "\"",
 				"click \"" + grow + "/Panel_Food/Button-Max\" SetMax \"" + grow + "\"",
@@ -281,7 +281,7 @@ public class OptionTests
 		for (int i = 0; i < touches.Length; i++)
 		{
 			string[] parts = touches[i].Split(':');
-			string mark = "GameRoot/Game/" + overlay + "(Clone)/TT" + (parts.Length > 1 ? parts[0] : i.ToString());
+			string mark = "GameRoot/GameUI/Game/" + overlay + "(Clone)/TT" + (parts.Length > 1 ? parts[0] : i.ToString());
 			Assert.True(Shown(run, mark), mark + "\n" + run.Output);
 			run.Do("click \"" + mark + "/Button\" " + parts[parts.Length - 1], "wait 0.3");
 		}
@@ -292,7 +292,7 @@ public class OptionTests
 	{
 		Talk(run);
 		Touch(run, "m_GachaPrefab", "Touch0", "Touch1", "Touch2");
-		string next = "GameRoot/Game/m_HeroGachaPrefab(Clone)/Tutorial";
+		string next = "GameRoot/GameUI/Game/m_HeroGachaPrefab(Clone)/Tutorial";
 		Assert.True(run.Until(delegate() { return Shown(run, next); }, 15), run.Output.ToString());
 		run.Do("click \"" + next + "/Button\" Touch3", "wait 0.3");
 	}
@@ -300,7 +300,8 @@ public class OptionTests
 	/// <summary>
 	/// L1: the new player's tutorial builds two floors with a crossbow each, pulls and places two heroes, moves
 	/// them, and starts the tutorial venture, each task shown by its overlay and paid with the amounts the step
-	/// sets.
+	/// sets; then the skill, the won venture, growing, enchanting, both evolutions, gold, food, the resource
+	/// upgrade and the main hero, until the server keeps the last step and gives the completion gift.
 	/// </summary>
 	[Fact]
 	public void TutorialBuildsTheTowerAndStartsItsVenture()
@@ -343,11 +344,54 @@ public class OptionTests
 			Talk(run);
 			Touch(run, "m_VenturePrefab", "Touch0", "Touch1", "Touch2", "Touch3");
 			Assert.Equal("25 / 30", run.Label("GameRoot/CollectionMng/lableMobility"));
-			Assert.True(run.Until(delegate() { return Shown(run, "GameRoot/Game/m_MonsterCountPrefab(Clone)"); }, 5), run.Output.ToString());
+			Assert.True(run.Until(delegate() { return Shown(run, "GameRoot/GameUI/Game/m_MonsterCountPrefab(Clone)"); }, 5), run.Output.ToString());
 			Assert.True(run.Until(delegate() { return Shown(run, Tutorial); }, 8), run.Output.ToString());
 			Assert.Equal(13, NewTutorialMng.m_nTutorialStep);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.False(Shown(run, Tutorial + "/SkipButton"));
+
+			// the skill, then the venture is won (each monster dies as it comes) and its result closed
+			Talk(run);
+			Touch(run, "m_HeroSkillUsePrefab", "Touch0");
+			Talk(run);
+			Assert.Equal(1f, Time.timeScale);
+			string result = "GameRoot/GameUI/Game/TopGUI/PanelResult";
+			Assert.True(run.Until(delegate()
+			{
+				foreach (GameObject monster in ObjectMng.GetInstance().GetMonsterList())
+				{
+					if (monster != null && monster.activeSelf && !monster.GetComponent<IMover>().IsDeath())
+						monster.SendMessage("DoDie");
+				}
+				return Shown(run, result + "/m_TutorialButton");
+			}, 60), run.Output.ToString());
+			run.Do("click \"" + result + "/m_TutorialButton\" Close \"" + result + "\"");
+			Talk(run);
+			Touch(run, "m_HeroGrowPrefab", "Touch0", "Touch1", "Touch2", "Touch3", "Touch4");
+			Talk(run);
+			Touch(run, "m_HeroEnchantPrefab", "Touch0", "Touch1", "Touch2", "Touch3", "Touch4");
+			Talk(run);
+			Touch(run, "m_HeroEvolutionPrefab", "0:Touch1", "1:Touch2", "2:Touch3", "3:Touch4");
+			string evolved = "GameRoot/GameUI/Game/m_HeroGachaPrefab(Clone)/Tutorial";
+			Assert.True(run.Until(delegate() { return Shown(run, evolved); }, 15), run.Output.ToString());
+			run.Do("click \"" + evolved + "/Button\"");
+			Talk(run);
+			Touch(run, "m_GearEvolutionPrefab", "0:Touch1", "1:Touch2", "2:Touch3", "3:Touch4");
+			Talk(run);
+			Touch(run, "m_GoldPrefab", "Touch0");
+			run.Do("click \"GameRoot/GameUI/Game/m_GoldPrefab(Clone)/TT1/Button\"", "click \"GameRoot/GameUI/Game/m_GoldPrefab(Clone)/TT1/Button\"");
+			Talk(run);
+			Touch(run, "m_FoodPrefab", "Touch0");
+			Talk(run);
+			Touch(run, "m_ResourcePrefab", "0:Touch1", "1:Touch2", "2:Touch3", "3:Touch4");
+			Talk(run);
+			Touch(run, "m_MainHeroPrefab", "Touch0", "Touch1", "Touch2", "Touch3", "Touch4");
+			Talk(run);
+
+			// the end: the server keeps the last step and gives the completion gift
+			GameServer.Account account = run.Server.FindAccount("Tut1");
+			Assert.True(run.Until(delegate() { lock (run.Server.Lock) { return account.Tutorial == 24 && account.Gifts.Exists(delegate(GameServer.Gift g) { return g.Box == 10000; }); } }, 5), run.Output.ToString());
+			Assert.True(run.Until(delegate() { return run.Find(Tutorial) == null && !NewTutorialMng.bRunning; }, 10), run.Output.ToString());
 		}
 	}
 
@@ -375,7 +419,7 @@ public class OptionTests
 			GameServer.Account account = run.Server.FindAccount("Skip1");
 			Assert.True(run.Until(delegate() { lock (run.Server.Lock) { return account.Tutorial == 24; } }, 5), run.Output.ToString());
 			Assert.True(run.Until(delegate() { return run.Find(Tutorial) == null && run.Label("GameRoot/CollectionMng/lableGold") == "5,000"; }, 5), run.Output.ToString());
-			Assert.True(run.Until(delegate() { return run.Find("GameRoot/Game/m_LoadingImagePrefab(Clone)") == null; }, 10), run.Output.ToString());
+			Assert.True(run.Until(delegate() { return run.Find("GameRoot/GameUI/Game/m_LoadingImagePrefab(Clone)") == null; }, 10), run.Output.ToString());
 			Assert.False(NewTutorialMng.bRunning);
 		}
 	}

@@ -7,12 +7,12 @@ using Xunit;
 public class SocialTests
 {
 	const string UI = "GameRoot/UI Root (2D)";
-	const string Friend = "GameRoot/Game/m_FriendPrefab(Clone)";
+	const string Friend = "GameRoot/GameUI/Game/m_FriendPrefab(Clone)";
 	const string Search = Friend + "/PanelSearch";
-	const string Gift = "GameRoot/Game/m_GiftUIPrefab(Clone)";
-	const string Coupon = "GameRoot/Game/m_PanelCouponPrefab(Clone)";
-	const string Achieve = "GameRoot/Game/m_AchievementPrefab(Clone)";
-	const string Mastery = "GameRoot/Game/m_MasteryUIPrefab(Clone)";
+	const string Gift = "GameRoot/GameUI/Game/m_GiftUIPrefab(Clone)";
+	const string Coupon = "GameRoot/GameUI/Game/m_PanelCouponPrefab(Clone)";
+	const string Achieve = "GameRoot/GameUI/Game/m_AchievementPrefab(Clone)";
+	const string Mastery = "GameRoot/GameUI/Game/m_MasteryUIPrefab(Clone)";
 	const string Calendar = UI + "/m_CalenderPrefab(Clone)";
 	const string BoxOK = "GameRoot/GameMng/m_MessageBox_OK/Panel/Label_Message";
 	const string Yes = UI + "/m_MessageBoxYesNoPrefab(Clone)/Panel/Button_YES";
@@ -477,17 +477,17 @@ public class SocialTests
 			last.PvpRewards = new string[] { "100 CR", "50 BP" };
 			run.Server.LastEvent = last;
 			LogIn(run, null);
-			Assert.True(run.Until(delegate() { return run.Find("GameRoot/Game/m_PanelEventPrefab(Clone)") != null; }, 5), run.Output.ToString());
-			const string Result = "GameRoot/Game/m_PanelEventResultPrefab(Clone)";
+			Assert.True(run.Until(delegate() { return run.Find("GameRoot/GameUI/Game/m_PanelEventPrefab(Clone)") != null; }, 5), run.Output.ToString());
+			const string Result = "GameRoot/GameUI/Game/m_PanelEventResultPrefab(Clone)";
 			Assert.Equal("100 CR\n50 BP", run.Label(Result + "/Panel_Pvp/Label_Reward"));
 			Assert.Equal(StringMng.GetInstance().Get(Language.EVENT_RESULT_NO_RECORD), run.Label(Result + "/Panel_Pve/Label_Rank"));
 			run.Do("click \"" + Result + "/Panel/Button-Close\" Quit");
 			Assert.Null(run.Find(Result));
-			GameObject endless = run.Find("GameRoot/Game/m_PanelEventPrefab(Clone)");
+			GameObject endless = run.Find("GameRoot/GameUI/Game/m_PanelEventPrefab(Clone)");
 			Assert.Equal("2024/01/01 ~\n2024/01/07", endless.transform.Find("Panel/Label_Message2").GetComponent<UILabel>().text);
-			run.Do("click \"GameRoot/Game/m_PanelEventPrefab(Clone)/Panel/CheckBox\"", "wait 0.1");
+			run.Do("click \"GameRoot/GameUI/Game/m_PanelEventPrefab(Clone)/Panel/CheckBox\"", "wait 0.1");
 			Assert.True(endless == null);
-			Assert.NotNull(run.Find("GameRoot/Game/m_PanelEventPrefab(Clone)"));
+			Assert.NotNull(run.Find("GameRoot/GameUI/Game/m_PanelEventPrefab(Clone)"));
 			Assert.True(PlayerPrefs.HasKey(DateTime.Now.Date.ToString() + PanelEvent.TYPE.INFINITE));
 		}
 	}

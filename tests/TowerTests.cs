@@ -11,12 +11,12 @@ public class TowerTests
 	const string Floor4 = Grid + "/196";
 	const string Menu = Floor4 + "/FloorMenu";
 	const string Arrange = "GameRoot/GameScripts/ObjectArrangeControl";
-	const string Store = "\"GameRoot/Game/m_panelStorePrefab(Clone)";
+	const string Store = "\"GameRoot/GameUI/Game/m_panelStorePrefab(Clone)";
 	const string Crossbow = "\"GameRoot/ObjectMng/m_ObjectRoot/CCrossBow(Clone)\"";
 	const string Pool = "GameRoot/GameScripts/PoolManager";
 	const string YesNo = "GameRoot/UI Root (2D)/m_MessageBoxYesNoPrefab(Clone)/Panel";
 	const string Collection = "GameRoot/CollectionMng";
-	const string ResourceUp = "\"GameRoot/Game/m_ResourceUpPrefab(Clone)";
+	const string ResourceUp = "\"GameRoot/GameUI/Game/m_ResourceUpPrefab(Clone)";
 
 	/// <summary>
 	/// Signs in, as GameRun.LogIn, to an account past the tutorial that setup has given its tower.
@@ -117,8 +117,8 @@ public class TowerTests
 		{
 			Account account = run.LogIn("Builder1");
 			run.Do("click GameRoot/UIMng ShowBuildingMenu GameRoot/UIMng");
-			Assert.Equal("1,000", run.Label("GameRoot/Game/m_BuildMenuPrefab(Clone)/Panel/Description/Label"));
-			run.Do("click \"GameRoot/Game/m_BuildMenuPrefab(Clone)/Panel/Button-OK\" OnConstructFloor");
+			Assert.Equal("1,000", run.Label("GameRoot/GameUI/Game/m_BuildMenuPrefab(Clone)/Panel/Description/Label"));
+			run.Do("click \"GameRoot/GameUI/Game/m_BuildMenuPrefab(Clone)/Panel/Button-OK\" OnConstructFloor");
 			Assert.True(run.Until(delegate() { return run.Find(Floor4) != null; }, 5), run.Output.ToString());
 			Assert.Equal("1", run.Find(Floor4 + "/FloorLabel").GetComponent<tk2dTextMesh>().text);
 			Assert.Equal("4,000", run.Label(Collection + "/lableGold"));
@@ -135,7 +135,7 @@ public class TowerTests
 		using (GameRun run = new GameRun())
 		{
 			Account account = SignIn(run, "Builder2", delegate(Account a) { a.Gold = 500; a.CR = 15; AddFloor(a, -1); });
-			const string build = "GameRoot/Game/m_BuildMenuPrefab(Clone)/Panel";
+			const string build = "GameRoot/GameUI/Game/m_BuildMenuPrefab(Clone)/Panel";
 			run.Do("click GameRoot/UIMng ShowBuildingMenu GameRoot/UIMng",
 				"click \"" + build + "/Button-OK\" OnConstructFloor", "wait 0.5");
 			Assert.True(Shows("1228 is not fount in StringDB"), run.Output.ToString());
@@ -178,7 +178,7 @@ public class TowerTests
 				"click " + Store + "/Button-LINE\" OnLineClick " + Store + "\"",
 				"click " + Store + "/Scroll/Panel/Grid/20129\" OnSelectItem");
 			int price = run.Server.Tables.Gear(20129).Int("Price");
-			Assert.Equal(price.ToString("#,0"), run.Label("GameRoot/Game/m_panelStorePrefab(Clone)/Scroll/Panel/Grid/20129/Label_Gold"));
+			Assert.Equal(price.ToString("#,0"), run.Label("GameRoot/GameUI/Game/m_panelStorePrefab(Clone)/Scroll/Panel/Grid/20129/Label_Gold"));
 			run.Do("click " + Store + "/Button-BUY\" OnBuyClick " + Store + "\"",
 				"click " + Arrange + "/ButtonOK OnOK " + Arrange);
 			Assert.True(Until(run, delegate() { return account.Floors[0].Gears.Count == 1; }), run.Output.ToString());
@@ -206,7 +206,7 @@ public class TowerTests
 			Tap(run, Floor4);
 			run.Do("click " + Menu + "/Button_Buy OnBuyBtn",
 				"click " + Store + "/Button-BAG\" OnDistClick " + Store + "\"");
-			Assert.Equal("Sealstone", run.Label("GameRoot/Game/m_panelStorePrefab(Clone)/Scroll/Panel/Grid/4/Label_Name"));
+			Assert.Equal("Sealstone", run.Label("GameRoot/GameUI/Game/m_panelStorePrefab(Clone)/Scroll/Panel/Grid/4/Label_Name"));
 			run.Do("click " + Store + "/Scroll/Panel/Grid/4\" OnSelectItem",
 				"click " + Store + "/Button-BUY\" OnBuyClick " + Store + "\"",
 				"click " + Arrange + "/ButtonOK OnOK " + Arrange);
@@ -304,7 +304,7 @@ public class TowerTests
 		{
 			Account account = SignIn(run, "Level2", delegate(Account a) { a.Gold = 50; a.CR = 5; AddFloor(a, 100); });
 			run.Do("click \"" + Pool + "/RepairButton(Clone)001\" OnGearLevelUpClick");
-			const string panel = "GameRoot/Game/m_GearCrystalLvUpPrefab(Clone)/Panel";
+			const string panel = "GameRoot/GameUI/Game/m_GearCrystalLvUpPrefab(Clone)/Panel";
 			Assert.Equal("1", run.Label(panel + "/Label_Cost"));
 			run.Do("click \"" + panel + "/Button_YES\" CrystalLvUp", "wait 0.5");
 			Assert.Equal("Lv2", run.Find(Pool + "/LEVEL(Clone)001").GetComponent<tk2dTextMesh>().text);
@@ -321,9 +321,9 @@ public class TowerTests
 		{
 			Account account = SignIn(run, "Level3", delegate(Account a) { a.Gold = 50; AddFloor(a, 100); });
 			run.Do("click \"" + Pool + "/RepairButton(Clone)001\" OnGearLevelUpClick",
-				"click \"GameRoot/Game/m_GearCrystalLvUpPrefab(Clone)/Panel/Button_YES\" CrystalLvUp");
+				"click \"GameRoot/GameUI/Game/m_GearCrystalLvUpPrefab(Clone)/Panel/Button_YES\" CrystalLvUp");
 			Assert.Equal("1191 is not fount in StringDB", run.Label(YesNo + "/Label_Message"));
-			Assert.Null(run.Find("GameRoot/Game/m_GearCrystalLvUpPrefab(Clone)"));
+			Assert.Null(run.Find("GameRoot/GameUI/Game/m_GearCrystalLvUpPrefab(Clone)"));
 			Assert.Equal(1, OnServer(run, delegate() { return account.Floors[0].Gears[1].Level; }));
 		}
 	}
@@ -352,7 +352,7 @@ public class TowerTests
 			Hero hero = null;
 			SignIn(run, "Hero1", delegate(Account a) { AddFloor(a, -1); hero = AddHero(a, -1); });
 			Tap(run, Floor4);
-			const string batch = "\"GameRoot/Game/m_HeroFloorBachPrefab(Clone)";
+			const string batch = "\"GameRoot/GameUI/Game/m_HeroFloorBachPrefab(Clone)";
 			run.Do("click " + Menu + "/Button_Hero OnSummonHero",
 				"click " + batch + "/m_HeroListPrefab(Clone)/PanelItems/Grid/0\" OnSelect",
 				"click " + batch + "/Button-Batch\" Batch");
@@ -404,7 +404,7 @@ public class TowerTests
 			SignIn(run, "Hero3", delegate(Account a) { AddFloor(a, -1); AddHero(a, 4); });
 			Tap(run, Floor4);
 			run.Do("click " + Menu + "/Button_HeroControl OnHeroControl");
-			Assert.Equal("[989599]Knight", run.Label("GameRoot/Game/m_PanelHeroDescriptionPrefab(Clone)/Panel/Name/Label"));
+			Assert.Equal("[989599]Knight", run.Label("GameRoot/GameUI/Game/m_PanelHeroDescriptionPrefab(Clone)/Panel/Name/Label"));
 		}
 	}
 
@@ -438,12 +438,12 @@ public class TowerTests
 		using (GameRun run = new GameRun())
 		{
 			SignIn(run, "Drop1", delegate(Account a) { AddFloor(a, -1); });
-			const string result = "GameRoot/Game/TopGUI/PanelResult";
-			run.Do("click GameRoot/Game/TopGUI/GamePanel/PanelCollection/StartButton ShowVentureSelect GameRoot/UIMng",
-				"click \"GameRoot/Game/m_VentureSelectPrefab(Clone)/Button-Venture\" OnVenture", "wait 0.5");
-			const string stage = "\"GameRoot/Game/m_panelVenturePrefab(Clone)/PanelCategory/PanelItems/Grid/1\"";
+			const string result = "GameRoot/GameUI/Game/TopGUI/PanelResult";
+			run.Do("click GameRoot/GameUI/Game/TopGUI/GamePanel/PanelCollection/StartButton ShowVentureSelect GameRoot/UIMng",
+				"click \"GameRoot/GameUI/Game/m_VentureSelectPrefab(Clone)/Button-Venture\" OnVenture", "wait 0.5");
+			const string stage = "\"GameRoot/GameUI/Game/m_panelVenturePrefab(Clone)/PanelCategory/PanelItems/Grid/1\"";
 			run.Do("click " + stage + " OnQuestInfo " + stage,
-				"click \"GameRoot/Game/m_VentureInfoPrefab(Clone)/Button-OK\" OnStart \"GameRoot/Game/m_VentureInfoPrefab(Clone)\"");
+				"click \"GameRoot/GameUI/Game/m_VentureInfoPrefab(Clone)/Button-OK\" OnStart \"GameRoot/GameUI/Game/m_VentureInfoPrefab(Clone)\"");
 			MonoBehaviour drop = null;
 			for (int tries = 0; tries < 3 && drop == null; tries++)
 			{
@@ -516,7 +516,7 @@ public class TowerTests
 			Yes(run, message);
 			Assert.True(Until(run, delegate() { return level(account) == 2; }), run.Output.ToString());
 			run.Do("wait 0.2");
-			Assert.Equal(caption, run.Label("GameRoot/Game/m_ResourceUpPrefab(Clone)/" + panel + "/PanelSlider/Label"));
+			Assert.Equal(caption, run.Label("GameRoot/GameUI/Game/m_ResourceUpPrefab(Clone)/" + panel + "/PanelSlider/Label"));
 			Assert.Equal(food, run.Label(Collection + "/lableFood"));
 			Assert.Equal(gold, run.Label(Collection + "/lableGold"));
 		}
@@ -575,9 +575,9 @@ public class TowerTests
 		using (GameRun run = new GameRun())
 		{
 			Account account = SignIn(run, "Fill1", delegate(Account a) { a.CR = 100; a.MaxGold = 3; });
-			const string fill = "\"GameRoot/Game/m_ResourceFillPrefab(Clone)";
+			const string fill = "\"GameRoot/GameUI/Game/m_ResourceFillPrefab(Clone)";
 			run.Do("click GameRoot/SceneMng ShowResourceUp", "click " + ResourceUp + "\" OnGoldFill");
-			Assert.Equal("5,000 / 40,000", run.Label("GameRoot/Game/m_ResourceFillPrefab(Clone)/Label_Res"));
+			Assert.Equal("5,000 / 40,000", run.Label("GameRoot/GameUI/Game/m_ResourceFillPrefab(Clone)/Label_Res"));
 			run.Do("click " + fill + "/Button_Max\" SetMax", "click " + fill + "/Button_GetRes\" OnGetRes");
 			Yes(run, "3");
 			Assert.True(Until(run, delegate() { return account.CR == 97; }), run.Output.ToString());

@@ -7,7 +7,7 @@ using Xunit;
 
 public class VentureTests
 {
-	const string Game = "GameRoot/Game";
+	const string Game = "GameRoot/GameUI/Game";
 	const string Select = Game + "/m_VentureSelectPrefab(Clone)";
 	const string Grid = Game + "/m_panelVenturePrefab(Clone)/PanelCategory/PanelItems/Grid";
 	const string Info = Game + "/m_VentureInfoPrefab(Clone)";
