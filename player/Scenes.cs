@@ -46,6 +46,9 @@ public static class Scenes
 		EngineHost.PrefabData.Clear();
 		EngineHost.PrefabData["Movers/Hero/"] = delegate(GameObject prefab) { MoverClips(prefab, "onANIAttack"); };
 		EngineHost.PrefabData["Movers/Monster/CMonster"] = delegate(GameObject prefab) { MoverClips(prefab, "onAttack"); };
+		// a mover's and a gear's body stand on their floor's bottom line
+		EngineHost.PrefabData["Movers/"] = delegate(GameObject prefab) { Body(prefab, 0.15f); };
+		EngineHost.PrefabData["Gears/"] = delegate(GameObject prefab) { Body(prefab, 0.09f); };
 		EngineHost.RegisterScene(0, delegate() { BuildLogo(settings); });
 		EngineHost.RegisterScene(1, delegate() { BuildGame(settings); });
 	}
@@ -99,10 +102,16 @@ public static class Scenes
 		GameObject viewCamera = Make("View Camera", dragStage, typeof(Camera), typeof(UIDraggableCamera));
 		Make("CameraEffect", viewCamera, typeof(Camera));
 		Make("CameraResource", viewCamera, typeof(Camera));
+		// the floors stand in one column centred on the view, sorted by name (the top floor first); the gear grid and the arrows
+		// beside a floor stay hidden until a floor is arranged
 		GameObject floorGridObj = Make("FloorGrid", dragStage, typeof(UITable), typeof(FloorGrid));
-		Make("Sprite-fGrid", floorGridObj, typeof(UISprite));
-		Make("LEFT", floorGridObj);
-		Make("RIGHT", floorGridObj);
+		floorGridObj.transform.localPosition = new Vector3(Floor.iGridX * -0.05f, 0f, 0f);
+		UITable floorTable = floorGridObj.GetComponent<UITable>();
+		floorTable.columns = 1;
+		floorTable.sorted = true;
+		Make("Sprite-fGrid", floorGridObj, typeof(UISprite)).SetActive(false);
+		Make("LEFT", floorGridObj).SetActive(false);
+		Make("RIGHT", floorGridObj).SetActive(false);
 		FloorGrid floorGrid = floorGridObj.GetComponent<FloorGrid>();
 		floorGrid.draggableCamera = viewCamera.GetComponent<UIDraggableCamera>();
 		floorGrid.floorBase = FloorPrefab("floorBase", Floor.FloorType.BASE);
@@ -362,16 +371,39 @@ public static class Scenes
 		}
 	}
 
+	/// <summary>
+	/// A body lower than a floor (0.3), its middle at height above the feet, so it touches only what is on its own
+	/// floor: a mover's stays clear of the floor below, a gear's holds the point a touch on the gear lands on.
+	/// </summary>
+	static void Body(GameObject prefab, float height)
+	{
+		BoxCollider box = prefab.GetComponent<BoxCollider>();
+		box.size = new Vector3(1f, 0.2f, 1f);
+		box.center = new Vector3(0f, height, 0f);
+	}
+
 	static GameObject FloorPrefab(string name, Floor.FloorType type)
 	{
 		GameObject prefab = EngineHost.MakePrefab(name, typeof(Floor), typeof(UIDragCamera), typeof(TweenScale));
 		prefab.GetComponent<Floor>().m_FloorType = type;
+		// the floor's picture is as large as the floor, so the table stacks floors one floor-height apart
+		GameObject picture = prefab.transform.Find("FloorSprite").gameObject;
+		picture.AddComponent(typeof(UISprite));
+		picture.transform.localScale = new Vector3(Floor.iGridX * 0.1f, 0.3f, 1f);
+		// its role mark and labels are small beside it
+		foreach (string child in new string[]{ "SpriteRole", "LabelInfo", "FloorName", "FloorTime" })
+			prefab.transform.Find(child).localScale = new Vector3(0.05f, 0.05f, 1f);
 		// the gear grid drawn over a floor: a sprite per cell, named row * 100 + column
 		GameObject restrict = EngineHost.MakePrefab("RestrictPrefab");
 		for (int row = 0; row < Floor.iGridY; row++)
 		{
 			for (int column = 0; column < Floor.iGridX; column++)
-				restrict.transform.Find((row * 100 + column).ToString()).gameObject.AddComponent(typeof(UISprite));
+			{
+				Transform cell = restrict.transform.Find((row * 100 + column).ToString());
+				cell.gameObject.AddComponent(typeof(UISprite));
+				cell.localPosition = new Vector3((column - (Floor.iGridX - 1) * 0.5f) * 0.1f, (row - (Floor.iGridY - 1) * 0.5f) * 0.05f, 0f);
+				cell.localScale = new Vector3(0.1f, 0.05f, 1f);
+			}
 		}
 		prefab.GetComponent<Floor>().RestrictPrefab = restrict;
 		// a floor spans the grid's 12 cells of 0.1; its hero's hold point (Wharf) is a narrow marker on it

@@ -24,11 +24,8 @@ public class BattleTests
 	/// </summary>
 	static Account SignIn(GameRun run, string nick, int heroLevel, Action<Account> setup)
 	{
-		Account account;
-		lock (run.Server.Lock)
+		return run.LogIn(nick, delegate(Account account)
 		{
-			account = run.Server.NewAccount(nick, "uid-" + nick, false);
-			account.Tutorial = NewTutorialMng.m_nEndStep;
 			account.Level = 10;
 			GuardFloor floor = new GuardFloor();
 			floor.Number = 4;
@@ -50,13 +47,7 @@ public class BattleTests
 			prey.Floors.Add(preyFloor);
 			if (setup != null)
 				setup(account);
-		}
-		EngineHost.AccountUid = account.UserId;
-		PlayerPrefs.SetInt("TOO_INTRO", 1);
-		run.Do("click \"" + GameRun.Title + "/Button\" OnTouchLogIn \"" + GameRun.Title + "\"");
-		run.WaitInGame();
-		run.Do("wait 1.5");
-		return account;
+		});
 	}
 
 	static void OpenMenu(GameRun run)

@@ -437,23 +437,14 @@ public class GearShopTests
 	/// </summary>
 	static GameServer.Account LogIn(GameRun run, string nick, Action<GameServer.Account> setup)
 	{
-		GameServer.Account account;
-		lock (run.Server.Lock)
+		return run.LogIn(nick, delegate(GameServer.Account account)
 		{
-			account = run.Server.NewAccount(nick, "uid-" + nick, false);
-			account.Tutorial = NewTutorialMng.m_nEndStep;
 			GameServer.GuardFloor floor = new GameServer.GuardFloor();
 			floor.Number = 4;
 			account.Floors.Add(floor);
 			if (setup != null)
 				setup(account);
-		}
-		EngineHost.AccountUid = account.UserId;
-		PlayerPrefs.SetInt("TOO_INTRO", 1);
-		run.Do("click \"" + GameRun.Title + "/Button\" OnTouchLogIn \"" + GameRun.Title + "\"");
-		run.WaitInGame();
-		run.Do("wait 1.5");
-		return account;
+		});
 	}
 
 	static void AddBagGear(GameServer.Account account, long key, int id, int level)

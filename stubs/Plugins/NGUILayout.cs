@@ -387,56 +387,62 @@ public static class NGUITools
 }
 
 /// <summary>
-/// Bounds of content relative to a root. With no sizes to measure, content is the positions of
-/// the objects it holds.
+/// Bounds of content relative to a root: the rectangles of the widgets it holds (a widget's size is
+/// its transform's scale, centred on its position).
 /// </summary>
 public static class NGUIMath
 {
 	/// <summary>
-	/// Bounds, in root's space, of the active objects under content.
+	/// Bounds, in root's space, of the active widgets under content (content's position when it holds none).
 	/// </summary>
 	public static Bounds CalculateRelativeWidgetBounds(Transform root, Transform content)
 	{
 		List<Vector3> points = new List<Vector3>();
-		foreach (Transform child in content)
-		{
-			Collect(child, true, points);
-		}
-		if (points.Count == 0) points.Add(content.position);
-		return Measure(root, points);
+		Collect(root, content, false, points);
+		if (points.Count == 0) points.Add(root.InverseTransformPoint(content.position));
+		return Measure(points);
 	}
 
 	/// <summary>
-	/// Bounds, in root's space, of first and last and everything under them, active or not (the
-	/// project measures a list between two hidden template rows).
+	/// Bounds, in root's space, of the widgets under first and last, active or not (the project
+	/// measures a list between two hidden template rows); a template holding none counts by its position.
 	/// </summary>
 	public static Bounds CalculateRelativeWidgetBounds2(Transform root, Transform first, Transform last)
 	{
 		List<Vector3> points = new List<Vector3>();
-		if (first != null) Collect(first, false, points);
-		if (last != null) Collect(last, false, points);
-		if (points.Count == 0) points.Add(root.position);
-		return Measure(root, points);
+		Transform[] templates = new Transform[]{ first, last };
+		for (int i = 0; i < templates.Length; i++)
+		{
+			if (templates[i] == null) continue;
+			int count = points.Count;
+			Collect(root, templates[i], true, points);
+			if (points.Count == count) points.Add(root.InverseTransformPoint(templates[i].position));
+		}
+		if (points.Count == 0) points.Add(Vector3.zero);
+		return Measure(points);
 	}
 
-	static void Collect(Transform t, bool activeOnly, List<Vector3> points)
+	// the corners, in root's space, of each widget's rectangle under content
+	static void Collect(Transform root, Transform content, bool includeInactive, List<Vector3> points)
 	{
-		if (activeOnly && !t.gameObject.activeSelf) return;
-		points.Add(t.position);
-		foreach (Transform child in t)
+		UIWidget[] widgets = content.GetComponentsInChildren<UIWidget>(includeInactive);
+		for (int i = 0; i < widgets.Length; i++)
 		{
-			Collect(child, activeOnly, points);
+			Transform t = widgets[i].transform;
+			Vector3 half = t.lossyScale * 0.5f;
+			half.z = 0f;
+			points.Add(root.InverseTransformPoint(t.position - half));
+			points.Add(root.InverseTransformPoint(t.position + half));
 		}
 	}
 
-	static Bounds Measure(Transform root, List<Vector3> points)
+	static Bounds Measure(List<Vector3> points)
 	{
-		Vector3 origin = root.position;
-		Vector3 min = points[0] - origin;
+		Vector3 min = points[0];
 		Vector3 max = min;
 		for (int i = 1; i < points.Count; i++)
 		{
-			Vector3 p = points[i] - origin;
+			Vector3 p = points[i];
 			min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
 			max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
 		}
