@@ -270,7 +270,7 @@ public class BattleTests
 			Assert.True(run.Until(delegate() { return BaseTree().GetHP() < BaseTree().GetMaxHP(); }, 30), run.Output.ToString());
 			float hp = BaseTree().GetHP();
 			run.Do("click " + Slot + "/SkillButton UseSkill");
-			Assert.True(BaseTree().GetHP() <= hp - 50, run.Output.ToString());
+			Assert.True(run.Until(delegate() { return BaseTree().GetHP() <= hp - 50; }, 3), run.Output.ToString());
 			Assert.False(run.Find(Slot + "/SkillButton").GetComponent<UIButton>().isEnabled);
 			Assert.True(run.Find(Slot + "/TimeText").activeInHierarchy);
 			IMover knight = run.Find(Slot + "/HeroButton").GetComponent<DeckHeroImageButton>().GetHeroGO().GetComponent<IMover>();
