@@ -1420,7 +1420,10 @@ public class GameMng : MonoBehaviour
 		}
 		else if (hashtable["NAME"].ToString().Equals("SC_MAKEFRIEND"))
 		{
-			UIMng.GetInstance().GetFriendScript().GetSearchObj().GetComponent<FriendSearch>().RemoveList(int.Parse(hashtable["FKEY"].ToString()), bool.Parse(hashtable["BABLE"].ToString()), hashtable["REASON"].ToString());
+			if (UIMng.GetInstance().GetFriendScript())
+			{
+				UIMng.GetInstance().GetFriendScript().GetSearchObj().GetComponent<FriendSearch>().RemoveList(int.Parse(hashtable["FKEY"].ToString()), bool.Parse(hashtable["BABLE"].ToString()), hashtable["REASON"].ToString());
+			}
 		}
 		else if (hashtable["NAME"].ToString().Equals("SC_RANDOMFRIENDS"))
 		{

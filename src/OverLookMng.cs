@@ -29,7 +29,7 @@ public class OverLookMng : MonoBehaviour {
 	}
 
 	public void ReStart() {
-		bStartCounter = true;
+		bStartCounter = false;
 		dStart = System.DateTime.Now;
 	}
 

@@ -203,9 +203,8 @@ public class Title : MonoBehaviour
 		for (int i = 0; i < strNick.Length; i++)
 		{
 			char value = strNick[i];
-			// For a char, GetHashCode gives its code point as an int, so these are code range
-			// checks.
-			int hashCode = value.GetHashCode();
+			// The char's code, so these are code range checks.
+			int hashCode = (int)value;
 			if (hashCode < 128 && (47 >= hashCode || hashCode >= 58) && (64 >= hashCode || hashCode >= 91) && (96 >= hashCode || hashCode >= 123))
 			{
 				SceneMng.GetInstance().ShowMessageBox(StringMng.GetInstance().Get(1933));

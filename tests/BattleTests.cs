@@ -342,7 +342,10 @@ public class BattleTests
 			run.Do("click " + Result + "/m_PVPButton/Button_Close Close " + Result);
 			string ask = StringMng.GetInstance().Get(1866, "Player1");
 			Assert.True(run.Until(delegate() { return Shown(ask); }, 30), run.Output.ToString());
+			int before = run.Output.ToString().Length;
 			run.Do("click " + YesNo + "/Button_YES\" OnYes", "wait 1");
+			Assert.True(run.Output.ToString().Contains("game -> SC_MAKEFRIEND"), run.Output.ToString());
+			Assert.DoesNotContain("Exception", run.Output.ToString().Substring(before));
 			lock (run.Server.Lock)
 			{
 				Assert.Contains(helper.Key, account.Requests);

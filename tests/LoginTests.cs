@@ -159,6 +159,24 @@ public class LoginTests
 		}
 	}
 
+	/// <summary>A3: a name with a sign in it is refused (str1933) and its field cleared; letters and digits pass.</summary>
+	[Fact]
+	public void NameTakesLettersAndDigitsOnly()
+	{
+		using (GameRun run = new GameRun())
+		{
+			string name = GameRun.Title + "/m_CreateGO/CreateAccount/NameInput/AccountLabel";
+			string submit = "click \"" + GameRun.Title + "/m_CreateGO/CreateAccount/Button\" OnSubmit \"" + GameRun.Title + "\"";
+			TapTitle(run);
+			WaitShown(run, GameRun.Title + "/m_CreateGO");
+			run.Do("type \"" + name + "\" Bad#1", submit);
+			Assert.Equal("1933 is not fount in StringDB", run.Label(OkBox + "/Label_Message"));
+			Assert.Equal(string.Empty, run.Label(name));
+			run.Do("click \"" + OkBox + "/Button-OK\"", "type \"" + name + "\" Good1", submit);
+			Assert.True(Shown(run, YesNo), run.Output.ToString());
+		}
+	}
+
 	/// <summary>A6: the login server's notice is shown first; closing it lets the login go on.</summary>
 	[Fact]
 	public void LoginNoticeIsReadBeforeTheLogin()
