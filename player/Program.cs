@@ -10,12 +10,16 @@ public class Settings
 	public string m_LoginIp = "127.0.0.1";
 	public int m_LoginPort = 9101;
 	public string m_AccountUid = string.Empty;
+	public string m_LinkUid = null;
+	public string m_Facebook = null;
+	public string m_FacebookFriends = null;
 	public string m_PrefsFile = "PlayerPrefs.txt";
 	public string m_Language = "TW";
 	public string m_Resources = null;
 
 	/// <summary>
-	/// --login HOST:PORT, --account UID, --prefs FILE, --language LANG, --resources DIR.
+	/// --login HOST:PORT, --account UID, --link UID, --facebook ID:NAME, --facebook-friends ID:NAME,...,
+	/// --prefs FILE, --language LANG, --resources DIR.
 	/// </summary>
 	public static Settings Parse(string[] args)
 	{
@@ -32,6 +36,15 @@ public class Settings
 				break;
 			case "--account":
 				settings.m_AccountUid = value;
+				break;
+			case "--link":
+				settings.m_LinkUid = value;
+				break;
+			case "--facebook":
+				settings.m_Facebook = value;
+				break;
+			case "--facebook-friends":
+				settings.m_FacebookFriends = value;
 				break;
 			case "--prefs":
 				settings.m_PrefsFile = value;
@@ -62,6 +75,9 @@ public static class Program
 			EngineHost.ResourcesPath = settings.m_Resources;
 		EngineHost.PlayerPrefsPath = settings.m_PrefsFile;
 		EngineHost.AccountUid = settings.m_AccountUid;
+		EngineHost.LinkUid = settings.m_LinkUid;
+		EngineHost.FacebookUser = settings.m_Facebook;
+		EngineHost.FacebookFriends = settings.m_FacebookFriends;
 		GameMng.m_sStartLoginIp = settings.m_LoginIp;
 		GameMng.m_nStartLoginPort = settings.m_LoginPort;
 		Scenes.Register(settings);

@@ -1,6 +1,7 @@
 // Runs the game as the player does: the start's scenes on the engine stand-in, the server stand-in on free ports, the same typed commands.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
@@ -19,11 +20,10 @@ public class GameRun : IDisposable
 	Commands m_Commands;
 	string m_Prefs = Path.GetTempFileName();
 
-	public GameRun() : this(null)
-	{
-	}
-
-	public GameRun(string account)
+	/// <summary>
+	/// The start with these settings besides the server's (--account UID, --link UID, --facebook ID:NAME, ...).
+	/// </summary>
+	public GameRun(params string[] more)
 	{
 		TextWriter output = TextWriter.Synchronized(Output);
 		Console.SetOut(output);
@@ -34,9 +34,8 @@ public class GameRun : IDisposable
 		Server.Start(0, 0);
 		ResetStatics(typeof(GameMng).Assembly);
 		ResetStatics(typeof(UILabel).Assembly);
-		Settings settings = Settings.Parse(new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs, "--resources", resources });
-		settings.m_AccountUid = account;
-		Program.Launch(settings);
+		string[] args = new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs, "--resources", resources };
+		Program.Launch(Settings.Parse(args.Concat(more).ToArray()));
 		m_Commands = new Commands(output);
 		Do("wait 1");
 	}

@@ -272,13 +272,12 @@ public class LoginTests
 	[Fact]
 	public void GuestLinksAFullAccount()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = new GameRun("--link", "700123"))
 		{
 			GameServer.Account account = LogInGuest(run, "Guest1");
 			OpenOptions(run);
 			run.Do("click \"" + Options + "/Button_AccountSet\" OnAccountSet");
 			Assert.Equal("2215 is not fount in StringDB", run.Label(YesNo + "/Label_Message"));
-			EngineHost.AccountUid = "700123";
 			run.Do("click \"" + YesNo + "/Button_YES\" OnYes");
 			WaitShown(run, OkBox);
 			Assert.Equal("1906 is not fount in StringDB", run.Label(OkBox + "/Label_Message"));
@@ -304,7 +303,7 @@ public class LoginTests
 	[Fact]
 	public void RestartSwitchesToTheOtherAccount()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = new GameRun("--link", "700456"))
 		{
 			GameServer.Account other;
 			lock (run.Server.Lock)
@@ -316,7 +315,6 @@ public class LoginTests
 			GameObject oldRoot = run.Find("GameRoot");
 			OpenOptions(run);
 			run.Do("click \"" + Options + "/Button_AccountSet\" OnAccountSet");
-			EngineHost.AccountUid = other.UserId;
 			run.Do("click \"" + YesNo + "/Button_YES\" OnYes");
 			WaitShown(run, OkBox);
 			run.Do("click \"" + OkBox + "/Button-OK\"");

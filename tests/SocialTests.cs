@@ -1,4 +1,4 @@
-// Jobs H1–H10, H12 (friends, gifts) and J1–J6 (achievements, mastery, calendar, coupon, events, notice).
+// Jobs H1–H12 (friends, Facebook friends, gifts) and J1–J6 (achievements, mastery, calendar, coupon, events, notice).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -314,6 +314,27 @@ public class SocialTests
 			Assert.Null(Names(run, Friend + "/PanelRequest/PanelItems/Grid"));
 			Assert.Contains(player2.Key, me.Friends);
 			Assert.Contains(me.Key, player2.Friends);
+		}
+	}
+
+	/// <summary>
+	/// H11: a Facebook sign-in sends its FUID; of its Facebook friends, the one who plays is listed and asked to be a friend.
+	/// </summary>
+	[Fact]
+	public void FacebookFriendWhoPlaysIsAsked()
+	{
+		using (GameRun run = new GameRun("--facebook", "222:Me", "--facebook-friends", "111:Alice,333:Carol"))
+		{
+			GameServer.Account player3 = null;
+			GameServer.Account me = LogIn(run, delegate(GameServer.Account a) { player3 = run.Server.FindAccount("Player3"); player3.Fuid = "111"; });
+			Assert.Equal("222", me.Fuid);
+			OpenFriends(run);
+			run.Do("click \"" + Friend + "/Button_Search\" OnSearch", "click \"" + Search + "/Button_Facebooks\" RequestFacebooks");
+			Assert.Equal(new string[] { "Alice" }, Names(run, Search + "/PanelItems/Grid"));
+			Row(run, Search + "/PanelItems/Grid/1003", "Button_Request", "OnFacebookFriendRequest");
+			Assert.True(Says(run, "Alice"), run.Output.ToString());
+			Assert.Contains(1003, me.Requests);
+			Assert.Equal(me.Key, player3.Mails[0].From);
 		}
 	}
 

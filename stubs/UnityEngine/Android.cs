@@ -86,7 +86,8 @@ namespace UnityEngine
 	}
 
 	// the game's Android activity with the sign-in SDK: answers come back by UnitySendMessage
-	// on the next frame; billing calls are never paid; every other call does nothing
+	// on the next frame; billing calls are never paid; inviteFriends and requestBrag are only
+	// logged; every other call does nothing
 	internal sealed class StandInActivity : AndroidJavaObject
 	{
 		public StandInActivity() : base("com.unity3d.player.UnityPlayerActivity")
@@ -98,31 +99,62 @@ namespace UnityEngine
 			string uid = EngineHost.AccountUid;
 			if (methodName == "login")
 			{
-				if (string.IsNullOrEmpty(uid))
+				if (!string.IsNullOrEmpty(EngineHost.FacebookUser))
+				{
+					string[] user = EngineHost.FacebookUser.Split(new char[] { ':' }, 2);
+					EngineHost.Later(delegate { Send("loginCallback", "{\"isLogin\":1,\"loginType\":\"FB_LOGIN\",\"uid\":" + Quote(uid) + ",\"facebookID\":" + Quote(user[0]) + ",\"facebookName\":" + Quote(user[1]) + "}"); });
+				}
+				else if (string.IsNullOrEmpty(uid))
 					EngineHost.Later(delegate { SendLogin("QUICK_LOGIN", ""); });
 				else
 					EngineHost.Later(delegate { SendLogin("WELVEVIO_LOGIN", uid); });
 			}
 			else if (methodName == "accountSetting")
 			{
+				// the account picked in the SDK's own screen; the SDK stays signed in with it
+				if (!string.IsNullOrEmpty(EngineHost.LinkUid))
+					uid = EngineHost.AccountUid = EngineHost.LinkUid;
 				if (!string.IsNullOrEmpty(uid))
 					EngineHost.Later(delegate { SendLogin("WELVEVIO_LOGIN", uid); });
 			}
+			else if (methodName == "requestFriends")
+			{
+				List<string> friends = new List<string>();
+				foreach (string friend in (EngineHost.FacebookFriends ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] f = friend.Split(new char[] { ':' }, 2);
+					friends.Add("{\"uid\":" + Quote(f[0]) + ",\"name\":" + Quote(f[1]) + ",\"is_app_user\":\"True\"}");
+				}
+				EngineHost.Later(delegate { Send("callbackFacebookList", "[" + string.Join(",", friends) + "]"); });
+			}
+			else if (methodName == "inviteFriends" || methodName == "requestBrag")
+			{
+				Debug.Log("sign-in SDK: " + methodName + " " + string.Join(" ", args));
+			}
+		}
+
+		static string Quote(string text)
+		{
+			return "\"" + (text ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
 		}
 
 		static void SendLogin(string loginType, string uid)
 		{
-			string json = "{\"isLogin\":1,\"loginType\":\"" + loginType + "\",\"uid\":\"" + uid.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
+			Send("loginCallback", "{\"isLogin\":1,\"loginType\":\"" + loginType + "\",\"uid\":" + Quote(uid) + "}");
+		}
+
+		static void Send(string method, string json)
+		{
 			MonoBehaviour[] all = Engine.s_Behaviours.ToArray();
 			for (int i = 0; i < all.Length; i++)
 			{
 				if (all[i].GetType().Name == "WelvevioCallback" && !all[i].m_Destroyed && all[i].gameObject.activeInHierarchy)
 				{
-					all[i].gameObject.SendMessage("loginCallback", json);
+					all[i].gameObject.SendMessage(method, json);
 					return;
 				}
 			}
-			Debug.LogError("UnitySendMessage loginCallback: no active object carries WelvevioCallback");
+			Debug.LogError("UnitySendMessage " + method + ": no active object carries WelvevioCallback");
 		}
 	}
 }

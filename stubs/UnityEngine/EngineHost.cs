@@ -6,6 +6,9 @@
 //   string PlayerPrefsPath    the PlayerPrefs file (default "PlayerPrefs.txt" in the current directory); setting it
 //                             drops the prefs read so far
 //   string AccountUid         the sign-in account uid the stand-in activity answers login with (null or "": a guest)
+//   string LinkUid            the account the SDK's own screen signs in with on accountSetting; from then on AccountUid
+//   string FacebookUser       "ID:NAME": login answers as this Facebook user (FB_LOGIN, uid AccountUid)
+//   string FacebookFriends    "ID:NAME,...": that user's friends who play, sent on requestFriends
 //   List<string> PrefabFieldNames  field names that get a placeholder prefab (besides names containing "Prefab")
 //   Dictionary<string, string> PrefabTags  by path prefix: the tag of a prefab Resources.Load gives ("Gears/" → "Gear")
 //   Dictionary<string, Action<GameObject>> PrefabData  by path prefix: what the start puts on a prefab Resources.Load
@@ -59,6 +62,9 @@ namespace UnityEngine
 		static double s_LastFrame = -1;
 
 		public static string AccountUid;
+		public static string LinkUid;
+		public static string FacebookUser;
+		public static string FacebookFriends;
 		public static List<string> PrefabFieldNames = new List<string>();
 		/// <summary>Tags of the prefabs Resources.Load gives, by the start, per folder ("Gears/" → "Gear"): prefab data.</summary>
 		public static Dictionary<string, string> PrefabTags = new Dictionary<string, string>();
