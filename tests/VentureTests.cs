@@ -197,13 +197,15 @@ public class VentureTests
 			GameServer.Account account = LogIn(run, "Ven5", null);
 			WinStage(run, 1);
 			WaitFor(run, Cards + "/Panel_Item/ItemEmpty_1", 10);
-			int gold;
-			lock (run.Server.Lock)
-				gold = account.Gold;
+			string[] cards = { "Reward_Gold", "Reward_Food", "Reward_Exp" };
+			Func<int[]> held = delegate() { lock (run.Server.Lock) return new int[] { account.Gold, account.Food, account.Exp }; };
+			int[] expected = held();
 			Click(run, Cards + "/Panel_Item/ItemEmpty_1", "OnSelect1", null);
-			WaitFor(run, Cards + "/Reward_Gold", 5);
-			Assert.Equal("100", run.Label(Cards + "/Reward_Gold/Label_Count"));
-			Assert.True(run.Until(delegate() { lock (run.Server.Lock) return account.Gold == gold + 100; }, 5));
+			// the picked card is revealed first: what it shows is credited, and nothing else
+			int shown = -1;
+			Assert.True(run.Until(delegate() { shown = Array.FindIndex(cards, delegate(string card) { return Shown(run, Cards + "/" + card); }); return shown >= 0; }, 5));
+			expected[shown] += int.Parse(run.Label(Cards + "/" + cards[shown] + "/Label_Count"));
+			Assert.True(run.Until(delegate() { return held().SequenceEqual(expected); }, 5), cards[shown]);
 		}
 	}
 

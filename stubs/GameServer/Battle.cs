@@ -516,8 +516,13 @@ namespace GameServer
 				a.Cleared[id] = mode;
 			}
 			bool levelUp = AddExp(s, a, exp, false);
-			s.Bonus = new string[] { "GOLD", "FOOD", "EXP" };
-			s.BonusCount = new int[] { venture.Int("Gold"), venture.Int("Food"), exp };
+			// the cards' order is drawn for each win: the game pays the first, whichever card is picked
+			string[] bonus = { "GOLD", "FOOD", "EXP" };
+			int[] bonusCount = { venture.Int("Gold"), venture.Int("Food"), exp };
+			int first = Roll(3);
+			int second = (first + 1 + Roll(2)) % 3;
+			s.Bonus = new string[] { bonus[first], bonus[second], bonus[3 - first - second] };
+			s.BonusCount = new int[] { bonusCount[first], bonusCount[second], bonusCount[3 - first - second] };
 			Send(s, "SC_REFINISHVENTURE", "bSucc", true, "Gold", gold, "Food", food, "EXP", exp, "BP", 0, "ITEM1", 0, "ITEM2", 0,
 				"TEXP", a.Exp, "MGOLD", lootGold, "MFOOD", lootFood, "ID", id, "MODE", mode, "LVUP", levelUp,
 				"R1", s.Bonus[0], "R1NUm", s.BonusCount[0], "R2", s.Bonus[1], "R2NUm", s.BonusCount[1], "R3", s.Bonus[2], "R3NUm", s.BonusCount[2]);

@@ -1,6 +1,9 @@
-// Stand-in for the game's login and game servers: the console program (dotnet run --project stubs/GameServer -- [--login-port N] [--game-port M] [--resources DIR]).
+// Stand-in for the game's login and game servers: the console program (dotnet run --project stubs/GameServer -- [--login-port N] [--game-port M] [--resources DIR] [--settings FILE]).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Text.Json;
 using System.Threading;
 
 namespace GameServer
@@ -15,6 +18,7 @@ namespace GameServer
 			int loginPort = LOGIN_PORT;
 			int gamePort = GAME_PORT;
 			string resources = null;
+			string settings = null;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				if (args[i] == "--login-port")
@@ -29,9 +33,13 @@ namespace GameServer
 				{
 					resources = args[i + 1];
 				}
+				else if (args[i] == "--settings")
+				{
+					settings = args[i + 1];
+				}
 				else
 				{
-					Console.Error.WriteLine("usage: GameServer [--login-port N] [--game-port M] [--resources DIR]");
+					Console.Error.WriteLine("usage: GameServer [--login-port N] [--game-port M] [--resources DIR] [--settings FILE]");
 					return 2;
 				}
 			}
@@ -45,6 +53,21 @@ namespace GameServer
 			}
 			Server server = new Server(resources);
 			server.Log = Console.Out;
+			if (settings != null)
+			{
+				// a JSON object whose keys name public fields of Server (LoginNotice, GameNotice, Version, Event, LastEvent, CouponItems)
+				JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+				foreach (KeyValuePair<string, JsonElement> setting in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(settings)))
+				{
+					FieldInfo field = typeof(Server).GetField(setting.Key);
+					if (field == null)
+					{
+						Console.Error.WriteLine("no setting " + setting.Key);
+						return 2;
+					}
+					field.SetValue(server, setting.Value.Deserialize(field.FieldType, options));
+				}
+			}
 			server.Start(loginPort, gamePort);
 			Console.WriteLine("login server 127.0.0.1:" + server.LoginPort + ", game server 127.0.0.1:" + server.GamePort + ", tables " + resources);
 			ManualResetEvent stop = new ManualResetEvent(false);
