@@ -8,6 +8,7 @@ using UnityEngine;
 public class Commands
 {
 	TextWriter m_Out;
+	GameObject m_Touched;
 
 	public Commands() : this(Console.Out)
 	{
@@ -44,7 +45,11 @@ public class Commands
 			break;
 		case "point":
 			string[] xy = rest.Split(' ');
+			Vector3 from = Input.mousePosition;
 			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), Input.mousePosition.z);
+			// the object the finger went down on is dragged, as NGUI's camera tells it
+			if (m_Touched != null)
+				m_Touched.SendMessage("OnDrag", (Vector2)(Input.mousePosition - from), SendMessageOptions.DontRequireReceiver);
 			EngineHost.RunFrames(0.1);
 			break;
 		case "until":
@@ -115,6 +120,7 @@ public class Commands
 			return;
 		// the finger is on the object: its screen point, as the camera maps it (one to one)
 		Input.mousePosition = go.transform.position;
+		m_Touched = go;
 		if (args.Length > 1)
 		{
 			UIButtonMessage button = go.GetComponent<UIButtonMessage>();

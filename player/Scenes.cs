@@ -74,14 +74,24 @@ public static class Scenes
 		GameObject logoRoot = Make("LogoRoot", null, typeof(Logo));
 		Make("Label", Make("GameObject", logoRoot), typeof(UILabel));
 		Logo logo = logoRoot.GetComponent<Logo>();
-		logo.m_FadeCurvePLogo = new AnimationCurve();
-		logo.m_FadeCurve = new AnimationCurve();
-		logo.m_FadeCurveWarning = new AnimationCurve();
+		// Logo reads a curve's key count as its step's length: four keys give the first logo 3.2 s and the four-part
+		// logo 4.8 s (the warning's curve is never read)
+		logo.m_FadeCurvePLogo = Fade(3.2f);
+		logo.m_FadeCurve = Fade(4.8f);
+		logo.m_FadeCurveWarning = Fade(3.2f);
 		logo.m_TargetObj = splash;
 
 		StringMng stringMng = Make("StringMng", null, typeof(StringMng)).GetComponent<StringMng>();
 		stringMng.m_language = (StringMng.LANGUAGE)Enum.Parse(typeof(StringMng.LANGUAGE), settings.m_Language);
 		Make("RootSoundMng", null, typeof(SoundMng));
+	}
+
+	/// <summary>
+	/// A logo's fade: in over a second, held, and out over the last second of length.
+	/// </summary>
+	static AnimationCurve Fade(float length)
+	{
+		return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f), new Keyframe(length - 1f, 1f), new Keyframe(length, 0f));
 	}
 
 	/// <summary>
@@ -164,6 +174,11 @@ public static class Scenes
 		uiMng.m_AttackSelectPrefab = ListPrefab("m_AttackSelectPrefab", typeof(AttackSelectUI), "m_prefab");
 		uiMng.m_RevangePrefab = ListPrefab("m_RevangePrefab", typeof(RevangeUI), "m_RevangeItem");
 		gameMng.m_UIMng = uiMngObj;
+		// the rankings show three rows, the hero list four columns of two cards, the skill upgrade four cards
+		uiMng.m_RankPrefab = ListArea(EngineHost.MakePrefab("m_RankPrefab"), "PanelRankList/PanelItems", UIGrid.Arrangement.Vertical, 100f, 440f, 300f);
+		uiMng.m_VentureRankPrefab = ListArea(EngineHost.MakePrefab("m_VentureRankPrefab"), "PanelRankList/PanelItems", UIGrid.Arrangement.Vertical, 100f, 440f, 300f);
+		uiMng.m_HeroListPrefab = ListArea(EngineHost.MakePrefab("m_HeroListPrefab"), "PanelItems", UIGrid.Arrangement.Horizontal, 110f, 440f, 220f);
+		uiMng.m_HeroSkillUpPrefab = ListArea(EngineHost.MakePrefab("m_HeroSkillUpPrefab"), "GridPanel/PanelItems", UIGrid.Arrangement.Horizontal, 110f, 440f, 110f);
 		uiMng.m_panelStorePrefab = StorePrefab();
 		uiMng.m_ResourceFillPrefab = EngineHost.MakePrefab("m_ResourceFillPrefab", typeof(ResourceFill));
 		((UISlider)uiMng.m_ResourceFillPrefab.transform.Find("Slider").gameObject.AddComponent(typeof(UISlider))).eventReceiver = uiMng.m_ResourceFillPrefab;
@@ -281,19 +296,32 @@ public static class Scenes
 	}
 
 	/// <summary>
+	/// The scrolled list at path in a screen's prefab: square cells of cell laid out down (Vertical) or across, and the
+	/// clip area its screen holds, width by height, spreading right and down from the first cell.
+	/// </summary>
+	static GameObject ListArea(GameObject prefab, string path, UIGrid.Arrangement arrangement, float cell, float width, float height)
+	{
+		Transform list = prefab.transform.Find(path);
+		list.GetComponent<UIPanel>().clipRange = new Vector4(width * 0.5f, height * -0.5f, width, height);
+		UIGrid grid = list.Find("Grid").GetComponent<UIGrid>();
+		grid.arrangement = arrangement;
+		grid.cellWidth = cell;
+		grid.cellHeight = cell;
+		return prefab;
+	}
+
+	/// <summary>
 	/// The rows of the scrolled list at path in a screen's prefab: they carry CommonItem, whose handlers their buttons
 	/// call; the list runs down, its clip area holding four rows of 100.
 	/// </summary>
 	static GameObject Rows(GameObject prefab, string path, string name, Type row)
 	{
 		GameObject template = EngineHost.MakePrefab(name, typeof(CommonItem), row);
+		ListArea(prefab, path, UIGrid.Arrangement.Vertical, 100f, 440f, 400f);
 		Transform list = prefab.transform.Find(path);
-		list.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 440f, 400f);
 		UIDraggablePanel2 panel = list.GetComponent<UIDraggablePanel2>();
 		panel.TemplatePrefab = template;
 		panel.Grid = list.Find("Grid").GetComponent<UIGrid>();
-		panel.Grid.arrangement = UIGrid.Arrangement.Vertical;
-		panel.Grid.cellHeight = 100f;
 		return template;
 	}
 

@@ -23,7 +23,14 @@ public class GameRun : IDisposable
 	{
 	}
 
-	public GameRun(string account)
+	public GameRun(string account) : this(account, true)
+	{
+	}
+
+	/// <summary>
+	/// Starts the game; with skipLogos a tap on each logo as soon as it takes one, and the title is waited for.
+	/// </summary>
+	public GameRun(string account, bool skipLogos)
 	{
 		TextWriter output = TextWriter.Synchronized(Output);
 		Console.SetOut(output);
@@ -38,7 +45,22 @@ public class GameRun : IDisposable
 		settings.m_AccountUid = account;
 		Program.Launch(settings);
 		m_Commands = new Commands(output);
-		Do("wait 1");
+		if (skipLogos)
+		{
+			TapLogo("spritePLogo", "OnClickMelterix");
+			TapLogo("spriteLogo1", "OnClickEvbevo");
+			Assert.True(Until(delegate() { return Find("LogoRoot") == null && Find(Title) != null; }, 10), Output.ToString());
+		}
+	}
+
+	/// <summary>
+	/// A tap on the logo once it shows (alpha 0.8), which skips it.
+	/// </summary>
+	public void TapLogo(string sprite, string function)
+	{
+		UISprite logo = Find("LogoRoot/" + sprite).GetComponent<UISprite>();
+		Until(delegate() { return logo.gameObject.activeSelf && logo.alpha >= 0.8f; }, 5);
+		Do("click LogoRoot/" + sprite + " " + function + " LogoRoot");
 	}
 
 	/// <summary>

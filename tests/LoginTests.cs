@@ -68,13 +68,33 @@ public class LoginTests
 			"click \"" + UI + "/m_MenuListPrefab(Clone)/Panel_Buttons/Button_Option\" ShowOption");
 	}
 
+	/// <summary>
+	/// A1: the first logo fades in, holds and fades out over its 3.2 s; the four-part logo takes no tap until it shows
+	/// (alpha 0.8), then a tap skips it, long before its 4.8 s, and the logos hand over to the title.
+	/// </summary>
 	[Fact]
-	public void LogosHandOverToTheTitle()
+	public void LogosFadeAndATapSkipsOne()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = new GameRun(null, false))
 		{
-			Assert.Null(run.Find("LogoRoot"));
-			Assert.NotNull(run.Find(GameRun.Title));
+			GameObject first = run.Find("LogoRoot/spritePLogo");
+			float peak = 0f;
+			float last = 0f;
+			Assert.True(run.Until(delegate()
+			{
+				last = first.activeSelf ? first.GetComponent<UISprite>().alpha : last;
+				peak = System.Math.Max(peak, last);
+				return !first.activeSelf;
+			}, 5));
+			Assert.InRange(Time.time, 3.2f, 3.5f);
+			Assert.True(peak > 0.99f && last < 0.3f, peak + " " + last);
+			GameObject second = run.Find("LogoRoot/spriteLogo1");
+			run.Do("click LogoRoot/spriteLogo1 OnClickEvbevo LogoRoot");
+			Assert.True(second.activeSelf);
+			run.TapLogo("spriteLogo1", "OnClickEvbevo");
+			Assert.False(second.activeSelf);
+			Assert.True(run.Until(delegate() { return run.Find("LogoRoot") == null && run.Find(GameRun.Title) != null; }, 5), run.Output.ToString());
+			Assert.True(Time.time < 5f);
 		}
 	}
 

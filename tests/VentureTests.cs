@@ -243,9 +243,15 @@ public class VentureTests
 			Click(run, "GameRoot/UI Root (2D)/m_MenuListPrefab(Clone)/Panel_Buttons/Button_Ranking", "ShowRanking", null);
 			Click(run, Game + "/m_RankSelectPrefab(Clone)/Button_Attack", "OnAttackRank", null);
 			WaitFor(run, Game + "/m_RankPrefab(Clone)/PanelMyRanking", 5);
-			Assert.Equal("Ven7", RowNames(run, Game + "/m_RankPrefab(Clone)/PanelRankList/PanelItems/Grid")[0]);
+			string grid = Game + "/m_RankPrefab(Clone)/PanelRankList/PanelItems/Grid";
+			// the six players: the list shows three rows and makes two more; a drag up brings the sixth
+			Assert.Equal(new string[]{ "Ven7", "Player1", "Player2", "Player3", "Player4" }, RowNames(run, grid).ToArray());
 			Assert.Equal("1", run.Label(Game + "/m_RankPrefab(Clone)/PanelMyRanking/Label_Ranking"));
 			Assert.Equal("1,000", run.Label(Game + "/m_RankPrefab(Clone)/PanelMyRanking/Label_Point"));
+			Vector3 row = run.Find(grid + "/1").transform.position;
+			run.Do("click \"" + grid + "/1\"", string.Format(System.Globalization.CultureInfo.InvariantCulture, "point {0} {1}", row.x, row.y + 200f));
+			Assert.Equal("Player5", run.Label(grid + "/6/Label_Name"));
+			Assert.Equal(5, RowNames(run, grid).Count);
 		}
 	}
 

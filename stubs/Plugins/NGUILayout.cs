@@ -240,6 +240,16 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The finger dragged the content by delta (the camera maps one to one): the content follows it, then springs back
+	/// inside the clip area, as when the finger lifts.
+	/// </summary>
+	public void Drag(Vector2 delta)
+	{
+		MoveRelative(delta);
+		RestrictWithinBounds(false);
+	}
+
+	/// <summary>
 	/// Moves the content; the clip area moves the other way, so it keeps showing the same place.
 	/// </summary>
 	public virtual void MoveRelative(Vector3 relative)
@@ -258,9 +268,17 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 }
 
+/// <summary>
+/// Content of a draggable panel: a drag on it drags the panel.
+/// </summary>
 public class UIDragPanelContents : MonoBehaviour
 {
 	public UIDraggablePanel draggablePanel;
+
+	void OnDrag(Vector2 delta)
+	{
+		if (enabled && draggablePanel != null) draggablePanel.Drag(delta);
+	}
 }
 
 public class UIDraggableCamera : MonoBehaviour
