@@ -23,7 +23,14 @@ public class GameRun : IDisposable
 	/// <summary>
 	/// The start with these settings besides the server's (--account UID, --link UID, --facebook ID:NAME, ...).
 	/// </summary>
-	public GameRun(params string[] more)
+	public GameRun(params string[] more) : this(true, more)
+	{
+	}
+
+	/// <summary>
+	/// Starts the game; with skipLogos a tap on each logo as soon as it takes one, and the title is waited for.
+	/// </summary>
+	public GameRun(bool skipLogos, params string[] more)
 	{
 		TextWriter output = TextWriter.Synchronized(Output);
 		Console.SetOut(output);
@@ -37,7 +44,22 @@ public class GameRun : IDisposable
 		string[] args = new string[]{ "--login", "127.0.0.1:" + Server.LoginPort, "--prefs", m_Prefs, "--resources", resources };
 		Program.Launch(Settings.Parse(args.Concat(more).ToArray()));
 		m_Commands = new Commands(output);
-		Do("wait 1");
+		if (skipLogos)
+		{
+			TapLogo("spritePLogo", "OnClickMelterix");
+			TapLogo("spriteLogo1", "OnClickEvbevo");
+			Assert.True(Until(delegate() { return Find("LogoRoot") == null && Find(Title) != null; }, 10), Output.ToString());
+		}
+	}
+
+	/// <summary>
+	/// A tap on the logo once it shows (alpha 0.8), which skips it.
+	/// </summary>
+	public void TapLogo(string sprite, string function)
+	{
+		UISprite logo = Find("LogoRoot/" + sprite).GetComponent<UISprite>();
+		Until(delegate() { return logo.gameObject.activeSelf && logo.alpha >= 0.8f; }, 5);
+		Do("click LogoRoot/" + sprite + " " + function + " LogoRoot");
 	}
 
 	/// <summary>
