@@ -1,4 +1,4 @@
-// The start's device: the typed commands click, point, type, key, wait, until, show and quit.
+// The start's device: the typed commands click, point, type, key, focus, wait, until, show and quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,8 @@ using UnityEngine;
 public class Commands
 {
 	TextWriter m_Out;
+	// the slider the last click pressed on: the finger drags it
+	UISlider m_Slider;
 
 	public Commands() : this(Console.Out)
 	{
@@ -39,12 +41,19 @@ public class Commands
 			EngineHost.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 			EngineHost.RunFrames(0.1);
 			break;
+		case "focus":
+			EngineHost.SendApplicationMessage("OnApplicationFocus", rest == "on");
+			EngineHost.RunFrames(0.1);
+			break;
 		case "wait":
 			EngineHost.RunFrames(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
 			break;
 		case "point":
 			string[] xy = rest.Split(' ');
-			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), Input.mousePosition.z);
+			Vector3 from = Input.mousePosition;
+			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), from.z);
+			if (m_Slider != null)
+				m_Slider.SendMessage("OnDrag", new Vector2(Input.mousePosition.x - from.x, Input.mousePosition.y - from.y));
 			EngineHost.RunFrames(0.1);
 			break;
 		case "until":
@@ -106,13 +115,22 @@ public class Commands
 
 	/// <summary>
 	/// A touch on the object: its UIButtonMessage sends its function to its target. A placeholder button has
-	/// no function or target, so the command gives them, as its prefab would.
+	/// no function or target, so the command gives them, as its prefab would. A switched-off collider takes no
+	/// touch; on a slider (or its thumb or background) the finger stays to drag it.
 	/// </summary>
 	void Click(string[] args)
 	{
 		GameObject go = Find(args[0]);
 		if (go == null)
 			return;
+		if (SwitchedOff(go))
+		{
+			m_Out.WriteLine(args[0] + " is switched off: the touch does not reach it");
+			return;
+		}
+		m_Slider = null;
+		for (Transform t = go.transform; t != null && m_Slider == null; t = t.parent)
+			m_Slider = Has<UISlider>(t.gameObject);
 		// the finger is on the object: its screen point, as the camera maps it (one to one)
 		Input.mousePosition = go.transform.position;
 		if (args.Length > 1)
@@ -168,6 +186,20 @@ public class Commands
 		return null;
 	}
 
+	/// <summary>
+	/// Whether the game has switched the object's collider off (UIButton.isEnabled, collider.enabled); without a
+	/// collider a touch reaches it as before.
+	/// </summary>
+	static bool SwitchedOff(GameObject go)
+	{
+		foreach (Collider c in go.GetComponents<Collider>())
+		{
+			if (!c.enabled)
+				return true;
+		}
+		return false;
+	}
+
 	void Show(string path)
 	{
 		if (path.Length > 0)
@@ -188,6 +220,8 @@ public class Commands
 	{
 		StringBuilder line = new StringBuilder();
 		line.Append(' ', depth * 2).Append(t.name);
+		if (SwitchedOff(t.gameObject))
+			line.Append(" off");
 		UILabel label = Has<UILabel>(t.gameObject);
 		if (label != null)
 			line.Append(" label=\"").Append(label.text).Append('"');

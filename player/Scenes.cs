@@ -168,6 +168,7 @@ public static class Scenes
 		uiMng.m_ResourceFillPrefab = EngineHost.MakePrefab("m_ResourceFillPrefab", typeof(ResourceFill));
 		((UISlider)uiMng.m_ResourceFillPrefab.transform.Find("Slider").gameObject.AddComponent(typeof(UISlider))).eventReceiver = uiMng.m_ResourceFillPrefab;
 		uiMng.m_FriendPrefab = FriendPrefab();
+		uiMng.m_OptionPrefab = OptionPrefab();
 		uiMng.m_GiftUIPrefab = EngineHost.MakePrefab("m_GiftUIPrefab", typeof(GiftUI));
 		Rows(uiMng.m_GiftUIPrefab, "PanelCategory/PanelItems", "GiftItem", typeof(InventorySlotData));
 		uiMng.m_PanelEventPrefab = EventPrefab();
@@ -350,6 +351,21 @@ public static class Scenes
 		once.isChecked = false;
 		once.functionName = "OnOnce";
 		once.eventReceiver = prefab;
+		return prefab;
+	}
+
+	/// <summary>
+	/// The options: the music and the effect slider tell the screen when they move.
+	/// </summary>
+	static GameObject OptionPrefab()
+	{
+		GameObject prefab = EngineHost.MakePrefab("m_OptionPrefab", typeof(OptionUI));
+		foreach (string sound in new string[]{ "Music", "EffectMusic" })
+		{
+			UISlider slider = prefab.transform.Find("PanelSound/Panel_" + sound + "/Slider").GetComponent<UISlider>();
+			slider.eventReceiver = prefab;
+			slider.functionName = sound == "Music" ? "OnSliderChangeMusic" : "OnSliderChangeEffect";
+		}
 		return prefab;
 	}
 

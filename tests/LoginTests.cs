@@ -366,16 +366,16 @@ public class LoginTests
 		using (GameRun run = new GameRun())
 		{
 			GameServer.Account account = run.LogIn("Away1");
-			EngineHost.SendApplicationMessage("OnApplicationFocus", false);
+			run.Do("focus off");
 			Assert.True(run.Until(delegate() { lock (run.Server.Lock) { return account.Background; } }, 5), run.Output.ToString());
-			EngineHost.SendApplicationMessage("OnApplicationFocus", true);
+			run.Do("focus on");
 			Assert.True(run.Until(delegate() { lock (run.Server.Lock) { return !account.Background; } }, 5), run.Output.ToString());
 
-			EngineHost.SendApplicationMessage("OnApplicationFocus", false);
+			run.Do("focus off");
 			GameMng gameMng = run.Find("GameRoot/GameMng").GetComponent<GameMng>();
 			System.Reflection.FieldInfo lost = typeof(GameMng).GetField("LostTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			lost.SetValue(gameMng, System.DateTime.Now.AddMinutes(-31));
-			EngineHost.SendApplicationMessage("OnApplicationFocus", true);
+			run.Do("focus on");
 			run.Do("wait 0.2");
 			Assert.Equal("1172 is not fount in StringDB", run.Label(OkBox + "/Label_Message"));
 			GameObject oldRoot = run.Find("GameRoot");

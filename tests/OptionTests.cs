@@ -38,11 +38,10 @@ public class OptionTests
 		return run.Find(Options + "/" + box).GetComponent<UICheckbox>().isChecked;
 	}
 
-	/// <summary>A slider dragged to value; the prefab's slider reports the change to the option screen.</summary>
-	static void Slide(GameRun run, string slider, float value, string function)
+	/// <summary>A slider dragged to screen x: its (placeholder) collider is one unit long, centred on x 0.</summary>
+	static void Slide(GameRun run, string slider, string x)
 	{
-		run.Find(Options + "/" + slider).GetComponentInChildren<UISlider>().sliderValue = value;
-		run.Do("click \"" + Options + "/" + slider + "\" " + function + " \"" + Options + "\"");
+		run.Do("click \"" + Options + "/" + slider + "\"", "point " + x + " 0");
 	}
 
 	static float SliderValue(GameRun run, string slider)
@@ -68,7 +67,7 @@ public class OptionTests
 		}
 	}
 
-	/// <summary>K2: the music and effect sliders set the volumes, which closing saves; the options show them again.</summary>
+	/// <summary>K2: dragging the music and effect sliders sets the volumes, which closing saves; the options show them again.</summary>
 	[Fact]
 	public void VolumesAreSetAndKept()
 	{
@@ -77,16 +76,16 @@ public class OptionTests
 			run.LogIn("Sound1");
 			OpenOptions(run);
 			Assert.Equal(0.5f, SliderValue(run, "PanelSound/Panel_Music/Slider"));
-			Slide(run, "PanelSound/Panel_Music/Slider", 0.2f, "OnSliderChangeMusic");
-			Slide(run, "PanelSound/Panel_EffectMusic/Slider", 0.9f, "OnSliderChangeEffect");
+			Slide(run, "PanelSound/Panel_Music/Slider", "-0.25");
+			Slide(run, "PanelSound/Panel_EffectMusic/Slider", "0.25");
 			run.Do("click \"" + Options + "/PanelSound/Panel_EffectMusic/Slider\" OnSoundPress \"" + Options + "\"",
 				"click \"" + Options + "/PanelSound/Panel_EffectMusic/Slider\" OnSoundRelease \"" + Options + "\"",
 				"click \"" + Options + "/Button_Close\" OnClose", "wait 0.1");
 			Assert.Null(run.Find(Options));
-			Assert.Equal(0.2f, PlayerPrefs.GetFloat("TOO_MusicVolume"));
+			Assert.Equal(0.25f, PlayerPrefs.GetFloat("TOO_MusicVolume"));
 			OpenOptions(run);
-			Assert.Equal(0.2f, SliderValue(run, "PanelSound/Panel_Music/Slider"));
-			Assert.Equal(0.9f, SliderValue(run, "PanelSound/Panel_EffectMusic/Slider"));
+			Assert.Equal(0.25f, SliderValue(run, "PanelSound/Panel_Music/Slider"));
+			Assert.Equal(0.75f, SliderValue(run, "PanelSound/Panel_EffectMusic/Slider"));
 		}
 	}
 

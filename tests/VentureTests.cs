@@ -307,6 +307,10 @@ public class VentureTests
 		}
 	}
 
+	/// <summary>
+	/// A stage above the player's level greys its start button, which takes no touch, and starts at that level; a
+	/// harder mode waits for the easier mode's clear.
+	/// </summary>
 	[Fact]
 	public void HarderModesAndStagesOpenInTurn()
 	{
@@ -315,7 +319,8 @@ public class VentureTests
 			GameServer.Account account = LogIn(run, "Ven11", null);
 			OpenVentureList(run);
 			OpenStage(run, 2);
-			Assert.False(run.Find(Info + "/Button-OK").GetComponent<UIButton>().isEnabled);
+			Click(run, Info + "/Button-OK", "OnStart", Info);
+			Assert.Contains("Button-OK is switched off", run.Output.ToString());
 			Click(run, Info + "/Button-CANCEL", "OnClose", Info);
 			OpenStage(run, 1);
 			Click(run, Info + "/Panel_Mode/Button_H", "OnSelectHard", Info);
@@ -325,6 +330,14 @@ public class VentureTests
 			Assert.Equal("30 / 30", run.Label("GameRoot/CollectionMng/lableMobility"));
 			lock (run.Server.Lock)
 				Assert.Equal(30, account.AP);
+		}
+		using (GameRun run = new GameRun())
+		{
+			GameServer.Account account = LogIn(run, "Ven13", delegate(GameServer.Account a) { a.Level = 2; });
+			OpenVentureList(run);
+			OpenStage(run, 2);
+			Click(run, Info + "/Button-OK", "OnStart", Info);
+			Assert.True(run.Until(delegate() { lock (run.Server.Lock) return account.AP == 25; }, 5), run.Output.ToString());
 		}
 	}
 

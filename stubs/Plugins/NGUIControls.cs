@@ -119,7 +119,8 @@ public class UICheckbox : MonoBehaviour
 }
 
 /// <summary>
-/// A change of value is sent as functionName to eventReceiver (prefab data: kept by clones).
+/// A change of value is sent as functionName to eventReceiver (prefab data: kept by clones). A drag sets the
+/// value where the touch is along its collider, left to right.
 /// </summary>
 public class UISlider : MonoBehaviour
 {
@@ -149,6 +150,14 @@ public class UISlider : MonoBehaviour
 				eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
 			}
 		}
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		BoxCollider col = GetComponent<BoxCollider>();
+		if (!enabled || col == null) return;
+		Bounds b = col.bounds;
+		sliderValue = (Input.mousePosition.x - b.min.x) / b.size.x;
 	}
 }
 
