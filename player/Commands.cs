@@ -1,4 +1,4 @@
-// The start's device: the typed commands click, point, type, key, wait, until, show and quit.
+// The start's device: the typed commands click, point, type, key, focus, wait, until, show and quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,7 @@ using UnityEngine;
 public class Commands
 {
 	TextWriter m_Out;
+	// the object the last click went down on (on a slider's thumb or background, the slider): the finger drags it
 	GameObject m_Touched;
 
 	public Commands() : this(Console.Out)
@@ -40,13 +41,17 @@ public class Commands
 			EngineHost.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 			EngineHost.RunFrames(0.1);
 			break;
+		case "focus":
+			EngineHost.SendApplicationMessage("OnApplicationFocus", rest == "on");
+			EngineHost.RunFrames(0.1);
+			break;
 		case "wait":
 			EngineHost.RunFrames(double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
 			break;
 		case "point":
 			string[] xy = rest.Split(' ');
 			Vector3 from = Input.mousePosition;
-			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), Input.mousePosition.z);
+			Input.mousePosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), from.z);
 			// the object the finger went down on is dragged, as NGUI's camera tells it
 			if (m_Touched != null)
 				m_Touched.SendMessage("OnDrag", (Vector2)(Input.mousePosition - from), SendMessageOptions.DontRequireReceiver);
@@ -111,16 +116,30 @@ public class Commands
 
 	/// <summary>
 	/// A touch on the object: its UIButtonMessage sends its function to its target. A placeholder button has
-	/// no function or target, so the command gives them, as its prefab would.
+	/// no function or target, so the command gives them, as its prefab would. A switched-off collider takes no
+	/// touch; on a slider (or its thumb or background) the finger stays to drag it.
 	/// </summary>
 	void Click(string[] args)
 	{
 		GameObject go = Find(args[0]);
 		if (go == null)
 			return;
+		if (SwitchedOff(go))
+		{
+			m_Out.WriteLine(args[0] + " is switched off: the touch does not reach it");
+			return;
+		}
 		// the finger is on the object: its screen point, as the camera maps it (one to one)
 		Input.mousePosition = go.transform.position;
 		m_Touched = go;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			if (Has<UISlider>(t.gameObject) != null)
+			{
+				m_Touched = t.gameObject;
+				break;
+			}
+		}
 		if (args.Length > 1)
 		{
 			UIButtonMessage button = go.GetComponent<UIButtonMessage>();
@@ -174,6 +193,20 @@ public class Commands
 		return null;
 	}
 
+	/// <summary>
+	/// Whether the game has switched the object's collider off (UIButton.isEnabled, collider.enabled); without a
+	/// collider a touch reaches it as before.
+	/// </summary>
+	static bool SwitchedOff(GameObject go)
+	{
+		foreach (Collider c in go.GetComponents<Collider>())
+		{
+			if (!c.enabled)
+				return true;
+		}
+		return false;
+	}
+
 	void Show(string path)
 	{
 		if (path.Length > 0)
@@ -194,6 +227,8 @@ public class Commands
 	{
 		StringBuilder line = new StringBuilder();
 		line.Append(' ', depth * 2).Append(t.name);
+		if (SwitchedOff(t.gameObject))
+			line.Append(" off");
 		UILabel label = Has<UILabel>(t.gameObject);
 		if (label != null)
 			line.Append(" label=\"").Append(label.text).Append('"');

@@ -7,7 +7,8 @@ namespace TServer
 	/// <summary>
 	/// TCP client whose packets end with a marker: Send appends it, and OnReceive fires once per
 	/// packet with the bytes before it. The events fire on the socket's threads. ClientSocket is
-	/// null until a connection is made and again once it is closed.
+	/// null until a connection is made; once it is closed it stays the closed socket, so a caller
+	/// that shuts it down and then closes it finds it both times.
 	/// </summary>
 	public class AdvancedAsyncSocketClient : IAsyncSocketClient
 	{
@@ -21,6 +22,7 @@ namespace TServer
 
 		private byte[] m_endPacket;
 		private Socket m_socket;
+		private Socket m_clientSocket;
 		private string m_clientId = Guid.NewGuid().ToString();
 		private byte[] m_buffer = new byte[BUFFER_SIZE];
 		private List<byte> m_received = new List<byte>();
@@ -33,7 +35,7 @@ namespace TServer
 
 		public Socket ClientSocket
 		{
-			get { return m_socket; }
+			get { return m_clientSocket; }
 		}
 
 		public string ClientId
@@ -78,6 +80,7 @@ namespace TServer
 				return;
 			}
 			m_socket = socket;
+			m_clientSocket = socket;
 			if (OnConnect != null)
 			{
 				Raise(delegate { OnConnect(this, new AsyncSocketConnectionEventArgs()); });
