@@ -221,8 +221,21 @@ public class TowerTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			Account account = SignIn(run, "Move1", delegate(Account a) { AddFloor(a, 0); });
+			Account account = SignIn(run, "Move1", delegate(Account a)
+			{
+				Gear sealstone = new Gear();
+				sealstone.Id = 20201;
+				sealstone.Handle = 2;
+				sealstone.Pos = 45;
+				sealstone.Level = 1;
+				AddFloor(a, 0).Gears[sealstone.Handle] = sealstone;
+			});
 			Control(run, Crossbow);
+			// onto the sealstone: OK is switched off and takes no touch
+			run.Do("click " + Arrange + "/ButtonMove OnMove", "point 0.42 0", "click " + Arrange + "/ButtonMove OnMoveRelease",
+				"click " + Arrange + "/ButtonOK OnOK " + Arrange, "wait 0.5");
+			Assert.True(ObjectArrangeControl.GetInstance().IsObjectArrangeing());
+			Assert.Equal(-5, OnServer(run, delegate() { return account.Floors[0].Gears[1].Pos; }));
 			run.Do("click " + Arrange + "/ButtonMove OnMove", "point 0.22 0", "click " + Arrange + "/ButtonMove OnMoveRelease",
 				"click " + Arrange + "/ButtonOK OnOK " + Arrange);
 			Assert.True(Until(run, delegate() { return account.Floors[0].Gears[1].Pos == 25; }), run.Output.ToString());
