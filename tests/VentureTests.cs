@@ -369,24 +369,7 @@ public class VentureTests
 				Assert.Equal(25, account.AP);
 				Assert.False(account.Cleared.ContainsKey(1));
 			}
-		}
-	}
-
-	/// <summary>K7 after a venture: closing its result starts the idle count again, and 30 idle minutes later the
-	/// warning still comes.</summary>
-	[Fact]
-	public void IdleWarningStillComesAfterAVentureResult()
-	{
-		using (GameRun run = new GameRun())
-		{
-			LogIn(run, "Ven13", null);
-			OpenVentureList(run);
-			OpenStage(run, 1);
-			Click(run, Info + "/Button-OK", "OnStart", Info);
-			WaitFor(run, "GameRoot/SceneMng/m_GiveUpButton", 10);
-			Click(run, "GameRoot/SceneMng/m_GiveUpButton", "GiveUpMessageBox", "GameRoot/UIMng");
-			Click(run, YesNo + "/Button_YES", "OnYes", null);
-			WaitFor(run, Result + "/m_VentureButton", 15);
+			// K7: closing the result starts the idle count again, and 30 idle minutes later the warning still comes
 			Click(run, Result + "/m_VentureButton/Button_Close", "Close", Result);
 			run.Do("wait 2");
 			OverLookMng idle = run.Find("GameRoot/GameMng").GetComponent<OverLookMng>();
