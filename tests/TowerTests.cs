@@ -469,12 +469,15 @@ public class TowerTests
 				}, 30), run.Output.ToString());
 			}
 			bool gold = drop is CGold;
+			// what the monster drops is its Mover.xml DropGold: 5 for a 70001, 6 for a 70002
+			int worth = gold ? ((CGold)drop).GetGold() : ((CFood)drop).GetGold();
+			Assert.True(worth == 5 || worth == 6, worth.ToString());
 			run.Do("click \"" + drop.name + "\" " + (gold ? "ClickGoldItem" : "ClickFoodItem"));
-			Assert.Equal("+5", run.Label("UI Root(Resource)/m_NumberHUD(Clone)"));
+			Assert.Equal("+" + worth, run.Label("UI Root(Resource)/m_NumberHUD(Clone)"));
 			Assert.True(run.Until(delegate() { return drop == null; }, 5), run.Output.ToString());
 			string bonus = result + (gold ? "/m_BonusLabelGold" : "/m_BonusLabelFood");
 			Assert.True(run.Until(delegate() { Kill(true); return run.Find(bonus).activeInHierarchy; }, 30), run.Output.ToString());
-			Assert.Equal("Bonus +5", run.Label(bonus));
+			Assert.Equal("Bonus +" + worth, run.Label(bonus));
 		}
 	}
 
