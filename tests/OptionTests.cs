@@ -200,6 +200,13 @@ public class OptionTests
 		}
 	}
 
+	/// <summary>The idle count as if it had run 31 minutes, past the warning's 30.</summary>
+	public static void IdleForHalfAnHour(GameRun run)
+	{
+		OverLookMng idle = run.Find("GameRoot/GameMng").GetComponent<OverLookMng>();
+		typeof(OverLookMng).GetField("dStart", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(idle, DateTime.Now.AddMinutes(-31));
+	}
+
 	/// <summary>
 	/// K7: after 30 idle minutes the warning counts down from 60 s; Continue dismisses it, and left alone it
 	/// quits the game.
@@ -211,18 +218,16 @@ public class OptionTests
 		{
 			run.LogIn("Idle1");
 			string window = "GameRoot/GameMng/m_OverLookWindow";
-			FieldInfo start = typeof(OverLookMng).GetField("dStart", BindingFlags.Instance | BindingFlags.NonPublic);
-			OverLookMng idle = run.Find("GameRoot/GameMng").GetComponent<OverLookMng>();
 			run.Do("wait 0.5");
 			Assert.False(Shown(run, window));
-			start.SetValue(idle, DateTime.Now.AddMinutes(-31));
+			IdleForHalfAnHour(run);
 			run.Do("wait 0.5");
 			Assert.True(Shown(run, window));
 			Assert.Equal("60", run.Label(window + "/Label_Message"));
 			run.Do("click " + window + "/Button OnContinue GameRoot/GameMng", "wait 0.5");
 			Assert.False(Shown(run, window));
 
-			start.SetValue(idle, DateTime.Now.AddMinutes(-31));
+			IdleForHalfAnHour(run);
 			run.Do("wait 0.5");
 			FieldInfo autoExit = typeof(OverLookWindow).GetField("dAutoExit", BindingFlags.Instance | BindingFlags.NonPublic);
 			autoExit.SetValue(run.Find(window).GetComponent<OverLookWindow>(), DateTime.Now.AddSeconds(-61));

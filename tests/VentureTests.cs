@@ -372,8 +372,7 @@ public class VentureTests
 			// K7: closing the result starts the idle count again, and 30 idle minutes later the warning still comes
 			Click(run, Result + "/m_VentureButton/Button_Close", "Close", Result);
 			run.Do("wait 2");
-			OverLookMng idle = run.Find("GameRoot/GameMng").GetComponent<OverLookMng>();
-			typeof(OverLookMng).GetField("dStart", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(idle, DateTime.Now.AddMinutes(-31));
+			OptionTests.IdleForHalfAnHour(run);
 			WaitFor(run, "GameRoot/GameMng/m_OverLookWindow", 2);
 		}
 	}
