@@ -48,6 +48,7 @@ public class AddReward : MonoBehaviour {
     private GameObject[] m_Empty = new GameObject[SHOWCOUNT];
     private Vector3[] m_Pos = new Vector3[SHOWCOUNT];
     private Transform[] m_Data = new Transform[SHOWCOUNT];
+    private Transform[] m_Copy = new Transform[SHOWCOUNT];
 
 
     private UILabel m_LabelDirection;
@@ -128,38 +129,58 @@ public class AddReward : MonoBehaviour {
     {
         if (itemName.CompareTo("GOLD") == 0)
         {
-            m_RewardGold.FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
-            m_Data[index] = m_RewardGold;
+            m_Data[index] = GetSlot(m_RewardGold, index);
+            m_Data[index].FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
         }
         else if (itemName.CompareTo("FOOD") == 0)
         {
-            m_RewardFood.FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
-            m_Data[index] = m_RewardFood;
+            m_Data[index] = GetSlot(m_RewardFood, index);
+            m_Data[index].FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
         }
         else if (itemName.CompareTo("BP") == 0)
         {
-            m_RewardBP.FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
-            m_Data[index] = m_RewardBP;
+            m_Data[index] = GetSlot(m_RewardBP, index);
+            m_Data[index].FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
         }
         else if (itemName.CompareTo("CP") == 0)
         {
-            m_RewardCP.FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
-            m_Data[index] = m_RewardCP;
+            m_Data[index] = GetSlot(m_RewardCP, index);
+            m_Data[index].FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
         }
         else if (itemName.CompareTo("EXP") == 0)
         {
-            m_RewardExp.FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
-            m_Data[index] = m_RewardExp;
+            m_Data[index] = GetSlot(m_RewardExp, index);
+            m_Data[index].FindChild("Label_Count").GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(count);
         }
         else if (itemName.CompareTo("ITEM") == 0)
         {
-            m_RewardItem.FindChild("ItemSprite").GetComponent<UISlicedSprite>().spriteName = ShopTable.GetInstance().GetSpriteName(count);
-            m_RewardItem.FindChild("Label_Name").GetComponent<UILabel>().text = ShopTable.GetInstance().GetItemName(count);
-            m_Data[index] = m_RewardItem;
+            m_Data[index] = GetSlot(m_RewardItem, index);
+            m_Data[index].FindChild("ItemSprite").GetComponent<UISlicedSprite>().spriteName = ShopTable.GetInstance().GetSpriteName(count);
+            m_Data[index].FindChild("Label_Name").GetComponent<UILabel>().text = ShopTable.GetInstance().GetItemName(count);
         }
 
-        // Two slots with the same type share one Transform, so the later slot's label wins.
+        // A slot whose type an earlier slot already uses gets its own copy of the reward card.
         m_Data[index].transform.localScale = Vector3.one;
+    }
+
+    private Transform GetSlot(Transform reward, int index)
+    {
+        if (m_Copy[index] != null)
+        {
+            Destroy(m_Copy[index].gameObject);
+            m_Copy[index] = null;
+        }
+        for (int i = 0; i < index; ++i)
+        {
+            if (m_Data[i] == reward)
+            {
+                m_Copy[index] = (Transform)Instantiate(reward);
+                m_Copy[index].parent = reward.parent;
+                m_Copy[index].gameObject.SetActive(false);
+                return m_Copy[index];
+            }
+        }
+        return reward;
     }
 
 
