@@ -57,9 +57,8 @@ public class CBomb : MonoBehaviour {
 		{
 			SoundMng.GetInstance().PlaySound ("explosion", myTransform.position);
 
-			// Critical is passed as false here, so the stored m_bCritical flag has no effect on
-			// this damage.
-			StartCoroutine(m_TargetObj.GetComponent<IMover>().AddDamage(m_fAttackPower, m_parentGo.gameObject, false, false, false));
+			// The stored m_bCritical flag decides whether this damage is critical.
+			StartCoroutine(m_TargetObj.GetComponent<IMover>().AddDamage(m_fAttackPower, m_parentGo.gameObject, m_bCritical, false, false));
 
 			if (m_nSFXIndex != -1)
 			{
