@@ -157,6 +157,8 @@ public class CSfx : MonoBehaviour
 
     public void InitPlay(Vector3 vPos, int nModelIndex)
     {
+        m_bAttach = false;
+        m_attachObject = null;
         m_bCenter = false;
         m_nModelIndex = nModelIndex;
         m_vPos = vPos;
@@ -233,6 +235,7 @@ public class CSfx : MonoBehaviour
 
         if (m_CallBackObj)
             m_CallBackObj.SendMessage(m_CallBakFunc); 
+        m_CallBackObj = null;
     }
 
     public void ForceDestroy()
