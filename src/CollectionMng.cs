@@ -869,6 +869,7 @@ public class CollectionMng : MonoBehaviour
 			
 			// The countdown restarts itself by name each second, so StopCoroutine("DecreaseSec")
 			// ends the whole chain.
+			StopCoroutine("DecreaseSec");
 			StartCoroutine("DecreaseSec");
 		}
 	}
@@ -902,6 +903,7 @@ public class CollectionMng : MonoBehaviour
 	{
 		m_nShieldLeftMin = min;
 		m_nShieldLeftSec = sec;
+		StopCoroutine("DecreaseSec");
 		if (m_nShieldLeftMin < 0)
 		{
 			labelShield.text = StringMng.GetInstance().Get(StringMng.CONTANT_300_1850);
