@@ -102,7 +102,7 @@ public class Floor : MonoBehaviour
         }
 
         if (GameMng.GAME_TYPE != GAMETYPE.GameType.ATTACK && 
-            m_FloorType == FloorType.FOOD || m_FloorType == FloorType.GOLD)
+            (m_FloorType == FloorType.FOOD || m_FloorType == FloorType.GOLD))
         {
             gameObject.AddComponent<UIButtonMessage>();
             gameObject.GetComponent<UIButtonMessage>().target = SceneMng.GetInstance ().gameObject;
@@ -357,6 +357,7 @@ public class Floor : MonoBehaviour
     public void ClearSummonHero()
     {
         Destroy(m_SummonHero);
+        m_SummonHero = null;
         m_nSummonHeroHandle = -1;
 
         floorSprite.atlas = Resources.Load("SummonFloor", typeof(UIAtlas)) as UIAtlas;
