@@ -42,6 +42,10 @@ public class G_Grandscythe : IGear
 		for( int i = 0; i < enemyList.Count; ++i )
 		{			
 			GameObject enemyObject = enemyList[i];
+			if (enemyObject == null)
+			{
+				continue;
+			}
             IMover enemyMover = enemyObject.GetComponent<IMover>();
 
 			if (enemyMover.IsDeath())
