@@ -1756,7 +1756,7 @@ public class GameMng : MonoBehaviour
 			}
 			else if (hashtable["NAME"].ToString().Equals("SC_STRONGHERO"))
 			{
-				HeroMng.GetInstance().SetStrongHero(int.Parse(hashtable["H1"].ToString()), float.Parse(hashtable["H1APUP"].ToString()), int.Parse(hashtable["H2"].ToString()), float.Parse(hashtable["H2APUP"].ToString()), int.Parse(hashtable["H2"].ToString()), float.Parse(hashtable["H2APUP"].ToString()));
+				HeroMng.GetInstance().SetStrongHero(int.Parse(hashtable["H1"].ToString()), float.Parse(hashtable["H1APUP"].ToString()), int.Parse(hashtable["H2"].ToString()), float.Parse(hashtable["H2APUP"].ToString()), int.Parse(hashtable["H3"].ToString()), float.Parse(hashtable["H3APUP"].ToString()));
 			}
 			else if (!hashtable["NAME"].ToString().Equals("SC_RENTALHERO"))
 			{
