@@ -192,7 +192,7 @@ public class SC_GEARBAG : PacketWorker
 {
 	public SC_GEARBAG(long _time,int _floor , int _handle)
 	{
-		_ht.Add("NAME", "CS_GEARBAG");
+		_ht.Add("NAME", "SC_GEARBAG");
 		_ht.Add("Floor", _floor.ToString());
 		_ht.Add("GearHandle", _handle.ToString());
 		_ht.Add("Time", _time.ToString());
