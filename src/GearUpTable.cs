@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Gear stats keyed by ID plus experience requirements keyed by level, with one column per
@@ -212,8 +213,8 @@ public class GearUpTable : MonoBehaviour
                 // 3 becomes Group[2]. Rows without it keep 0, i.e. group 1.
                 tmpClass.m_iExpGroup = int.Parse(node["ExpGroup"].InnerText) - 1;
             }
-			tmpClass.m_fNeedTime = float.Parse (node["Time"].InnerText);
-			tmpClass.m_fInterval = float.Parse (node["Interval"].InnerText);
+			tmpClass.m_fNeedTime = float.Parse (node["Time"].InnerText, CultureInfo.InvariantCulture);
+			tmpClass.m_fInterval = float.Parse (node["Interval"].InnerText, CultureInfo.InvariantCulture);
             if(node["SkillID"] != null)
             {
                 tmpClass.m_nSkillID = int.Parse (node["SkillID"].InnerText);
@@ -224,15 +225,15 @@ public class GearUpTable : MonoBehaviour
             }
             if(node["MinDist"] != null)
             {
-			    tmpClass.m_fMinDistance = float.Parse (node["MinDist"].InnerText);
+			    tmpClass.m_fMinDistance = float.Parse (node["MinDist"].InnerText, CultureInfo.InvariantCulture);
             }
             if(node["Damage"] != null)
             {
-			    tmpClass.m_fDamage = float.Parse (node["Damage"].InnerText);
+			    tmpClass.m_fDamage = float.Parse (node["Damage"].InnerText, CultureInfo.InvariantCulture);
             }
 			if(node["DamageUp"] != null)
 			{
-				tmpClass.m_fDamageUp = float.Parse (node["DamageUp"].InnerText);
+				tmpClass.m_fDamageUp = float.Parse (node["DamageUp"].InnerText, CultureInfo.InvariantCulture);
 			}
             if(node["Enchantstone"] != null)
             {
@@ -256,12 +257,12 @@ public class GearUpTable : MonoBehaviour
             // otherwise.
             tmpClass.m_attribute = (GearAttribute)Enum.Parse(typeof(GearAttribute), node["Type"].InnerText);
             // Unlike the optional fields above, these six columns are required in every row.
-            tmpClass.m_fSpellDamage = float.Parse(node["SpellDamage"].InnerText);
-            tmpClass.m_fSpellDamageUp = float.Parse(node["SpellDamageUp"].InnerText);
-            tmpClass.m_fHitRate = float.Parse(node["HitRating"].InnerText);
-            tmpClass.m_fHitRateUp = float.Parse(node["HitRatingUp"].InnerText);
-            tmpClass.m_fCriticalrate = float.Parse(node["Criticalrating"].InnerText);
-            tmpClass.m_fCriticalrateUp = float.Parse(node["CriticalratingUp"].InnerText);
+            tmpClass.m_fSpellDamage = float.Parse(node["SpellDamage"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.m_fSpellDamageUp = float.Parse(node["SpellDamageUp"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.m_fHitRate = float.Parse(node["HitRating"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.m_fHitRateUp = float.Parse(node["HitRatingUp"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.m_fCriticalrate = float.Parse(node["Criticalrating"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.m_fCriticalrateUp = float.Parse(node["CriticalratingUp"].InnerText, CultureInfo.InvariantCulture);
 
             // A duplicate ID is logged and skipped, keeping the first row, instead of aborting the
             // whole load.
