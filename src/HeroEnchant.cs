@@ -209,8 +209,8 @@ public class HeroEnchant : MonoBehaviour
 
 	private void SetSuccesRate()
 	{
-		// -1 means no material is selected, so only a dash is shown in place of a chance band.
-		if(m_SourceHandle == -1)
+		// -1 means no material is selected; then, or with no cost entry, only a dash is shown in place of a chance band.
+		if(m_SourceHandle == -1 || m_cost == null)
 		{
 			transform.FindChild("RatePanel").FindChild("Label_Rate").GetComponent<UILabel>().text = 
 				StringMng.GetInstance().SumString( HeroMng.GetInstance().GetGradeColor(HeroMng.HERO_GRADE.N), "-");
@@ -254,7 +254,7 @@ public class HeroEnchant : MonoBehaviour
 		// the new slots, and ItemRecount resets the item toggle before the rate is recomputed.
 		HeroSet(m_BaseHero, m_BaseHeroTable.iHandle);
 
-		// Each call adds two new graph children under m_Graph without removing earlier ones.
+		// Each call replaces the two graph children under m_Graph.
 		SetHeroGraph();
 
 		ResetList();
@@ -283,6 +283,8 @@ public class HeroEnchant : MonoBehaviour
 
 	private void SetHeroGraph()
 	{
+		foreach(GraphLineDraw oldGraph in m_Graph.GetComponentsInChildren<GraphLineDraw>(true))
+			Destroy(oldGraph.gameObject);
 		//set under hero
 		GameObject beforeGraph = NGUITools.AddChild(m_Graph, m_HeroGraph);
 		Vector3 vPos = Vector3.zero;
@@ -640,7 +642,7 @@ public class HeroEnchant : MonoBehaviour
 	{
 		// Both a material and a base hero are required; the base is cleared to null when the panel
 		// hides.
-		if(m_SourceHandle == -1 || m_BaseHeroTable == null )
+		if(m_SourceHandle == -1 || m_BaseHeroTable == null || m_cost == null )
 		{
 			MessageMng.GetInstance().AddMessageBox_None(StringMng.GetInstance().Get(1127));
 			return;
