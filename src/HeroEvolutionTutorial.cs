@@ -34,8 +34,8 @@ public class HeroEvolutionTutorial : MonoBehaviour
 
 		m_TouchList[0].SetActive(false);
 		m_TouchList[1].SetActive(true);
-		// Tweens button 3 although list entry 1 is the one just shown.
-		NewTutorialMng.GetInstance().TweenStart(m_TouchList[2].transform.FindChild("Button").gameObject);
+		// Tweens the button of list entry 1, the one just shown.
+		NewTutorialMng.GetInstance().TweenStart(m_TouchList[1].transform.FindChild("Button").gameObject);
 	}
 
 	void Touch2()
@@ -49,7 +49,7 @@ public class HeroEvolutionTutorial : MonoBehaviour
 
 		m_TouchList[1].SetActive(false);
 		m_TouchList[2].SetActive(true);
-		NewTutorialMng.GetInstance().TweenStart(m_TouchList[3].transform.FindChild("Button").gameObject);
+		NewTutorialMng.GetInstance().TweenStart(m_TouchList[2].transform.FindChild("Button").gameObject);
 	}
 
 	void Touch3()
