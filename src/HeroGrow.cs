@@ -98,6 +98,7 @@ public class HeroGrow : MonoBehaviour {
 			return;
 		}
 		
+		SetFoodData();
 		SetMaxValue();
 		InitFoodControl();
 		InitCpControl();
@@ -129,8 +130,9 @@ public class HeroGrow : MonoBehaviour {
 			return;
 		}
 		
-		// SetMaxValue runs first so the food maximum is filled; the two Init calls then reset both
+		// SetFoodData fills the food maximum before SetMaxValue uses it; the two Init calls then reset both
 		// sliders to zero.
+		SetFoodData();
 		SetMaxValue();
 	
 		
@@ -224,6 +226,7 @@ public class HeroGrow : MonoBehaviour {
 	/// </summary>
 	void SetMaxCP()
 	{
+		m_input = 0;
 		
 		InitFoodControl();
 
@@ -281,6 +284,7 @@ public class HeroGrow : MonoBehaviour {
 		
 		// Moving the crystal slider resets the food side, clearing m_input so OnGetExp picks the
 		// crystal request.
+		m_input = 0;
 		InitFoodControl();
 		
 	}

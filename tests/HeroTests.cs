@@ -202,10 +202,12 @@ public class HeroTests
 			GameServer.Account account = run.LogIn("Hero9", delegate(GameServer.Account a)
 			{
 				a.CR = 1000;
-				a.Food = 0;
+				a.Food = 3000;
 				AddHero(a, 900001, 60295, 110011, 1, 0);
 			});
 			OpenFor(run, "Button-Grow", "GoGrow");
+			// Food first, then crystals: the crystal request goes, not the food one.
+			Click(run, Grow + "/Panel_Food/Button-Max", "SetMax", Grow);
 			Click(run, Grow + "/Panel_Cristal/Button-Max", "SetMaxCP", Grow);
 			int cost = int.Parse(run.Label(Grow + "/Panel_Cristal/Label_CpCount").Replace(",", ""));
 			Assert.Equal("30", run.Label(Grow + "/Panel_Cristal/Label_NextLevel"));
@@ -216,6 +218,7 @@ public class HeroTests
 			{
 				Assert.Equal(30, account.Heroes[900001].Level);
 				Assert.Equal(1000 - cost, account.CR);
+				Assert.Equal(3000, account.Food);
 			}
 		}
 	}
