@@ -1970,8 +1970,12 @@ public class HeroMng : MonoBehaviour
 		// The previous main hero is cleared first so that only one entry carries the flag.
 		if(m_MainHeroHandle != -1)
 		{
-			GetHeroInfoHandle(m_MainHeroHandle).bMainHero = false;
-			UIMng.GetInstance().SetMainHero(false, m_MainHeroHandle);
+			HeroTable prevHero = GetHeroInfoHandle(m_MainHeroHandle);
+			if(prevHero != null)
+			{
+				prevHero.bMainHero = false;
+				UIMng.GetInstance().SetMainHero(false, m_MainHeroHandle);
+			}
 		}
 		
 		GetHeroInfoHandle(handle).bMainHero = true;
