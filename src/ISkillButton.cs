@@ -220,6 +220,7 @@ public void ForceReady()
 
 	    // FindTarget returns at once when the refer row is null, so the list stays empty and
 	    // nothing is applied.
+	    m_TargetObj.Clear();
 	    FindTarget( referskill1, m_TargetObj );
 	    int nNewValue = 0;
         // Example: level 4 with m_iReferValue1 of 5 adds 15 to the row value.
@@ -406,8 +407,7 @@ public void ForceReady()
             List<GameObject> floorheros = m_MasterGO.GetComponent<IGear>().GetFloor().GetEnemyList();
             foreach (GameObject floorgo in floorheros)
             {
-                // Gear path skips non-hero enemies; the mover path below assumes every enemy has
-                // CHero.
+                // Both paths skip non-hero enemies.
                 if ( floorgo.GetComponent<CHero>() )
                 {
                     if (type == floorgo.GetComponent<CHero>().GetHeroTable().m_HeroXML.Hero_Type)
@@ -424,7 +424,7 @@ public void ForceReady()
                 List<GameObject> floorheros = m_MasterGO.GetComponent<IMover>().GetFloor().GetEnemyList();
                 foreach (GameObject floorgo in floorheros)
                 {
-                    if (type == floorgo.GetComponent<CHero>().GetHeroTable().m_HeroXML.Hero_Type)
+                    if (floorgo.GetComponent<CHero>() && type == floorgo.GetComponent<CHero>().GetHeroTable().m_HeroXML.Hero_Type)
                     {
                         go.Add(floorgo);
                     }
@@ -614,12 +614,10 @@ public void ForceReady()
             case REFERSKILL.DEST.ATK_HP:         script = (SkillBase)go.AddComponent("SkillAtkHp");
                                                  script.Apply(nValue, fTime, skillbutton); break;
 
-            // Added by name then fetched with GetComponent; with an older copy present, that may
-            // return the older one.
-            case REFERSKILL.DEST.SHILED:         go.AddComponent("SkillShiled");
-                                                 go.GetComponent<SkillShiled>().Apply( nValue, fTime, skillbutton ); break;
-            case REFERSKILL.DEST.RETURN:         go.AddComponent("SkillReturn");
-                                                 go.GetComponent<SkillReturn>().Apply( nValue, fTime, skillbutton );  break;
+            case REFERSKILL.DEST.SHILED:         script = (SkillBase)go.AddComponent("SkillShiled");
+                                                 script.Apply(nValue, fTime, skillbutton); break;
+            case REFERSKILL.DEST.RETURN:         script = (SkillBase)go.AddComponent("SkillReturn");
+                                                 script.Apply(nValue, fTime, skillbutton); break;
             case REFERSKILL.DEST.CRIT:           script = (SkillBase)go.AddComponent("SkillCritical");
                                                  script.Apply(nValue, fTime, skillbutton); break;
             case REFERSKILL.DEST.SILENCE:
