@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Per-type stat caps keyed by the XML Type string, e.g. a row with Type "X" is read via
@@ -71,17 +72,17 @@ public class MaxDataTable : MonoBehaviour {
         {
             MaxData tmpClass = new MaxData();
 
-            tmpClass.HP = float.Parse(node["HP"].InnerText);
-            tmpClass.PhysicalA = float.Parse(node["PhysicalAttack"].InnerText);
-            tmpClass.PhysicalD = float.Parse(node["PhysicalDefense"].InnerText);
-            tmpClass.MagicA = float.Parse(node["MagicAttack"].InnerText);
-            tmpClass.MagicD = float.Parse(node["MagicDefense"].InnerText);
-            tmpClass.AttackSpeed = float.Parse(node["AttackSpeed"].InnerText);
-            tmpClass.MoveSpeed = float.Parse(node["Speed"].InnerText);
-            tmpClass.Hit = float.Parse(node["Hit"].InnerText);
-            tmpClass.Dodge = float.Parse(node["Dodge"].InnerText);
-            tmpClass.Critical = float.Parse(node["Critical"].InnerText);
-            tmpClass.HpRecovery = float.Parse(node["HpRecovery"].InnerText);
+            tmpClass.HP = float.Parse(node["HP"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.PhysicalA = float.Parse(node["PhysicalAttack"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.PhysicalD = float.Parse(node["PhysicalDefense"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.MagicA = float.Parse(node["MagicAttack"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.MagicD = float.Parse(node["MagicDefense"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.AttackSpeed = float.Parse(node["AttackSpeed"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.MoveSpeed = float.Parse(node["Speed"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.Hit = float.Parse(node["Hit"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.Dodge = float.Parse(node["Dodge"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.Critical = float.Parse(node["Critical"].InnerText, CultureInfo.InvariantCulture);
+            tmpClass.HpRecovery = float.Parse(node["HpRecovery"].InnerText, CultureInfo.InvariantCulture);
 
             // A duplicate Type throws here and leaves later rows unloaded.
             m_dataList.Add(node["Type"].InnerText, tmpClass);
