@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -138,56 +139,56 @@ public class MoverTable : MonoBehaviour
 			}
 				
 			// Required elements: if one is missing, elt[...] is null and throws
-			// NullReferenceException, which stops the rest of the load. Numbers are parsed with
-			// the current culture.
+			// NullReferenceException, which stops the rest of the load. Decimal values are parsed
+			// with the invariant culture.
 			db.m_iHP = Int32.Parse(elt["HP"].InnerText);
 			db.m_iDropGold = Int32.Parse(elt["DropGold"].InnerText);
 			db.m_iDropRating = Int32.Parse(elt["Droprating"].InnerText);
 			db.m_iDropExp = Int32.Parse(elt["DropExp"].InnerText);
-			db.m_fSpeed = float.Parse(elt["Speed"].InnerText);
-			db.m_fScale = float.Parse(elt["Scale"].InnerText);
-			db.m_fAttackPower = float.Parse(elt["Attackpower"].InnerText);
-			db.m_fDefensePower = float.Parse(elt["Defensepower"].InnerText);
+			db.m_fSpeed = float.Parse(elt["Speed"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fScale = float.Parse(elt["Scale"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fAttackPower = float.Parse(elt["Attackpower"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fDefensePower = float.Parse(elt["Defensepower"].InnerText, CultureInfo.InvariantCulture);
 			db.m_iSkillID = Int32.Parse(elt["SkillID"].InnerText);
 			db.m_iSkillChance = Int32.Parse(elt["Skillchances"].InnerText);
 			db.m_EffectChance = Int32.Parse(elt["Effectchances"].InnerText);
-			db.m_fSpellPower = float.Parse(elt["Spellpower"].InnerText);
-			db.m_fSpellDefense = float.Parse(elt["SpellDefense"].InnerText);
+			db.m_fSpellPower = float.Parse(elt["Spellpower"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fSpellDefense = float.Parse(elt["SpellDefense"].InnerText, CultureInfo.InvariantCulture);
 			// Optional elements: when absent, the field keeps its default of 0.
 			if( elt["Criticalrating"] != null )
-				db.m_fCriticalrating = float.Parse(elt["Criticalrating"].InnerText);
-			db.m_fDodgeRate = float.Parse(elt["DodgeRating"].InnerText);
-			db.m_fHitRate = float.Parse(elt["HitRating"].InnerText);
+				db.m_fCriticalrating = float.Parse(elt["Criticalrating"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fDodgeRate = float.Parse(elt["DodgeRating"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fHitRate = float.Parse(elt["HitRating"].InnerText, CultureInfo.InvariantCulture);
 			if( elt["EffectID"] != null )
 				db.m_iEffectID = Int32.Parse(elt["EffectID"].InnerText);
 
 			if( elt["HPUp"] != null )
-				db.m_fHPUp = float.Parse(elt["HPUp"].InnerText);
+				db.m_fHPUp = float.Parse(elt["HPUp"].InnerText, CultureInfo.InvariantCulture);
 			if( elt["DropGoldUp"] != null )
 				db.m_iDropGoldUp = Int32.Parse(elt["DropGoldUp"].InnerText);
 			if( elt["DropExpUp"] != null )
 				db.m_iDropExpUp = Int32.Parse(elt["DropExpUp"].InnerText);
 			if( elt["AttackpowerUp"] != null )
-				db.m_fAttackPowerUp = float.Parse(elt["AttackpowerUp"].InnerText);
+				db.m_fAttackPowerUp = float.Parse(elt["AttackpowerUp"].InnerText, CultureInfo.InvariantCulture);
 			if( elt["DefensepowerUp"] != null )
-				db.m_fDefensePowerUp = float.Parse(elt["DefensepowerUp"].InnerText);
+				db.m_fDefensePowerUp = float.Parse(elt["DefensepowerUp"].InnerText, CultureInfo.InvariantCulture);
 			if( elt["CriticalratingUp"] != null )
-				db.m_fCriticalratingUp = float.Parse(elt["CriticalratingUp"].InnerText);
+				db.m_fCriticalratingUp = float.Parse(elt["CriticalratingUp"].InnerText, CultureInfo.InvariantCulture);
 			// From here on these growth elements have no null guard and are required.
-			db.m_fSpellPowerUp = float.Parse(elt["SpellpowerUp"].InnerText);
-			db.m_fSpellDefenseUp = float.Parse(elt["SpellDefenseUp"].InnerText);
-			db.m_fDodgeRateUp = float.Parse(elt["DodgeRatingUp"].InnerText);
-			db.m_fHitRateUp = float.Parse(elt["HitRatingUp"].InnerText);
+			db.m_fSpellPowerUp = float.Parse(elt["SpellpowerUp"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fSpellDefenseUp = float.Parse(elt["SpellDefenseUp"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fDodgeRateUp = float.Parse(elt["DodgeRatingUp"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fHitRateUp = float.Parse(elt["HitRatingUp"].InnerText, CultureInfo.InvariantCulture);
 
 			// The "plus1" elements are required for every row.
-			db.m_fHPUpPlus = float.Parse(elt["HPplus1"].InnerText);
-			db.m_fAttackPowerUpPlus = float.Parse(elt["Attackpowerplus1"].InnerText);
-			db.m_fSpellPowerUpPlus = float.Parse(elt["Spellpowerplus1"].InnerText);
-			db.m_fDefensePowerUpPlus = float.Parse(elt["Defensepowerplus1"].InnerText);
-			db.m_fSpellDefenseUpPlus = float.Parse(elt["SpellDefenseplus1"].InnerText);
-			db.m_fCriticalratingUpPlus = float.Parse(elt["Criticalratingplus1"].InnerText);
-			db.m_fHitRateUpPlus = float.Parse(elt["HitRatingplus1"].InnerText);
-			db.m_fDodgeRateUpPlus = float.Parse(elt["DodgeRatingplus1"].InnerText);
+			db.m_fHPUpPlus = float.Parse(elt["HPplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fAttackPowerUpPlus = float.Parse(elt["Attackpowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fSpellPowerUpPlus = float.Parse(elt["Spellpowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fDefensePowerUpPlus = float.Parse(elt["Defensepowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fSpellDefenseUpPlus = float.Parse(elt["SpellDefenseplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fCriticalratingUpPlus = float.Parse(elt["Criticalratingplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fHitRateUpPlus = float.Parse(elt["HitRatingplus1"].InnerText, CultureInfo.InvariantCulture);
+			db.m_fDodgeRateUpPlus = float.Parse(elt["DodgeRatingplus1"].InnerText, CultureInfo.InvariantCulture);
 			if( elt["Texture"] != null )
 				db.m_strTexutre = elt["Texture"].InnerText;
 			else
@@ -236,7 +237,7 @@ public class MoverTable : MonoBehaviour
 	{
 		if( m_MonsterDB.ContainsKey(id) == true )
 		{
-			if( m_MonsterDB[id].m_Type == TYPE.RARE )
+			if( m_MonsterDB[id].m_Type == TYPE.BOSS )
 				return true;
 			return false;
 		}
