@@ -374,6 +374,12 @@ public class ObjectArrangeControl : MonoBehaviour
 		if(m_floor == null)
 			return;
 
+		if(IsObjectsisNew() && XmlLoader.GetInstance().IsBagGear() == false && XmlLoader.GetInstance().GetGearPrice(m_controlObject.GetComponent<IGear>().GetGearModelIndex()) > CollectionMng.GetInstance().GetGold())
+		{
+			MessageMng.GetInstance().AddMessageBox_None(StringMng.GetInstance().Get(1228));
+			return;
+		}
+
 		m_floor.GearColliderEnable(true);
 
 		// Reserves the cells before the server replies; the gear is added to the floor list
@@ -399,11 +405,6 @@ public class ObjectArrangeControl : MonoBehaviour
 			}
 			else
 			{
-				if(XmlLoader.GetInstance().GetGearPrice(m_controlObject.GetComponent<IGear>().GetGearModelIndex()) > CollectionMng.GetInstance().GetGold())
-				{
-					MessageMng.GetInstance().AddMessageBox_None(StringMng.GetInstance().Get(1228));
-					return;
-				}
 				CS_MAKEGEAR gear = new CS_MAKEGEAR(m_floor.GetFloorIndex() , m_controlObject.GetComponent<IGear>().GetGearModelIndex(), m_floor.GetNewGearHandle(), (int)gear_pos);
 				ConnectMng.GetInstance().SendPacket(gear, new string[]{"SC_MAKEGEARFINISH"});			
 	
