@@ -27,6 +27,8 @@ public class ReStart : MonoBehaviour
             CBaseTree.bLive = false;
 
             Util.GetInstance().Optimization();
+
+            async = null;
         }
     }
 }
