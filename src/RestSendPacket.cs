@@ -978,7 +978,7 @@ public class SC_AR_GET : PacketWorker
 {
     public SC_AR_GET(int _Group , bool _BSucc )
     {
-        _ht.Add("NAME", "CS_AR_GET");
+        _ht.Add("NAME", "SC_AR_GET");
         _ht.Add("G", _Group.ToString());
         _ht.Add("SUCC" , _BSucc.ToString() );
     }
