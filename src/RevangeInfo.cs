@@ -139,6 +139,7 @@ public class RevangeInfo : MonoBehaviour {
 
 			SetTimeLabel();
 
+			CancelInvoke("SetResetTimeLable");
 			InvokeRepeating("SetResetTimeLable", 1.0f, 1.0f);
 		}
 	}
