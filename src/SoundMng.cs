@@ -220,10 +220,10 @@ public class SoundMng : MonoBehaviour
 		else if (strNextName.CompareTo("basic") == 0) {
 			// After basic comes title and after title comes basic, so each "basic" request swaps
 			// the background track.
-			if (m_OldBackgroundMusicName.CompareTo("basic") == 0) {
+			if (m_OldBackgroundMusicName == "basic") {
 				strNextName = "title";
 			}
-			else if (m_OldBackgroundMusicName.CompareTo("title") == 0) {
+			else if (m_OldBackgroundMusicName == "title") {
 				strNextName = "basic";
 			}
 		}
@@ -354,6 +354,9 @@ public class SoundMng : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
+		if (bFadeMusic && !(bool)m_currentMusicAudioSource) {
+			bFadeMusic = false;
+		}
 		if (bFadeMusic) {
 			// Volume drops by 1.5 per second, so a volume of 1.0 reaches zero in about 0.67 s.
 			m_currentMusicAudioSource.volume -= Time.deltaTime * 1.5f;
@@ -364,6 +367,7 @@ public class SoundMng : MonoBehaviour
 				// still takes the fade path, which ends on the following frame because the volume
 				// is already at zero.
 				if ((bool)m_nextMusicAudioSource) {
+					m_nextMusicAudioSource.volume = SystemOption.fMusicVolume;
 					m_nextMusicAudioSource.Play();	
 					m_currentMusicAudioSource = m_nextMusicAudioSource;
 					m_nextMusicAudioSource = null;
