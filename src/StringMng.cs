@@ -184,13 +184,14 @@ public class StringMng : MonoBehaviour
             {
                 ID = int.Parse(sNode["ID"].InnerText);
                 // Reads the element named by the bare language, e.g. "TW", unlike the suffixed
-                // names used in skill rows. If that read fails, strTmp keeps the previous row's
-                // text, and that text is stored under this ID.
+                // names used in skill rows. If that read fails, the row is skipped and nothing
+                // is stored under this ID.
                 strTmp = sNode[m_strType].InnerText;
             }
             catch (System.Exception)
             {
                 Util.CustomLog("ParsingXml Exception ID = (" + ID + ")");
+                continue;
             }
 
             m_StrList.Add(ID, strTmp);
