@@ -197,7 +197,7 @@ public class TOOSocket : MonoBehaviour {
 		
 		if(LogInSocket != null)
 		{
-			if(LogInSocket.ClientSocket != null)
+			if(LogInSocket.ClientSocket != null && LogInSocket.IsConnected)
 			{
 				LogInSocket.ClientSocket.Disconnect(true);
 			}
