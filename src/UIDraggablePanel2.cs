@@ -449,12 +449,22 @@ public class UIDraggablePanel2 : UIDraggablePanel
 				// The added cellHeight counts the partly shown line below the clip edge. Example:
 				// scrolled 250, clip 400, cell 100: (250 + 400 + 100) / 100 = 7.
 				int num4 = (int)((-vector.y + this.panel.clipRange.w + this.Grid.cellHeight) / this.Grid.cellHeight) * mLineCount;
-				num4 = Mathf.Clamp(num4, 0, this.ItemCount - 1);
-				this.mTailIndex = num4;
-				if (this.Tail != null && this.Tail.Index != num4 && num4 >= this.mList.Count)
+				if (ItemCount % mLineCount == 0)
 				{
-					this.HeadToTail();
-					this.SetIndexTailtoHead(num4);
+					num4 = Mathf.Clamp(num4, 0, this.ItemCount - mLineCount);
+				}
+				else
+				{
+					num4 = Mathf.Clamp(num4, 0, this.ItemCount - 1);
+				}
+				this.mTailIndex = num4;
+				if (this.Tail != null && this.Tail.Index != num4 + (mLineCount - 1) && num4 >= this.mList.Count)
+				{
+					for (int i = 0; i < mLineCount; i++)
+					{
+						this.HeadToTail();
+						this.SetIndexTailtoHead(num4 + i);
+					}
 					if (this.mTailIndex - this.mPrevTailIndex != 1)
 					{
 						this.ResetIndex(false);
@@ -537,7 +547,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 		{
 			Transform transform = this.mList[i].Target.transform;
 			float z = transform.localPosition.z;
-            transform.localPosition = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(this.Grid.cellWidth * ((this.mList[i].Index - i % mLineCount) / mLineCount), -this.Grid.cellHeight * (i%mLineCount) , z) : new Vector3(this.Grid.cellWidth * (i % mLineCount), -this.Grid.cellHeight * this.mList[i].Index, z);
+            transform.localPosition = (this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? new Vector3(this.Grid.cellWidth * ((this.mList[i].Index - i % mLineCount) / mLineCount), -this.Grid.cellHeight * (i%mLineCount) , z) : new Vector3(this.Grid.cellWidth * (i % mLineCount), -this.Grid.cellHeight * ((this.mList[i].Index - i % mLineCount) / mLineCount), z);
 		}
 	}
 	/// <summary>
@@ -572,7 +582,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 		{
 			UnityEngine.Object.DestroyImmediate(item.Target);
 		}
-		else if (item == tail || (this.Tail.Index >= this.ItemCount - 1))
+		else if ((item == tail && this.Head.Index > 0) || (this.Tail.Index >= this.ItemCount - 1))
 		{
 			this.Head.Prev = item;
 			item.Next = this.Head;
@@ -592,7 +602,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 			this.mList.Add(item);
 			this.mCallback(item, item.Index);
 		}
-		this.SetTemplate(this.ItemCount);
+		this.SetTemplate((int)(this.ItemCount / mLineCount + 0.5f));
 		this.UpdatePosition();
 	}
 	/// <summary>
@@ -658,6 +668,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 			{
 				if (i < ItemCount)
 				{
+					this.mList[i].Target.SetActive(true);
 					this.mList[i].SetIndex(i);
 					this.mCallback(this.mList[i], this.mList[i].Index);
 				}
@@ -686,6 +697,10 @@ public class UIDraggablePanel2 : UIDraggablePanel
                 if (this.mList[i].Index == index)
                 {
                     flag = true;
+                }
+                if (this.mList[i].Index >= ItemCount)
+                {
+                    this.mList[i].Target.SetActive(false);
                 }
                 if (flag && this.mList[i].Target.activeInHierarchy == true)
                 {
