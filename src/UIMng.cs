@@ -539,7 +539,8 @@ public class UIMng : MonoBehaviour
 
     public void HideVentureSelect()
     {
-        Destroy(m_panelVentureSelect.gameObject);
+        if (null != m_panelVentureSelect)
+            Destroy(m_panelVentureSelect.gameObject);
 
         Util.GetInstance().Optimization();
     }
