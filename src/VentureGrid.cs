@@ -119,16 +119,16 @@ public class VentureGrid : MonoBehaviour {
 		}
 		Reposition();
 		
-		// Trims by treating dictionary keys as positions 0..n; rows are keyed by stage index, so
-		// this only lines up when indices match list positions.
-		int last = m_gridList.Count - 1;
-		if( last > count ) {
-			int n = last - count;
-			count ++;
-			for( int i = 0; i < n; i ++ ) {
-				Destroy( m_gridList[ count + i ].obj );
-				m_gridList.Remove( count + i );
+		// Trims every row whose stage index no longer appears in the new list.
+		List< int > stale = new List< int >();
+		foreach( int key in m_gridList.Keys ) {
+			if( false == list.Exists( v => v.index == key ) ) {
+				stale.Add( key );
 			}
+		}
+		foreach( int key in stale ) {
+			Destroy( m_gridList[ key ].obj );
+			m_gridList.Remove( key );
 		}
 		ResetIndex();
 		m_type = type;
@@ -288,6 +288,10 @@ public class VentureGrid : MonoBehaviour {
 	{
 		VentureLoader.Ventures tempVenture = VentureLoader.GetInstance().GetVenture( nIndex );
 		Transform trans = grid.transform.FindChild(nIndex.ToString());
+		if (null == trans)
+		{
+			return tempVenture;
+		}
 
 		if (bSelect)
 		{
@@ -315,6 +319,7 @@ public class VentureGrid : MonoBehaviour {
 		
 		if( false == bIsNew ) {
 			ChangeBeforeSelectedItem( findIndex );
+			ChangeItemSprite( findIndex, true );
 		}
 	}
 	
