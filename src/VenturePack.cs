@@ -239,7 +239,7 @@ public class VenturePack : MonoBehaviour
 				int nKillBossMonster = 0;
 				foreach( GameObject targetMonster in m_packMonster )
 				{
-					if( targetMonster.GetComponent<CMonster>().IsDeath() == true )
+					if( targetMonster.GetComponent<CMonster>().IsDeath() == true && MoverTable.GetInstance().IsBoss( targetMonster.GetComponent<CMonster>().GetMoverID() ) == true )
 					{
 						++nKillBossMonster;
 					}
