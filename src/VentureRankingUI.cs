@@ -106,7 +106,7 @@ public class VentureRankingUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears only m_RankList; m_IndexList keeps its keys.
+	/// Clears m_RankList and m_IndexList.
 	/// </summary>
 	void ClosePanel()
 	{
@@ -119,6 +119,7 @@ public class VentureRankingUI : MonoBehaviour
 			}
 		}
 		m_RankList.Clear();
+		m_IndexList.Clear();
 		Util.GetInstance().Optimization();
 		UIMng.GetInstance().HideVentureRankUI();
 	}
