@@ -100,7 +100,7 @@ public class WelvevioCallback : MonoBehaviour {
 					return;
 				}
 
-				loginType = ht["loginType"].ToString();
+				loginType = strLoginType;
 				if (ht.ContainsKey ("uid"))
 				{
 					if ( GameMng.m_UID.CompareTo(ht["uid"].ToString()) == 0 && loginCount > 1 )
