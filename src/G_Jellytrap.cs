@@ -59,6 +59,10 @@ public class G_Jellytrap : IGear
 		for( int i = 0; i < enemyList.Count; ++i )
 		{			
 			GameObject enemyObject = enemyList[i];
+			if (enemyObject == null)
+			{
+				continue;
+			}
             IMover enemyMover = enemyObject.GetComponent<IMover>();
 
 			if (enemyMover.IsDeath())

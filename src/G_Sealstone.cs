@@ -45,6 +45,10 @@ public class G_Sealstone : IGear
 		for( int i = 0; i < enemyList.Count; ++i )
 		{			
 			GameObject enemyObject = enemyList[i];			
+			if (enemyObject == null)
+			{
+				continue;
+			}
 			IMover enemyMover = enemyObject.GetComponent<IMover>();
 
 			if (enemyMover.IsDeath())
