@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Net;
 using UnityEngine;
 
@@ -664,7 +665,7 @@ public class GameMng : MonoBehaviour
 		}
 		else if (hashtable["NAME"].ToString().Equals("FLOORINFO"))
 		{
-			this.m_floorGrid.LoadGridItem_GUARDIAN(int.Parse(hashtable["Floor"].ToString()), float.Parse(hashtable["IDX"].ToString()));
+			this.m_floorGrid.LoadGridItem_GUARDIAN(int.Parse(hashtable["Floor"].ToString()), float.Parse(hashtable["IDX"].ToString(), CultureInfo.InvariantCulture));
 		}
 		else if (hashtable["NAME"].ToString().Equals("SC_EARNINFO"))
 		{
@@ -724,7 +725,7 @@ public class GameMng : MonoBehaviour
 		else if (hashtable["NAME"].ToString().Equals("SC_PVP_HERO"))
 		{
 			CBuffMover.PVP_BUFF_HERO = int.Parse(hashtable["SH"].ToString());
-			CBuffMover.PVP_BUFF_VALUE = float.Parse(hashtable["SP"].ToString());
+			CBuffMover.PVP_BUFF_VALUE = float.Parse(hashtable["SP"].ToString(), CultureInfo.InvariantCulture);
 		}
 		else if (hashtable["NAME"].ToString().Equals("SC_REFINISHVENTURE"))
 		{
@@ -1756,7 +1757,7 @@ public class GameMng : MonoBehaviour
 			}
 			else if (hashtable["NAME"].ToString().Equals("SC_STRONGHERO"))
 			{
-				HeroMng.GetInstance().SetStrongHero(int.Parse(hashtable["H1"].ToString()), float.Parse(hashtable["H1APUP"].ToString()), int.Parse(hashtable["H2"].ToString()), float.Parse(hashtable["H2APUP"].ToString()), int.Parse(hashtable["H3"].ToString()), float.Parse(hashtable["H3APUP"].ToString()));
+				HeroMng.GetInstance().SetStrongHero(int.Parse(hashtable["H1"].ToString()), float.Parse(hashtable["H1APUP"].ToString(), CultureInfo.InvariantCulture), int.Parse(hashtable["H2"].ToString()), float.Parse(hashtable["H2APUP"].ToString(), CultureInfo.InvariantCulture), int.Parse(hashtable["H3"].ToString()), float.Parse(hashtable["H3APUP"].ToString(), CultureInfo.InvariantCulture));
 			}
 			else if (!hashtable["NAME"].ToString().Equals("SC_RENTALHERO"))
 			{
@@ -1831,7 +1832,7 @@ public class GameMng : MonoBehaviour
 						CollectionMng.GetInstance().SetMobilty(int.Parse(hashtable["ActingPower"].ToString()));
 						Util.TopFloorCamMove();
 						CBuffMover.PVE_BUFF_HERO = int.Parse(hashtable["SH"].ToString());
-						CBuffMover.PVE_BUFF_VALUE = float.Parse(hashtable["SP"].ToString());
+						CBuffMover.PVE_BUFF_VALUE = float.Parse(hashtable["SP"].ToString(), CultureInfo.InvariantCulture);
 					}
 					else
 					{
@@ -2242,7 +2243,7 @@ public class GameMng : MonoBehaviour
 			foreach (Hashtable v in dpk)
 			{
 				int nfloor = int.Parse(v["Floor"].ToString());
-				float fWharfPos = float.Parse(v["IDX"].ToString());
+				float fWharfPos = float.Parse(v["IDX"].ToString(), CultureInfo.InvariantCulture);
 				this.m_floorGrid.LoadGridItem_GUARDIAN(nfloor, fWharfPos);
 				GameMng.nTotalFloorCount--;
 				SceneMng.m_nCurrentLoading++;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class HeroMng : MonoBehaviour
 {
@@ -1432,8 +1433,8 @@ public class HeroMng : MonoBehaviour
 		{
 			OdinBuff buff = new OdinBuff();
 			
-			buff.hpRate = float.Parse(node["HpRate"].InnerText);
-			buff.damagedownRate = float.Parse(node["DamagedownRate"].InnerText);
+			buff.hpRate = float.Parse(node["HpRate"].InnerText, CultureInfo.InvariantCulture);
+			buff.damagedownRate = float.Parse(node["DamagedownRate"].InnerText, CultureInfo.InvariantCulture);
 					
 			// A duplicate Floor value makes Dictionary.Add throw.
 			m_OdinBuffList.Add(int.Parse(node["Floor"].InnerText), buff);
@@ -1476,41 +1477,41 @@ public class HeroMng : MonoBehaviour
 			info.Hero_Grade					= (HERO_GRADE)	System.Enum.Parse(typeof(HERO_GRADE),		node["Grade"].InnerText);
 			info.Hero_DmgType				= (HERO_DMG_TYPE) System.Enum.Parse(typeof(HERO_DMG_TYPE),	node["DamageType"].InnerText);
 			
-			info.fSpeed						= float.Parse(node["Speed"].InnerText);
-			info.fAtSpeed					= float.Parse(node["Attackspeed"].InnerText);
-			info.fCriticalrating			= float.Parse(node["Criticalrating"].InnerText);
-			info.fCriticalratingUp			= float.Parse(node["CriticalratingUp"].InnerText);
-			info.fAP						= float.Parse(node["Attackpower"].InnerText);
-			info.fApUp						= float.Parse(node["AttackpowerUp"].InnerText);
-			info.fDF						= float.Parse(node["Defensepower"].InnerText);
-			info.fDfUp						= float.Parse(node["DefensepowerUp"].InnerText);
-			info.fMAXHP						= float.Parse(node["HP"].InnerText);
-			info.fHpUp						= float.Parse(node["HPup"].InnerText);
+			info.fSpeed						= float.Parse(node["Speed"].InnerText, CultureInfo.InvariantCulture);
+			info.fAtSpeed					= float.Parse(node["Attackspeed"].InnerText, CultureInfo.InvariantCulture);
+			info.fCriticalrating			= float.Parse(node["Criticalrating"].InnerText, CultureInfo.InvariantCulture);
+			info.fCriticalratingUp			= float.Parse(node["CriticalratingUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fAP						= float.Parse(node["Attackpower"].InnerText, CultureInfo.InvariantCulture);
+			info.fApUp						= float.Parse(node["AttackpowerUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fDF						= float.Parse(node["Defensepower"].InnerText, CultureInfo.InvariantCulture);
+			info.fDfUp						= float.Parse(node["DefensepowerUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fMAXHP						= float.Parse(node["HP"].InnerText, CultureInfo.InvariantCulture);
+			info.fHpUp						= float.Parse(node["HPup"].InnerText, CultureInfo.InvariantCulture);
 			info.iSplash					= int.Parse(node["Splash"].InnerText);
 			info.iSklv						= int.Parse(node["SkillLv"].InnerText);
 			info.AtkType					= (HERO_ATK_TYPE) System.Enum.Parse(typeof(HERO_ATK_TYPE),	node["AttackType"].InnerText);
-			info.fSpellPower				= float.Parse(node["Spellpower"].InnerText);
-			info.fSpellPowerUp				= float.Parse(node["SpellpowerUp"].InnerText);
-			info.fSpellDefense				= float.Parse(node["SpellDefense"].InnerText);
-			info.fSpellDefenseUp			= float.Parse(node["SpellDefenseUp"].InnerText);
-			info.fHitRate					= float.Parse(node["HitRating"].InnerText);
-			info.fHitRateUp					= float.Parse(node["HitRatingUp"].InnerText);
-			info.fDodgeRate					= float.Parse(node["DodgeRating"].InnerText);
-			info.fDodgeRateUp				= float.Parse(node["DodgeRatingUp"].InnerText);
-			info.fHpRecovery				= float.Parse(node["HPRecovery"].InnerText);
-			info.fHpRecoveryUp				= float.Parse(node["HPRecoveryUp"].InnerText);
+			info.fSpellPower				= float.Parse(node["Spellpower"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpellPowerUp				= float.Parse(node["SpellpowerUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpellDefense				= float.Parse(node["SpellDefense"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpellDefenseUp			= float.Parse(node["SpellDefenseUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fHitRate					= float.Parse(node["HitRating"].InnerText, CultureInfo.InvariantCulture);
+			info.fHitRateUp					= float.Parse(node["HitRatingUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fDodgeRate					= float.Parse(node["DodgeRating"].InnerText, CultureInfo.InvariantCulture);
+			info.fDodgeRateUp				= float.Parse(node["DodgeRatingUp"].InnerText, CultureInfo.InvariantCulture);
+			info.fHpRecovery				= float.Parse(node["HPRecovery"].InnerText, CultureInfo.InvariantCulture);
+			info.fHpRecoveryUp				= float.Parse(node["HPRecoveryUp"].InnerText, CultureInfo.InvariantCulture);
 
-			info.fAttakPowerPlus			= float.Parse(node["Attackpowerplus1"].InnerText);
-			info.fSpellPowerPlus			= float.Parse(node["Spellpowerplus1"].InnerText);
-			info.fDepfensPowerPlus			= float.Parse(node["Defensepowerplus1"].InnerText);
-			info.fSpellDefensePlus			= float.Parse(node["SpellDefenseplus1"].InnerText);
-			info.fSpeedPlus					= float.Parse(node["Speedplus1"].InnerText);
-			info.fAttackSpeedPlus			= float.Parse(node["Attackspeedplus1"].InnerText);
-			info.fCriticalratePlus			= float.Parse(node["Criticalratingplus1"].InnerText);
-			info.fHitRatePlus				= float.Parse(node["HitRatingplus1"].InnerText);
-			info.fDodgeRatePlus				= float.Parse(node["DodgeRatingplus1"].InnerText);
-			info.fHpRecoveryPlus			= float.Parse(node["HPRecoveryplus1"].InnerText);
-			info.fHpPlus					= float.Parse(node["HPupplus1"].InnerText);
+			info.fAttakPowerPlus			= float.Parse(node["Attackpowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpellPowerPlus			= float.Parse(node["Spellpowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fDepfensPowerPlus			= float.Parse(node["Defensepowerplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpellDefensePlus			= float.Parse(node["SpellDefenseplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fSpeedPlus					= float.Parse(node["Speedplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fAttackSpeedPlus			= float.Parse(node["Attackspeedplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fCriticalratePlus			= float.Parse(node["Criticalratingplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fHitRatePlus				= float.Parse(node["HitRatingplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fDodgeRatePlus				= float.Parse(node["DodgeRatingplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fHpRecoveryPlus			= float.Parse(node["HPRecoveryplus1"].InnerText, CultureInfo.InvariantCulture);
+			info.fHpPlus					= float.Parse(node["HPupplus1"].InnerText, CultureInfo.InvariantCulture);
 			info.iEvolutionID				= int.Parse(node["EvolutionID"].InnerText);
 			
 			if(node["Texture"] != null)

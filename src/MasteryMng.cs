@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Loads mastery definitions and purchase costs from bundled XML and keeps the local and opponent
@@ -496,8 +497,8 @@ public class MasteryMng : MonoBehaviour
 			tData.iTier			= int.Parse(nodeMon["Tier"].InnerText);
 			tData.iPoint		= int.Parse(nodeMon["Point"].InnerText);
 			tData.iCondition	= int.Parse(nodeMon["ConsumePoint"].InnerText);
-			tData.fAblilty1		= float.Parse(nodeMon["Ability1Up"].InnerText);
-			tData.fAblilty2		= float.Parse(nodeMon["Ability2Up"].InnerText);
+			tData.fAblilty1		= float.Parse(nodeMon["Ability1Up"].InnerText, CultureInfo.InvariantCulture);
+			tData.fAblilty2		= float.Parse(nodeMon["Ability2Up"].InnerText, CultureInfo.InvariantCulture);
 			tData.strAblilty	= nodeMon[language1].InnerText;
 			// A second line with the text "0" is treated as absent.
 			if(nodeMon[language2].InnerText.Equals("0") == false)

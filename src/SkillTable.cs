@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Holds every skill row from xml/SkillTable keyed by ID. Rows are loaded in Start, so lookups made
@@ -118,7 +119,7 @@ public class SkillTable : MonoBehaviour
             }
 
             if (sNode["InvokeType"] != null)
-                skilldb.m_fInvokeType = float.Parse(sNode["InvokeType"].InnerText);
+                skilldb.m_fInvokeType = float.Parse(sNode["InvokeType"].InnerText, CultureInfo.InvariantCulture);
             if (sNode["ReferID1"] != null)
                 skilldb.m_iReferID1 = int.Parse(sNode["ReferID1"].InnerText);
             if (sNode["ReferID2"] != null)
@@ -130,7 +131,7 @@ public class SkillTable : MonoBehaviour
 
             // A missing Time becomes 0 rather than the -1 default. Other optional fields keep -1.
             if( sNode["Time"] != null)
-                skilldb.m_fTime = float.Parse(sNode["Time"].InnerText);
+                skilldb.m_fTime = float.Parse(sNode["Time"].InnerText, CultureInfo.InvariantCulture);
             else
                 skilldb.m_fTime = 0;
 
@@ -149,7 +150,7 @@ public class SkillTable : MonoBehaviour
             
             // for evolution
             if (sNode["Timechange"] != null)
-                skilldb.m_fTimeChange = float.Parse(sNode["Timechange"].InnerText);
+                skilldb.m_fTimeChange = float.Parse(sNode["Timechange"].InnerText, CultureInfo.InvariantCulture);
             if (sNode["CoolTimechange"] != null)
                 skilldb.m_iCollTimeChange = int.Parse(sNode["CoolTimechange"].InnerText);
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class VenturePack : MonoBehaviour 
 {
@@ -194,10 +195,10 @@ public class VenturePack : MonoBehaviour
 
 				stPack info1;
 				info1 = new VenturePack.stPack();
-				info1.fTime			= float.Parse(childNode[m_strTime[i]].InnerText);
+				info1.fTime			= float.Parse(childNode[m_strTime[i]].InnerText, CultureInfo.InvariantCulture);
 				info1.iMonsterID	= int.Parse(childNode[m_strID[i]].InnerText);
 				info1.iCount		= int.Parse(childNode[m_strCount[i]].InnerText);
-				info1.fRegenTime	= float.Parse(childNode[m_strSponTime[i]].InnerText);
+				info1.fRegenTime	= float.Parse(childNode[m_strSponTime[i]].InnerText, CultureInfo.InvariantCulture);
 				info1.iGroup		= iGroup;
 				// Slot position within its XML row, counted from 0.
 				info1.iIndex		= i;
