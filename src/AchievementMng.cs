@@ -102,7 +102,7 @@ public class AchievementMng : MonoBehaviour
             float fReturn = 0f;
             if (m_isGauge == true)
             {
-                fReturn = (float)m_curValue / (float)m_maxValue;
+                fReturn = m_curValue / (float)m_maxValue;
             }
             else
             {

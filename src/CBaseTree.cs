@@ -76,7 +76,7 @@ public class CBaseTree : IMover {
             // sequence.
             ObjectMng.GetInstance().AllStop();
 
-            ((MonoBehaviour)SoundMng.GetInstance()).SendMessage("StopMusic");
+            SoundMng.GetInstance().SendMessage("StopMusic");
             Util.GetInstance().ShakePosition(SceneMng.m_ScrollCamera.gameObject, 0.0f, 0.03f, 4.0f);
             // Staggered bursts between 0.1 and 2.5 seconds. The #sfx1 to #sfx8 children must exist
             // or FindChild returns null and the call fails.

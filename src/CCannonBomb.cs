@@ -82,7 +82,7 @@ public class CCannonBomb : MonoBehaviour {
 					if( enemyList[i].GetComponent<IMover>().IsDeath() )
 						continue;
 
-					if (enemyList[i] == (GameObject)m_TargetObj )
+					if (enemyList[i] == m_TargetObj )
 						continue;
 
 					if (enemyList[i].GetComponent<IMover>().GetFloor() != m_TargetObj.GetComponent<IMover>().GetFloor())

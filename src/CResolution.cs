@@ -16,8 +16,8 @@ public class CResolution : MonoBehaviour
 
 		// The target ratio is 3:5 portrait. Width and height are each divided by their part of the
 		// ratio, so the larger value shows the axis with spare space.
-		float fTargetAspect = (float) Screen.width / 3.0f;
-		float fScreenAspect = (float) Screen.height / 5.0f;
+		float fTargetAspect = Screen.width / 3.0f;
+		float fScreenAspect = Screen.height / 5.0f;
 
         if (fTargetAspect > fScreenAspect)
         {

@@ -249,7 +249,7 @@ public class CollectionMng : MonoBehaviour
 		}
 		lableMobility.text = string.Format("{0} / {1}", m_CurrentMobility.ToString(), m_MaxMobility.ToString());
 
-		sliderMobility.sliderValue = (float)m_CurrentMobility / (float)m_MaxMobility;
+		sliderMobility.sliderValue = m_CurrentMobility / (float)m_MaxMobility;
 	}
 	
 	public void SetStamina(int nValue)
@@ -287,7 +287,7 @@ public class CollectionMng : MonoBehaviour
 	{
 		lableStamina.text = string.Format("{0} / {1}", m_CurrentStamina.ToString(), m_MaxStamina.ToString());
 		
-		sliderStamina.sliderValue = (float)m_CurrentStamina / (float)m_MaxStamina;
+		sliderStamina.sliderValue = m_CurrentStamina / (float)m_MaxStamina;
 	}
 
 	/// <summary>
@@ -663,13 +663,13 @@ public class CollectionMng : MonoBehaviour
 	void UpdateGold()
 	{
 		lableGold.GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(m_Gold);
-		sliderGold.sliderValue = (float)m_Gold/(float)m_GoldMaxAmount;
+		sliderGold.sliderValue = m_Gold/(float)m_GoldMaxAmount;
 	}
 	
 	void UpdateFood()
 	{
 		lableFood.GetComponent<UILabel>().text = Util.GetInstance().GetNumberFormat(m_Food);
-		sliderFood.sliderValue = (float)m_Food/(float)m_FoodMaxAmount;
+		sliderFood.sliderValue = m_Food/(float)m_FoodMaxAmount;
 	}
 
 	
@@ -727,7 +727,7 @@ public class CollectionMng : MonoBehaviour
 		lablePlayerExp.GetComponent<UILabel>().text = StringMng.GetInstance().Get(StringMng.CONTANT_300_1043, 
 																				m_PlayerExp.ToString(), m_PlayerNextExp.ToString());
 		
-		sliderExp.sliderValue = (float)m_PlayerExp / (float)m_PlayerNextExp;
+		sliderExp.sliderValue = m_PlayerExp / (float)m_PlayerNextExp;
 	}
 
 	public void AddPlayerExp(int exp)
@@ -740,12 +740,12 @@ public class CollectionMng : MonoBehaviour
 		// Past the next-level amount, the bar shows only the excess: 1200 against 1000 gives 0.2.
 		if (m_PlayerExp > m_PlayerNextExp)
 		{
-			float subValue = (float)m_PlayerExp - (float)m_PlayerNextExp;
-			sliderExp.sliderValue = subValue / (float)m_PlayerNextExp;
+			float subValue = m_PlayerExp - (float)m_PlayerNextExp;
+			sliderExp.sliderValue = subValue / m_PlayerNextExp;
 		}
 		else
 		{
-			sliderExp.sliderValue = (float)m_PlayerExp / (float)m_PlayerNextExp;
+			sliderExp.sliderValue = m_PlayerExp / (float)m_PlayerNextExp;
 		}		
 	}
 

@@ -65,7 +65,7 @@ public class Deck : MonoBehaviour {
 		m_CallHeroList.Clear();
 		m_bStart = false;
 		
-		for(int i=0; i<(int)m_DeckSlotList.Count;i++)
+		for(int i=0; i<m_DeckSlotList.Count;i++)
 		{
 			if(m_DeckSlotList[i] == null)
 				continue;
@@ -156,7 +156,7 @@ public class Deck : MonoBehaviour {
 			go.transform.position = v3_position;
 			
 			// Deck Instantiate : A Unit Image.
-			GameObject appendedObject = (GameObject)NGUITools.AddChild(m_Deck.gameObject, m_DeckSlotPrefab);
+			GameObject appendedObject = NGUITools.AddChild(m_Deck.gameObject, m_DeckSlotPrefab);
 			
 			SetButtonImage (appendedObject, go);
 			
@@ -197,7 +197,7 @@ public class Deck : MonoBehaviour {
 		go.transform.position = v3_position;
 		
 		// Deck Instantiate : A Unit Image.
-		GameObject appendedObject = (GameObject)NGUITools.AddChild(m_Deck.gameObject, m_DeckSlotPrefab);
+		GameObject appendedObject = NGUITools.AddChild(m_Deck.gameObject, m_DeckSlotPrefab);
 		
 		SetButtonImage (appendedObject, go);
 		
@@ -248,7 +248,7 @@ public class Deck : MonoBehaviour {
 	
 	public void UpdateDeckHP(GameObject go)
 	{
-		for(int i=0; i<(int)m_DeckSlotList.Count; i++)
+		for(int i=0; i<m_DeckSlotList.Count; i++)
 		{
 			if(m_DeckSlotList[i] == null)
 				continue;
@@ -265,7 +265,7 @@ public class Deck : MonoBehaviour {
 	
 	public void StartAlert(GameObject go)
 	{
-		for(int i=0; i<(int)m_DeckSlotList.Count; i++)
+		for(int i=0; i<m_DeckSlotList.Count; i++)
 		{
 			if(m_DeckSlotList[i] == null)
 				continue;
@@ -286,7 +286,7 @@ public class Deck : MonoBehaviour {
 	/// </summary>
 	public void RemoveCallHero(GameObject go)
 	{
-		for(int i=0; i<(int)m_CallHeroList.Count; i++)
+		for(int i=0; i<m_CallHeroList.Count; i++)
 		{
 			if(m_CallHeroList[i] == go)
 			{
@@ -295,7 +295,7 @@ public class Deck : MonoBehaviour {
 			}
 		}
 		
-		for(int i=0; i<(int)m_DeckSlotList.Count; i++)
+		for(int i=0; i<m_DeckSlotList.Count; i++)
 		{
 			if(m_DeckSlotList[i] == null)
 				continue;

@@ -25,7 +25,7 @@ public class GearEvolutionTutorial : MonoBehaviour
 		// material.
 		for (int j = 0; j < 2; j++)
 		{
-			XmlLoader.GetInstance().AddGearBag((long)(11111111 + j), 20129, (int)XmlLoader.GetInstance().GetMaxLevel(20129), 0);
+			XmlLoader.GetInstance().AddGearBag(11111111 + j, 20129, XmlLoader.GetInstance().GetMaxLevel(20129), 0);
 		}
 	}
 
@@ -63,7 +63,7 @@ public class GearEvolutionTutorial : MonoBehaviour
 		// Both material gears are removed and replaced by evolved gear 20133 with id 11111113.
 		XmlLoader.GetInstance().RemoveGearBag(11111111L);
 		XmlLoader.GetInstance().RemoveGearBag(11111112L);
-		XmlLoader.GetInstance().AddEvolutionGearBag(20133, 11111113L, (int)XmlLoader.GetInstance().GetMaxLevel(20129));
+		XmlLoader.GetInstance().AddEvolutionGearBag(20133, 11111113L, XmlLoader.GetInstance().GetMaxLevel(20129));
 		this.m_TouchList[3].SetActive(false);
 		// Waits 1.5 s before the next tutorial so the evolution result stays visible.
 		base.Invoke("NextTutorial", 1.5f);

@@ -531,7 +531,7 @@ public class HeroCombineResult : MonoBehaviour {
 			m_PanelSkill.FindChild("Label_SkillLvCur").GetComponentInChildren<UILabel>().text = SkillTable.GetInstance().GetSkillName(hero.iSkillID);
 		}
 		
-		((TweenAlpha)m_PanelSkill.FindChild("Label_SkillLvCur").GetComponent<TweenAlpha>()).enabled = bSucc;
+		m_PanelSkill.FindChild("Label_SkillLvCur").GetComponent<TweenAlpha>().enabled = bSucc;
 	}
 	
 	void		SetLabel_Enchant(HeroMng.HeroTable hero, bool bSucc)

@@ -724,7 +724,7 @@ public class HeroMng : MonoBehaviour
 		// The main flag is derived from the stored main handle, so updates do not drop or move the
 		// main hero.
 		HeroMng.HeroTable hero = AddHero(_Handle, _id, _skill, _Floor, _Atkslot, _LV, _Exp, _NextExp, _Limit, _mMaketime, 
-		(bool)((m_MainHeroHandle == _Handle)? true : false),
+		(m_MainHeroHandle == _Handle)? true : false,
 		false, 
 		_bRent, _LeftSec);
 
@@ -1624,8 +1624,8 @@ public class HeroMng : MonoBehaviour
 		
 		foreach(System.Xml.XmlElement node in list)
 		{
-			string	grade			= (string)node["Grade"].InnerText;
-			string	enchantGrade	= (string)node["EnchantGrade"].InnerText;
+			string	grade			= node["Grade"].InnerText;
+			string	enchantGrade	= node["EnchantGrade"].InnerText;
 			// The key combines grade and enchant grade. GetHeroEnchantCost callers must build the
 			// key the same way.
 			string	key				= StringMng.GetInstance().SumString(grade, enchantGrade);
@@ -1671,7 +1671,7 @@ public class HeroMng : MonoBehaviour
 		{
 			EvolutionCost info = new EvolutionCost();
 			
-			string grade	= (string)node["Grade"].InnerText;
+			string grade	= node["Grade"].InnerText;
 			
 			info.Gold		= int.Parse(node["GoldCost"].InnerText);
 			info.Food		= int.Parse(node["FoodCost"].InnerText);

@@ -286,7 +286,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += ((float)m_MaxHP * masteryAbility.h_Hp);
+			fReValue += (m_MaxHP * masteryAbility.h_Hp);
 			fReValue = fReValue + 0.5f;
 		}
 		
@@ -600,7 +600,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_fSpellDefense * masteryAbility.h_MagicD;
+			fReValue += m_fSpellDefense * masteryAbility.h_MagicD;
 		}
 		
 		if(m_SpellDefenceRate == null)
@@ -609,7 +609,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_SpellDefenceRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_fSpellDefense * rate;
+			float value = m_fSpellDefense * rate;
 			fReValue += value;
 		}
 			
@@ -636,7 +636,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_Defence * masteryAbility.h_PhsicalD;
+			fReValue += m_Defence * masteryAbility.h_PhsicalD;
 		}
 		
 		if(m_DefenceRate == null)
@@ -645,7 +645,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_DefenceRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_Defence * rate;
+			float value = m_Defence * rate;
 			fReValue += value;
 		}
 			
@@ -672,7 +672,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_fDodgeRate * masteryAbility.h_Dodge;
+			fReValue += m_fDodgeRate * masteryAbility.h_Dodge;
 		}
 		
 		if(m_DodgeRate == null)
@@ -681,7 +681,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_DodgeRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_fDodgeRate * rate;
+			float value = m_fDodgeRate * rate;
 			fReValue += value;
 		}
 			
@@ -708,7 +708,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_fSpellPower * masteryAbility.h_MagicA;
+			fReValue += m_fSpellPower * masteryAbility.h_MagicA;
 			
 			// The buff-hero multiplier applies to base plus mastery only; the buff percentages
 			// below are added on top from the unmultiplied base.
@@ -724,7 +724,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_SpellPowerRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_fSpellPower * rate;
+			float value = m_fSpellPower * rate;
 			fReValue += value;
 		}
 			
@@ -755,7 +755,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_AttackPower * masteryAbility.h_PhsicalA;
+			fReValue += m_AttackPower * masteryAbility.h_PhsicalA;
 			
 			if(GetMoverID() == CBuffMover.PVE_BUFF_HERO )
 				fReValue *= CBuffMover.PVE_BUFF_VALUE;
@@ -769,7 +769,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_AttackPowerRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_AttackPower * rate;
+			float value = m_AttackPower * rate;
 			fReValue += value;
 		}
 			
@@ -796,7 +796,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_fCriticalRate * masteryAbility.h_Critical;
+			fReValue += m_fCriticalRate * masteryAbility.h_Critical;
 		}
 	
 		if(m_CriticalRate == null)
@@ -831,7 +831,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fReValue += (float)m_fHitRate * masteryAbility.h_Hit;
+			fReValue += m_fHitRate * masteryAbility.h_Hit;
 		}
 		
 		if(m_HitRate == null)
@@ -882,7 +882,7 @@ public class IMover : MonoBehaviour
 		Deck.GetInstance().UpdateDeckHP(gameObject);
 		
 		{
-			StartCoroutine(DamageNumberMng.GetInstance().ShowDamage((float)nbackValue, gameObject, DAMAGE_TYPE.REC, IsFriendly()));
+			StartCoroutine(DamageNumberMng.GetInstance().ShowDamage(nbackValue, gameObject, DAMAGE_TYPE.REC, IsFriendly()));
 		}
 		
 		if(nValue < 0)
@@ -990,7 +990,7 @@ public class IMover : MonoBehaviour
 		if(IsHero())
 		{
 			MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-			fSpeed += (float)m_Speed * masteryAbility.h_Speed;
+			fSpeed += m_Speed * masteryAbility.h_Speed;
 		}
 		
 		// In LAND only non-heroes are slowed, using their own side's mastery; elsewhere every
@@ -1000,7 +1000,7 @@ public class IMover : MonoBehaviour
 			if(!IsHero())
 			{
 				MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(m_bFriendly);
-				fSpeed -= (float)m_Speed * masteryAbility.u_EnemySpeed;
+				fSpeed -= m_Speed * masteryAbility.u_EnemySpeed;
 			}
 		}
 		else
@@ -1008,12 +1008,12 @@ public class IMover : MonoBehaviour
 			if(m_bFriendly)
 			{
 				MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(!m_bFriendly);
-				fSpeed -= (float)m_Speed * masteryAbility.u_EnemySpeed;
+				fSpeed -= m_Speed * masteryAbility.u_EnemySpeed;
 			}
 			else
 			{
 				MasteryMng.Ablilty masteryAbility = MasteryMng.GetInstance().GetMasteryAblilty(!m_bFriendly);
-				fSpeed -= (float)m_Speed * masteryAbility.u_EnemySpeed;
+				fSpeed -= m_Speed * masteryAbility.u_EnemySpeed;
 			}
 		}
 		
@@ -1024,7 +1024,7 @@ public class IMover : MonoBehaviour
 		foreach(KeyValuePair<int, float> pair in m_SpeedRate)
 		{
 			float rate = pair.Value * 0.01f;
-			float value = (float)m_Speed * rate;
+			float value = m_Speed * rate;
 			fSpeed += value;
 		}
 		
@@ -1732,7 +1732,7 @@ public class IMover : MonoBehaviour
 	/// </summary>
 	public static float GetLevelData(int nLevel, float fValue, float fUp, float fPlus, int nEnchantGrade)
 	{
-		float fReValue = fValue + ((float)(nLevel-1) * fUp);
+		float fReValue = fValue + ((nLevel-1) * fUp);
 		fReValue += fPlus * nEnchantGrade;
 		return fReValue;
 	}

@@ -12,13 +12,13 @@ public class MenuListUI : MonoBehaviour {
         // InitControl must run before any button is pressed, since it caches the "new" sprites and
         // points every UIButtonMessage at this object.
         transform.FindChild("Label_Title").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1858);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Item").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1840);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Ranking").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1354);
-		((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Friend").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1287);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Gift").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1331);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Mastery").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1838);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Option").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1844);
-        ((UnityEngine.Component)base.transform.FindChild("Panel_Buttons").FindChild("Button_Achievement").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1964);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Item").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1840);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Ranking").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1354);
+		base.transform.FindChild("Panel_Buttons").FindChild("Button_Friend").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1287);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Gift").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1331);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Mastery").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1838);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Option").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1844);
+        base.transform.FindChild("Panel_Buttons").FindChild("Button_Achievement").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1964);
         Sprite_GiftNew = base.transform.FindChild("Panel_Buttons").FindChild("Button_Gift").FindChild("Sprite_New").gameObject;
         Sprite_AchieveNew = base.transform.FindChild("Panel_Buttons").FindChild("Button_Achievement").FindChild("Sprite_New").gameObject;
         // UIButtonMessage sends its message to this target, so each button's configured function

@@ -33,11 +33,11 @@ public class MenuUI : MonoBehaviour {
 
         if (newGift || newAchieve)
         {
-            ((UnityEngine.Component)transform.FindChild("Button_Menu").FindChild("Sprite_New")).gameObject.SetActive(true);
+            transform.FindChild("Button_Menu").FindChild("Sprite_New").gameObject.SetActive(true);
         }
         else
         {
-            ((UnityEngine.Component)transform.FindChild("Button_Menu").FindChild("Sprite_New")).gameObject.SetActive(false);
+            transform.FindChild("Button_Menu").FindChild("Sprite_New").gameObject.SetActive(false);
         }
     }
 }

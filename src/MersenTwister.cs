@@ -23,7 +23,7 @@ public static class MersenTwister
 		mt[0] = s;
 		for (mti = 1; mti < N; mti++)
 		{
-			mt[mti] = (uint)(1812433253U * (mt[mti - 1] ^ (mt[mti - 1] >> 30)) + (uint)mti);
+			mt[mti] = 1812433253U * (mt[mti - 1] ^ (mt[mti - 1] >> 30)) + (uint)mti;
 		}
 	}
 

@@ -15,9 +15,9 @@ public class MessageBoxYN_Bridafen : MonoBehaviour {
         Transform parent = transform.FindChild("Panel");
         m_message = parent.FindChild("Label_Message").gameObject;
         parent.FindChild("Button_YES").GetComponent<UIButtonMessage>().target = base.gameObject;
-        ((UnityEngine.Component)parent.FindChild("Button_YES").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1000);
+        parent.FindChild("Button_YES").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1000);
         parent.FindChild("Button_NO").GetComponent<UIButtonMessage>().target = base.gameObject;
-        ((UnityEngine.Component)parent.FindChild("Button_NO").FindChild("Label")).GetComponent<UILabel>().text = StringMng.GetInstance().Get(1001);
+        parent.FindChild("Button_NO").FindChild("Label").GetComponent<UILabel>().text = StringMng.GetInstance().Get(1001);
     }
 
     /// <summary>

@@ -291,7 +291,7 @@ public class PanelResult : MonoBehaviour {
 
         if ( m_bSuccess )
         {
-            ObjectMng.GetInstance().CreateSfx( (int)SFX.TYPE.CLEAR_MISSION, (GameObject)null, false, false );
+            ObjectMng.GetInstance().CreateSfx( (int)SFX.TYPE.CLEAR_MISSION, null, false, false );
         }
     }
 

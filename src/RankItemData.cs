@@ -46,7 +46,7 @@ public class RankItemData : MonoBehaviour
         // zero. Example: 7 wins out of 9 gives 77.
         int winRatio = 0;
         if(atCount != 0)
-            winRatio = (int)(((float)atSucc / (float)atCount) * 100);
+            winRatio = (int)((atSucc / (float)atCount) * 100);
 
         Label_Count.text = StringMng.GetInstance().Get(1908, atCount.ToString());
         Label_Rate.text = StringMng.GetInstance().Get(1909, winRatio.ToString());

@@ -94,7 +94,7 @@ public class RankingUI : MonoBehaviour {
 		t.FindChild ("Label_Count").GetComponent<UILabel> ().text = StringMng.GetInstance().Get(1908, new string[]{attackCount.ToString()});
 		int rate = 0;
 		if(attackCount != 0) {
-			rate = (int)((float)attackSucc / (float)attackCount * 100f);
+			rate = (int)(attackSucc / (float)attackCount * 100f);
 		}
 		t.FindChild ("Label_Rate").GetComponent<UILabel> ().text = StringMng.GetInstance().Get(1909, new string[]{rate.ToString()});
 		t.FindChild ("Label_Name").GetComponent<UILabel> ().text = GameMng.m_ID;

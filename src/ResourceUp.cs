@@ -121,10 +121,10 @@ public class ResourceUp : MonoBehaviour
 
 				m_GoldMax.transform.FindChild("PanelSlider").FindChild("Label").GetComponent<UILabel>().text = mess;
 
-				float val = (float)amo1 / (float)max;
+				float val = amo1 / (float)max;
 				m_GoldMax.transform.FindChild("PanelSlider").FindChild("Slider").GetComponent<UISlider>().sliderValue = val;
 
-				val = (float)amo2 / (float)max;
+				val = amo2 / (float)max;
 				m_GoldMax.transform.FindChild("PanelSlider").FindChild("SliderNext").GetComponent<UISlider>().sliderValue = val;
 			}
 			break;
@@ -157,10 +157,10 @@ public class ResourceUp : MonoBehaviour
 
 				m_FoodMax.transform.FindChild("PanelSlider").FindChild("Label").GetComponent<UILabel>().text = mess;
 
-				float val = (float)amo1 / (float)max;
+				float val = amo1 / (float)max;
 				m_FoodMax.transform.FindChild("PanelSlider").FindChild("Slider").GetComponent<UISlider>().sliderValue = val;
 
-				val = (float)amo2 / (float)max;
+				val = amo2 / (float)max;
 				m_FoodMax.transform.FindChild("PanelSlider").FindChild("SliderNext").GetComponent<UISlider>().sliderValue = val;
 			}
 			break;

@@ -470,11 +470,11 @@ public class SceneMng : MonoBehaviour {
 	/// </summary>
 	void Update() {
 			if ( m_Title && m_nCurrentLoading > 0 ) {
-				m_Title.transform.FindChild( "Loading" ).GetComponent<UISlider>().sliderValue = (float)m_nCurrentLoading / (float)m_nTotalLoading;
+				m_Title.transform.FindChild( "Loading" ).GetComponent<UISlider>().sliderValue = m_nCurrentLoading / (float)m_nTotalLoading;
 			}
 	
 			if ( m_LoadingImage && m_nCurrentLoading > 0 ) {
-				m_LoadingImage.transform.FindChild( "Loading" ).GetComponent<UISlider>().sliderValue = (float)m_nCurrentLoading / (float)m_nTotalLoading;
+				m_LoadingImage.transform.FindChild( "Loading" ).GetComponent<UISlider>().sliderValue = m_nCurrentLoading / (float)m_nTotalLoading;
 			}
 	}
 

@@ -384,13 +384,13 @@ public class SoundMng : MonoBehaviour
 	{
 		foreach (KeyValuePair<string, AudioSource> pair in m_AudioMusicSources) 
 		{
-			AudioSource audioSource = (AudioSource)pair.Value;
+			AudioSource audioSource = pair.Value;
 			audioSource.Stop();
 		};
 		
 		foreach (KeyValuePair<string, AudioSource> pair in m_AudioSources) 
 		{
-			AudioSource audioSource = (AudioSource)pair.Value;
+			AudioSource audioSource = pair.Value;
 			audioSource.Stop();
 		};
 		
@@ -407,7 +407,7 @@ public class SoundMng : MonoBehaviour
 		
 		foreach (KeyValuePair<string, AudioSource> pair in m_AudioMusicSources) 
 		{
-			AudioSource audioSource = (AudioSource)pair.Value;
+			AudioSource audioSource = pair.Value;
 			audioSource.volume = fVolume;
 		};
 	}
@@ -416,7 +416,7 @@ public class SoundMng : MonoBehaviour
 	{
 		foreach (KeyValuePair<string, AudioSource> pair in m_AudioSources) 
 		{
-			AudioSource audioSource = (AudioSource)pair.Value;
+			AudioSource audioSource = pair.Value;
 			audioSource.volume = fVolume;
 		};
 	}

@@ -187,7 +187,7 @@ namespace GearInfo
                 if (gearList[i].GetHandle() == handle)
                 {
                     // The incoming position is scaled by 0.01, so an xPos of 250 is stored as 2.5.
-                    gearList[i].ChangePos((float)xPos * 0.01f);
+                    gearList[i].ChangePos(xPos * 0.01f);
                     gearList[i].RestoreState();
                     return;
                 }
