@@ -204,8 +204,8 @@ public class Title : MonoBehaviour
 		{
 			char value = strNick[i];
 			// The char's code, so these are code range checks.
-			int hashCode = (int)value;
-			if (hashCode < 128 && (47 >= hashCode || hashCode >= 58) && (64 >= hashCode || hashCode >= 91) && (96 >= hashCode || hashCode >= 123))
+			int charCode = value;
+			if (charCode < 128 && (47 >= charCode || charCode >= 58) && (64 >= charCode || charCode >= 91) && (96 >= charCode || charCode >= 123))
 			{
 				SceneMng.GetInstance().ShowMessageBox(StringMng.GetInstance().Get(1933));
 				this.m_CreateGO.transform.FindChild("CreateAccount").FindChild("NameInput").FindChild("AccountLabel").GetComponent<UILabel>().text = string.Empty;
