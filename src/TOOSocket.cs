@@ -14,11 +14,11 @@ public class TOOSocket : MonoBehaviour {
 	public string m_sGameIp			= string.Empty;
 	public int m_nLoginPort;
 	public int m_nPort;
-	private IAsyncSocketClient	LongInSock;
+	private IAsyncSocketClient	LogInSock;
 
 	public IAsyncSocketClient LogInSocket
 	{
-		get {return LongInSock;}
+		get {return LogInSock;}
 	}
 
 	private IAsyncSocketClient	Gamesock;
@@ -79,14 +79,14 @@ public class TOOSocket : MonoBehaviour {
 		
 		// Each call builds a new client with "\r\n" as the delimiter. Handlers on the previous
 		// client stay attached.
-		LongInSock = new AdvancedAsyncSocketClient (Encoding.UTF8.GetBytes ("\r\n"));
-		LongInSock.OnConnect += new AsyncSocketConnectEventHandler (this.OnConnectMaster);
-		LongInSock.OnSend += new AsyncSocketSendEventHandler (this.OnSend);
-		LongInSock.OnClose += new AsyncSocketCloseEventHandler(this.OnCloseMaster);
-		LongInSock.OnError += new AsyncSocketErrorEventHandler(this.OnErrorMaster);
-		LongInSock.OnReceive += new AsyncSocketReceiveEventHandler(this.OnReceive);
+		LogInSock = new AdvancedAsyncSocketClient (Encoding.UTF8.GetBytes ("\r\n"));
+		LogInSock.OnConnect += new AsyncSocketConnectEventHandler (this.OnConnectMaster);
+		LogInSock.OnSend += new AsyncSocketSendEventHandler (this.OnSend);
+		LogInSock.OnClose += new AsyncSocketCloseEventHandler(this.OnCloseMaster);
+		LogInSock.OnError += new AsyncSocketErrorEventHandler(this.OnErrorMaster);
+		LogInSock.OnReceive += new AsyncSocketReceiveEventHandler(this.OnReceive);
 		
-		LongInSock.Connect(_IP,_Port);
+		LogInSock.Connect(_IP,_Port);
 	}
 
 		
@@ -174,7 +174,7 @@ public class TOOSocket : MonoBehaviour {
 
 		if(LogInSocket != null)
 		{
-			if(LogInSocket.ClientSocket != null && LongInSock.IsConnected)
+			if(LogInSocket.ClientSocket != null && LogInSock.IsConnected)
 			{
 				LogInSocket.ClientSocket.Disconnect(true);
 			}
