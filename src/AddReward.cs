@@ -10,8 +10,8 @@ public class AddReward : MonoBehaviour {
     /// Static so the reward data can be set with SetRewardData before this screen exists; slot 0 is
     /// always the reward reported to the server.
     /// </summary>
-    public static string[] MyItem = new string[3];
-    public static int[] MyItemCount = new int[3];
+    public static string[] MyItem = new string[SHOWCOUNT];
+    public static int[] MyItemCount = new int[SHOWCOUNT];
 
     public static void SetRewardData(
         string item0, int count0,

@@ -6,8 +6,8 @@ public class FriendRoot : MonoBehaviour {
 	/// <summary>
 	/// Both arrays are indexed by the tab constants: 0 friends, 1 search, 2 requests.
 	/// </summary>
-	private GameObject[] m_Category = new GameObject[3];
-	private GameObject[] m_BtnArray = new GameObject[3];
+	private GameObject[] m_Category = new GameObject[TYPE_MAX];
+	private GameObject[] m_BtnArray = new GameObject[TYPE_MAX];
 	private int m_curType = -1;
 
 	public GameObject HeroPrifab;

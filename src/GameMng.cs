@@ -1806,7 +1806,7 @@ public class GameMng : MonoBehaviour
 					int bp = int.Parse(hashtable["BP"].ToString());
 					MessageMng.GetInstance().AddMessageBox_None(StringMng.GetInstance().Get(1651, new string[]
 					{
-						Util.GetInstance().GetNumberFormat(100000)
+						Util.GetInstance().GetNumberFormat(GameMng.MAX_BP)
 					}));
 					CollectionMng.GetInstance().SetBP(bp);
 				}

@@ -33,7 +33,7 @@ public class HeroGacha : MonoBehaviour {
 	/// </summary>
 	GameObject[] m_HeroGachaSlot = new GameObject[GachaCount11];
 	Vector3[] SlotPos11 = new Vector3[GachaCount11];		
-	Vector3[] SlotPos5 = new Vector3[5];
+	Vector3[] SlotPos5 = new Vector3[GachaCount5];
 	Vector3 SlotPos1 = new Vector3(0f, 0f, -30f);
 	Vector2 startPos11 = new Vector2(-277.4699f, 214.9649f);
 	Vector2 startPos5 = new Vector2(-197.4798f, 122.9959f);
@@ -71,7 +71,7 @@ public class HeroGacha : MonoBehaviour {
 				SlotPos11[i].x -= -92.5f;
 		}
 
-		for(int i=0; i<5; i++)
+		for(int i=0; i<GachaCount5; i++)
 		{
 			SlotPos5[i].z = -30f;
 			// Rows of three for a five-hero draw. The second row has two cards and shifts half a

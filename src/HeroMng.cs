@@ -317,7 +317,7 @@ public class HeroMng : MonoBehaviour
 	private List<HeroTable>				m_hBackupTable			= null;
 	private int[]						m_BackupAttackSlot		= null;
 
-	private int[]						m_attackSlot			= new int[5];
+	private int[]						m_attackSlot			= new int[ATTACK_SLOT_NUM];
 	
 	private HeroTable					m_FriendHero			= null;
 	

@@ -114,7 +114,7 @@ public class XmlLoader : MonoBehaviour
     public const int MAX_TYPE = 6;
     public class GearLevelUpCost
     {
-        public int[] Cost = new int[6];
+        public int[] Cost = new int[MAX_TYPE];
     }
     private Dictionary<int, GearLevelUpCost> GearLevelupCostList;
     /// <summary>
