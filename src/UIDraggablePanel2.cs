@@ -385,14 +385,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 				// Tail index is the line at the far clip edge. Example: vector.x 300, clip width
 				// 600, cell width 100 gives 9.
 				num2 = (int)((vector.x + this.panel.clipRange.z) / this.Grid.cellWidth) * mLineCount;
-                if (ItemCount % mLineCount == 0)
-                {
-                    num2 = Mathf.Clamp(num2, 0, this.ItemCount - mLineCount);
-                }
-                else
-                {
-                    num2 = Mathf.Clamp(num2, 0, this.ItemCount - 1);
-                }
+				num2 = ClampTailIndex(num2);
 				this.mTailIndex = num2;
 				bool flag2 = true;
                 if (ItemCount % mLineCount != 0)
@@ -449,14 +442,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 				// The added cellHeight counts the partly shown line below the clip edge. Example:
 				// scrolled 250, clip 400, cell 100: (250 + 400 + 100) / 100 = 7.
 				int num4 = (int)((-vector.y + this.panel.clipRange.w + this.Grid.cellHeight) / this.Grid.cellHeight) * mLineCount;
-				if (ItemCount % mLineCount == 0)
-				{
-					num4 = Mathf.Clamp(num4, 0, this.ItemCount - mLineCount);
-				}
-				else
-				{
-					num4 = Mathf.Clamp(num4, 0, this.ItemCount - 1);
-				}
+				num4 = ClampTailIndex(num4);
 				this.mTailIndex = num4;
 				if (this.Tail != null && this.Tail.Index != num4 + (mLineCount - 1) && num4 >= this.mList.Count)
 				{
@@ -636,6 +622,18 @@ public class UIDraggablePanel2 : UIDraggablePanel
 		Debug.LogError("mList Index Not Found");
 		return -1;
 	}
+	/// <summary>
+	/// Keeps a tail index in the list: with whole lines it stops at the last line's first index, with a part
+	/// line at the last item.
+	/// </summary>
+	private int ClampTailIndex(int index)
+	{
+		if (ItemCount % mLineCount == 0)
+		{
+			return Mathf.Clamp(index, 0, this.ItemCount - mLineCount);
+		}
+		return Mathf.Clamp(index, 0, this.ItemCount - 1);
+	}
 	private void CalculateIndex(Vector3 currentPos)
 	{
 		// Uses the same formulas as UpdateCurrentPosition, so the stored baseline matches what the
@@ -643,14 +641,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
 		this.mHeadIndex = ((this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? ((int)((currentPos.x - this.Grid.cellWidth) / this.Grid.cellWidth) * mLineCount) : ((int)(-currentPos.y / this.Grid.cellHeight) * mLineCount));
 		this.mTailIndex = ((this.Grid.arrangement == UIGrid.Arrangement.Horizontal) ? ((int)((currentPos.x + this.panel.clipRange.z) / this.Grid.cellWidth) * mLineCount) : ((int)((-currentPos.y + this.panel.clipRange.w + this.Grid.cellHeight) / this.Grid.cellHeight) * mLineCount));
 		this.mHeadIndex = Mathf.Clamp(this.mHeadIndex, 0, this.ItemCount - 1);
-        if (ItemCount % mLineCount == 0)
-        {
-            this.mTailIndex = Mathf.Clamp(this.mTailIndex, 0, this.ItemCount - mLineCount);
-        }
-        else
-        {
-            this.mTailIndex = Mathf.Clamp(this.mTailIndex, 0, this.ItemCount - 1);
-        }
+		this.mTailIndex = ClampTailIndex(this.mTailIndex);
 		this.mPrevHeadIndex = this.mHeadIndex;
 		this.mPrevTailIndex = this.mTailIndex;
 		this.mPrevPosition = currentPos;
