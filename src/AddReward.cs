@@ -159,10 +159,13 @@ public class AddReward : MonoBehaviour {
             m_Data[index].FindChild("Label_Name").GetComponent<UILabel>().text = ShopTable.GetInstance().GetItemName(count);
         }
 
-        // A slot whose type an earlier slot already uses gets its own copy of the reward card.
         m_Data[index].transform.localScale = Vector3.one;
     }
 
+    /// <summary>
+    /// A slot whose type an earlier slot already uses gets its own copy of the reward card, made anew
+    /// on each SetData.
+    /// </summary>
     private Transform GetSlot(Transform reward, int index)
     {
         if (m_Copy[index] != null)

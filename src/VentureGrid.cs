@@ -94,8 +94,8 @@ public class VentureGrid : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reuses existing rows when the chapter is unchanged and only drops rows left over past the
-	/// new list.
+	/// Reuses existing rows when the chapter is unchanged and drops the rows whose stage left the
+	/// list.
 	/// </summary>
 	public void Refresh( VentureLoader.VentureType type ) {
 		
@@ -104,8 +104,7 @@ public class VentureGrid : MonoBehaviour {
 		}
 		
 		List< VentureLoader.Ventures > list = VentureLoader.GetInstance().GetVentureList( type );
-		// Starts at -1 so after the loop count holds the last position used, or -1 for an empty
-		// list.
+		// Starts at -1 so each entry gets its position in the list, from 0.
 		int count = -1;
 		foreach( VentureLoader.Ventures venture in list ) {
 			count ++;
