@@ -34,8 +34,7 @@ public class GearEvolutionTutorial : MonoBehaviour
 		UIMng.GetInstance().ShowGearSelect();
 		this.m_TouchList[0].SetActive(false);
 		this.m_TouchList[1].SetActive(true);
-		// The tween targets the next step's button, one index ahead of the panel being shown.
-		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[2].transform.FindChild("Button").gameObject);
+		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[1].transform.FindChild("Button").gameObject);
 	}
 
 	private void Touch2()
@@ -44,7 +43,7 @@ public class GearEvolutionTutorial : MonoBehaviour
 		UIMng.GetInstance().ShowEvolutionGear(11111111L);
 		this.m_TouchList[1].SetActive(false);
 		this.m_TouchList[2].SetActive(true);
-		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[3].transform.FindChild("Button").gameObject);
+		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[2].transform.FindChild("Button").gameObject);
 	}
 
 	private void Touch3()
@@ -52,7 +51,7 @@ public class GearEvolutionTutorial : MonoBehaviour
 		UIMng.GetInstance().GetEvolutionGear().GetComponent<GearEvoutionUI>().TutorialSelect(11111112L);
 		this.m_TouchList[2].SetActive(false);
 		this.m_TouchList[3].SetActive(true);
-		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[4].transform.FindChild("Button").gameObject);
+		NewTutorialMng.GetInstance().TweenStart(this.m_TouchList[3].transform.FindChild("Button").gameObject);
 	}
 
 	private void Touch4()

@@ -16,6 +16,7 @@ public class HeroSkillEnchant : MonoBehaviour
     HeroMng.HeroTable m_BaseHeroTable = null;
     int m_SourceHandle = -1;
     HeroMng.HeroTable m_SourceHeroTable = null;
+    int m_TempHandle = -1;
 
     public static Floor m_Floor = null;
     public static HeroMng.CALLTYPE m_callType = HeroMng.CALLTYPE.INFO;
@@ -330,12 +331,11 @@ public class HeroSkillEnchant : MonoBehaviour
 
 	public void OnSelectSlot( int handle )
 	{
-		// The handle and table are stored before any check, so a rejected pick still leaves them
-		// set and the rate and grid highlight read them.
-		m_SourceHandle = handle;
-		m_SourceHeroTable = HeroMng.GetInstance().GetHeroInfoHandle( m_SourceHandle );
+		// The pick becomes the source only in SelectSlot, so a rejected or declined pick leaves the
+		// earlier source in place.
+		HeroMng.HeroTable heroTable = HeroMng.GetInstance().GetHeroInfoHandle( handle );
 		
-		if( m_SourceHeroTable == null )
+		if( heroTable == null )
 			return;
 		
 		// The handle must belong to the current candidate list; a hero outside the list is ignored
@@ -354,7 +354,7 @@ public class HeroSkillEnchant : MonoBehaviour
 			return;
 		}
 		
-		if( m_SourceHeroTable.bMainHero )
+		if( heroTable.bMainHero )
 		{
 			SceneMng.GetInstance( ).ShowMessageBox( StringMng.GetInstance( ).Get( 1283 ) );
 			
@@ -362,8 +362,9 @@ public class HeroSkillEnchant : MonoBehaviour
 		}
 		
 		// A hero with a positive limit value is not taken at once; the yes/no box calls SelectSlot
-		// on this object only if the player confirms.
-		if( m_SourceHeroTable.iLimit > 0 )
+		// on this object only if the player confirms, and SelectSlot reads m_TempHandle.
+		m_TempHandle = handle;
+		if( heroTable.iLimit > 0 )
 		{
 			SceneMng.GetInstance( ).ShowMessageBoxYesNo( gameObject, "SelectSlot", string.Empty, StringMng.GetInstance( ).Get( 1731 ) );
 			return;
@@ -374,6 +375,8 @@ public class HeroSkillEnchant : MonoBehaviour
 	
     void SelectSlot()
     {
+        m_SourceHandle = m_TempHandle;
+        m_SourceHeroTable = HeroMng.GetInstance().GetHeroInfoHandle(m_SourceHandle);
         m_SourceCard.SetActive(true);
         m_SourceCard.GetComponent<HeroCard>().SetCardData(m_SourceHeroTable, CARD_TYPE.NORMAL, StringMng.GetInstance().SumString(new object[] { "[00ff70]Lv", m_SourceHeroTable.m_HeroXML.iSklv, "\n",
                                                                                                                                    SkillTable.GetInstance().GetSkillNameForCard(m_SourceHeroTable.iSkillID) }));

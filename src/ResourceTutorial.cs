@@ -30,9 +30,7 @@ public class ResourceTutorial : MonoBehaviour
     {
         m_TouchList[0].SetActive(false);
         m_TouchList[1].SetActive(true);
-        // The highlight tween starts on step 2's button while step 1 is the one shown, so the
-        // pulse leads one step ahead.
-        NewTutorialMng.GetInstance().TweenStart(m_TouchList[2].transform.FindChild("Button").gameObject);
+        NewTutorialMng.GetInstance().TweenStart(m_TouchList[1].transform.FindChild("Button").gameObject);
         UIMng.GetInstance().ShowResourceUp(ResourceUp.CallType.NONE);
     }
 
@@ -40,7 +38,7 @@ public class ResourceTutorial : MonoBehaviour
     {
         m_TouchList[1].SetActive(false);
         m_TouchList[2].SetActive(true);
-        NewTutorialMng.GetInstance().TweenStart(m_TouchList[3].transform.FindChild("Button").gameObject);
+        NewTutorialMng.GetInstance().TweenStart(m_TouchList[2].transform.FindChild("Button").gameObject);
         UIMng.GetInstance().GetResourceUp().GetComponent<ResourceUp>().OnTutorialGoldUp();
     }
 

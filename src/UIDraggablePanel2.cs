@@ -428,7 +428,7 @@ public class UIDraggablePanel2 : UIDraggablePanel
                     for (int i = 0; i < mLineCount; i++)
                     {
                         this.TailToHead();
-                        this.SetIndexHeadtoTail(num3 + i);
+                        this.SetIndexHeadtoTail(num3 + (mLineCount - 1 - i));
                     }
 					if (this.mHeadIndex - this.mPrevHeadIndex != -1)
 					{

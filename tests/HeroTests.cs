@@ -264,9 +264,15 @@ public class HeroTests
 				AddHero(a, 900001, 60295, 110011, 10, 0);
 				AddHero(a, 900002, 60036, 110011, 5, 0);
 				AddHero(a, 900003, 60160, 110013, 80, 0);
+				AddHero(a, 900004, 60036, 110011, 5, 1);
 			});
 			OpenFor(run, "Button-Skill", "GoSkill");
 			Assert.Equal(SkillTable.GetInstance().GetSkillName(110012), run.Label(Skill + "/SkillNamePanel/Label_After"));
+			// an enchanted material asks first: declined, it is not the material, and combine asks for one
+			Click(run, Skill + "/GridPanel/PanelItems/Grid/900004/Back", null, null);
+			Click(run, YesNo + "Button_NO", "OnNo", null);
+			Click(run, Skill + "/BackPanel/Button_OK", "OnCombine", Skill);
+			Assert.True(Shown(Text(1127)), run.Output.ToString());
 			Click(run, Skill + "/GridPanel/PanelItems/Grid/900002/Back", null, null);
 			Click(run, Skill + "/BackPanel/Button_OK", "OnCombine", Skill);
 			Assert.True(run.Until(delegate() { return run.Find(Result + "Label_Result") != null; }, 5), run.Output.ToString());
@@ -277,6 +283,7 @@ public class HeroTests
 				Assert.Equal(Text(up ? 1695 : 1696), run.Label(Result + "Label_Result"));
 				Assert.Equal(SkillTable.GetInstance().GetSkillName(account.Heroes[900001].Skill), run.Label(Result + "Label_After"));
 				Assert.False(account.Heroes.ContainsKey(900002));
+				Assert.True(account.Heroes.ContainsKey(900004));
 				Assert.Equal(4000, account.Gold);
 			}
 		}

@@ -112,12 +112,11 @@ namespace GearInfo
             {
                 if (gearList[i].GetHandle() == handle)
                 {
-                    // If the gear object has already been destroyed, its entry is still dropped
-                    // from the list but its handle stays registered, so CreateHandle will not hand
-                    // that number out again.
+                    // The handle is freed even when the gear object has already been destroyed;
+                    // only a live object is cleared.
+                    m_GearHanelMng.RemoveHandle(gearList[i].GetHandle());
                     if(gearList[i].GetGearObj())
                     {
-                        m_GearHanelMng.RemoveHandle(gearList[i].GetHandle());
                         gearList[i].GetGearObj().transform.GetComponent<IGear>().SetClear();
                     }
                     // Breaking right after Remove keeps the loop from running on with shifted
